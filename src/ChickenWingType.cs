@@ -1,0 +1,8 @@
+/// <summary>
+/// Normal is 0, so an unset ChickenWingType reads as Normal.
+/// </summary>
+public enum ChickenWingType
+{
+    Normal,
+    Sauce
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Order icon for a cheesecake, with no ingredients of its own.
+/// </summary>
+public class MenuCheesecake : MovementProduct
+{
+}

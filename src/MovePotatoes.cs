@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Flying chips visual. All behavior comes from MovementProduct.
+/// </summary>
+public class MovePotatoes : MovementProduct
+{
+}
