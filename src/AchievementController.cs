@@ -65,7 +65,7 @@ public class AchievementController : MonoBehaviour
         GameManager.OnGameLose += OnGameLost;
         GameManager.OnProductBurn += OnProductBurned;
         PausePanel.OnLeaveGame += OnGameLost;
-        Present.OnPresentOpen += OnPresentOpened;
+        WorldEvents.OnPresentOpen += OnPresentOpened;
         PancakePlate.OnPancakeSell += OnPancakeSold;
         Burger.OnBurgerSell += OnBurgerSold;
         Hotdog.OnHotdogSell += OnHotdogSold;
@@ -109,7 +109,7 @@ public class AchievementController : MonoBehaviour
         GameManager.OnGameLose -= OnGameLost;
         GameManager.OnProductBurn -= OnProductBurned;
         PausePanel.OnLeaveGame -= OnGameLost;
-        Present.OnPresentOpen -= OnPresentOpened;
+        WorldEvents.OnPresentOpen -= OnPresentOpened;
         PancakePlate.OnPancakeSell -= OnPancakeSold;
         Burger.OnBurgerSell -= OnBurgerSold;
         Hotdog.OnHotdogSell -= OnHotdogSold;

@@ -455,7 +455,7 @@ public class EspetosClient : Client
                     // duplicate sardines count here, unlike the other dishes.
                     int sardines = 0;
                     bool hasLemon = false;
-                    foreach (var ingredient in espetoPlate.ProductElements)
+                    foreach (EspetosElements ingredient in espetoPlate.ProductElements)
                     {
                         if (ingredient == EspetosElements.Sardine)
                         {

@@ -1,4 +1,3 @@
-using SnzUtils;
 using System;
 using System.Linq;
 using System.Collections.Generic;

@@ -31,7 +31,7 @@ public class FacebookEvents : MonoBehaviour
         GameManager.OnGameWin += OnGameWin;
         IAPManager.OnIAPSuccesful += OnIAPSuccesful;
         AdmobMananger.OnVideoRewardedComplete += OnVideoRewardedComplete;
-        Present.OnPresentOpen += OnPresentOpen;
+        WorldEvents.OnPresentOpen += OnPresentOpen;
     }
 
     private void OnDisable()
@@ -41,7 +41,7 @@ public class FacebookEvents : MonoBehaviour
         GameManager.OnGameWin -= OnGameWin;
         IAPManager.OnIAPSuccesful -= OnIAPSuccesful;
         AdmobMananger.OnVideoRewardedComplete -= OnVideoRewardedComplete;
-        Present.OnPresentOpen -= OnPresentOpen;
+        WorldEvents.OnPresentOpen -= OnPresentOpen;
     }
     #endregion
 

@@ -76,7 +76,7 @@ public class FirebaseManager : MonoBehaviour
 
         AchievementController.OnAchievementComplete += OnAchievementComplete;
 
-        Present.OnPresentOpen += OnPresentOpen;
+        WorldEvents.OnPresentOpen += OnPresentOpen;
     }
 
     private void OnDisable()
@@ -105,7 +105,7 @@ public class FirebaseManager : MonoBehaviour
 
         AchievementController.OnAchievementComplete -= OnAchievementComplete;
 
-        Present.OnPresentOpen -= OnPresentOpen;
+        WorldEvents.OnPresentOpen -= OnPresentOpen;
     }
 
     private void UpdateFirebaseProperties()

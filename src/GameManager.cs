@@ -668,6 +668,7 @@ public class GameManager : MonoBehaviour {
             yield return new WaitUntil(() => clientQueue.Count == 0);
             currentClients = 0;
             if (!finishLevel && !IsGameWin() && currentLevel.Time == 0) {
+                gameController.LoseReason = LoseReason.Combo;
                 gameInterfaceManager.EnablePowerUpPanel(false);
                 clientsCreated = 0;
                 clientsCount = 0;

@@ -76,7 +76,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         {
             // Every product is registered as consumable, so each purchase is granted again and the
             // store does not remember ownership.
-            builder.AddProduct(productName, ProductType.Consumable);
+            builder.AddProduct(productName, UnityEngine.Purchasing.ProductType.Consumable);
         }
 
         UnityPurchasing.Initialize(this, builder);
@@ -127,7 +127,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         {
             // ... look up the Product reference with the general product identifier and the Purchasing 
             // system's products collection.
-            Product product = m_StoreController.products.WithID(productId);
+            UnityEngine.Purchasing.Product product = m_StoreController.products.WithID(productId);
 
             // If the look up found a product for this device's store and that product is ready to be sold ... 
             if (product != null && product.availableToPurchase)
@@ -317,7 +317,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
     }
 
 
-    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+    public void OnPurchaseFailed(UnityEngine.Purchasing.Product product, PurchaseFailureReason failureReason)
     {
         // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
         // this reason with the user to guide their troubleshooting actions.

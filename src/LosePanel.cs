@@ -195,6 +195,9 @@ public class LosePanel : MonoBehaviour
                     loseIcon.sprite = garbageSprite;
                     loseText.text = Localization.GetString(PlayerData.gameLanguage, loseGarbage);
                     break;
+                case LoseReason.Combo:
+                    loseReason.SetActive(false);
+                    break;
                 default: break;
             }
         }

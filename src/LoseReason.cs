@@ -1,4 +1,4 @@
 /// <summary>
 /// Internal, unlike the other enums; None is the default value.
 /// </summary>
-enum LoseReason { None, Time, ClientCantGo, NoBurn, Garbage }
+enum LoseReason { None, Time, ClientCantGo, NoBurn, Garbage, Combo }

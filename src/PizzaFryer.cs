@@ -94,7 +94,7 @@ public class PizzaFryer : MonoBehaviour, IPointerDownHandler
             ChickenWing wing = w.GetComponent<ChickenWing>();
 
             // Sauces only the first active raw wing, so each click coats one wing.
-            if (w.gameObject.activeInHierarchy && wing.ChickenWingType == ChickenWing.WingType.Raw)
+            if (w.gameObject.activeInHierarchy && wing.ChickenWingType == ChickenWingType.Normal)
             {
                 audioManager.PlaySfxClip(bbqSauceSound);
                 wing.AddSauce();

@@ -280,11 +280,11 @@ public class PizzaGameManager : GameManager
 						{
 							// When the cost multiplier is on, only the shown price is doubled. For
 							// example, a price of 12 is shown as 24.
-							this.ShowPrice((float)(pizza.GetIngredients().Price * 2), clientPizza);
+							this.ShowPrice(pizza.GetIngredients().Price * 2, clientPizza);
 						}
 						else
 						{
-							this.ShowPrice((float)pizza.GetIngredients().Price, clientPizza);
+							this.ShowPrice(pizza.GetIngredients().Price, clientPizza);
 						}
 						clientPizza.BuyProduct();
 						this.ProductSell(pizza);
@@ -344,11 +344,11 @@ public class PizzaGameManager : GameManager
 				}
 				if (gameController.EnableMultiplieCost)
 				{
-					this.ShowPrice((float)(num * 2), clientPizza);
+					this.ShowPrice(num * 2, clientPizza);
 				}
 				else
 				{
-					this.ShowPrice((float)num, clientPizza);
+					this.ShowPrice(num, clientPizza);
 				}
 				clientPizza.BuyProduct();
 				chickenWing.SellChickenWing(clientPizza);
