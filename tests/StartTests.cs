@@ -1,28 +1,156 @@
+using System.IO;
+using System.Linq;
+using BayatGames.SaveGameFree;
 using Engine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
+/// <summary>The start: consent, title screen, save, sound and the loading screen (J1-J3, J5, J6).</summary>
 public class StartTests : GameTest
 {
-    [Fact]
-    public void ConsentAcceptedLoadsTheTitleScreen()
-    {
-        Host.RegisterScene("GDPR", () =>
-        {
-            LoadingPanel loading = Host.Add<LoadingPanel>("Loading");
-            Host.Add<GDPRScene>("GDPR", "gdprURL", "https://example.com/privacy", "loadingScreen", loading);
-        });
-        Host.RegisterScene("SplashScreen", () => Host.New("Title"));
-        Host.LoadScene("GDPR");
-        Host.Run(1f);
-        Assert.Equal("GDPR", SceneManager.GetActiveScene().name);
+    static string Active => SceneManager.GetActiveScene().name;
 
+    /// <summary>The engine loads the first scene; the consent is accepted when it shows.</summary>
+    static void ToTitle()
+    {
+        Scenes.Register();
+        Host.LoadScene(Scenes.Consent);
+        if (!Host.RunUntil(() => Active == Scenes.Title, 2f))
+        {
+            Host.Find<GDPRScene>().OnAcceptTerms();
+            Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
+        }
+        Host.Frame();
+    }
+
+    /// <summary>The game is closed; the next launch starts from a clean engine on the same saves.</summary>
+    void Relaunch()
+    {
+        Host.Reset(typeof(GameController).Assembly);
+        Application.persistentDataPath = saveFolder;
+    }
+
+    [Fact]
+    public void ConsentIsAskedOnceThenSkipped()
+    {
+        Scenes.Register();
+        Host.LoadScene(Scenes.Consent);
+        Host.Run(2f);
+        Assert.Equal(Scenes.Consent, Active);
         GDPRScene consent = Host.Find<GDPRScene>();
         consent.OnClickURL();
-        Assert.Equal("https://example.com/privacy", Application.openedURLs[0]);
+        Assert.Equal("https://example.com/privacy", Application.openedURLs.Single());
         consent.OnAcceptTerms();
         Assert.Contains("Click", Host.Get<Animator>(consent, "okButton").triggers);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "SplashScreen", 3f));
+        Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
+
+        Relaunch();
+        Scenes.Register();
+        Host.LoadScene(Scenes.Consent);
+        Assert.True(Host.RunUntil(() => Active == Scenes.Title, 2f));
+    }
+
+    [Fact]
+    public void PlayStartsTheFirstSessionLevelThenTheWorld()
+    {
+        ToTitle();
+        InitScene title = Host.Find<InitScene>();
+        Assert.Equal("v: " + Application.version, Host.Get<TMPro.TextMeshProUGUI>(title, "gameData").text);
+        Assert.True(Host.Get<GameObject>(title, "loginFacebook").activeSelf);
+        title.OnFacebookLogin();
+        Assert.True(Host.Get<GameObject>(title, "facebookReward").activeSelf);
+
+        title.OnInitGame();
+        title.OnInitGame();
+        Assert.True(Host.RunUntil(() => Active == Scenes.FirstSession, 3f));
+        Assert.Same(Host.Get<LevelSO>(title, "firstSessionLevel"), GameController.Instance.CurrentLevel);
+
+        Relaunch();
+        ToTitle();
+        Assert.False(PlayerData.firstSession);
+        Host.Find<InitScene>().OnInitGame();
+        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[PlayerData.currentWorld], 3f));
+    }
+
+    [Fact]
+    public void TheSaveIsWrittenEncodedAndReadBack()
+    {
+        ToTitle();
+        string player = Directory.GetFiles(saveFolder).Single(f => Path.GetFileName(f).StartsWith("Player"));
+        Assert.DoesNotContain("\"tr\"", File.ReadAllText(player));
+        Assert.NotNull(SaveGame.Load<SerializablePlayerData>("Player"));
+        Assert.Equal(5, PlayerData.GetCurrentHearts());
+
+        PlayerData.totalRollers = 42;
+        Host.Pause(true);
+        PlayerData.totalRollers = 7;
+        Relaunch();
+        ToTitle();
+        Assert.Equal(42, PlayerData.totalRollers);
+        Assert.False(PlayerData.firstSession);
+
+        PlayerData.totalRollers = 9;
+        Host.Quit();
+        Relaunch();
+        ToTitle();
+        Assert.Equal(9, PlayerData.totalRollers);
+    }
+
+    [Fact]
+    public void TheFirstRunTakesTheSystemLanguage()
+    {
+        Application.systemLanguage = SystemLanguage.German;
+        ToTitle();
+        Assert.Equal("German", PlayerData.gameLanguage);
+    }
+
+    [Fact]
+    public void SoundPlaysOverlapsAndPauses()
+    {
+        ToTitle();
+        AudioManager audio = AudioManager.Instance;
+        AudioSource music = Host.Get<AudioSource>(audio, "musicSource");
+        Assert.Same(Host.Get<AudioClip>(Host.Find<InitScene>(), "initSceneMusic"), music.clip);
+        Assert.True(music.isPlaying);
+
+        AudioManagerUnitTest unitTest = Host.Add<AudioManagerUnitTest>("AudioManagerUnitTest");
+        Host.Frame();
+        AudioClip clip = new AudioClip();
+        unitTest.PlaySfxSound(clip);
+        Assert.Equal(12, Host.Get<AudioSource>(audio, "uiSource").oneShots.Count(c => c == clip));
+
+        audio.PauseMusic();
+        audio.PauseSfx();
+        Assert.False(music.isPlaying);
+        Assert.True(Host.Get<AudioSource>(audio, "sfxSource").isPaused);
+        audio.ResumeMusic();
+        audio.ResumeSfx();
+        Assert.True(music.isPlaying);
+
+        Time.timeScale = 0f;
+        audio.DisableMusic(1f);
+        Host.Run(1.5f);
+        Assert.False(music.isPlaying);
+    }
+
+    [Fact]
+    public void TheLoadingScreenLoadsARegisteredScene()
+    {
+        bool built = false;
+        Host.RegisterScene("Start", () => { });
+        Host.RegisterScene("Next", () => built = true);
+        Host.LoadScene("Start");
+        LoadingPanel loading = Host.Add<LoadingPanel>("LoadingPanel");
+        Host.Frame();
+        Time.timeScale = 0f;
+        loading.LoadScene("Next");
+        Host.Run(0.4f);
+        Assert.False(built);
+        Host.Run(0.3f);
+        Assert.True(built);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Next", Active);
     }
 }

@@ -711,7 +711,7 @@ namespace Engine
         /// <summary>Serialized by a scene: public or [SerializeField], of a type the engine can keep. The engine's own types keep all their state.</summary>
         static bool Serialized(FieldInfo field)
         {
-            if (field.IsStatic || field.IsInitOnly || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0)
+            if (field.IsStatic || field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute)))
                 return false;
             if (IsEngine(field.DeclaringType))
                 return true;

@@ -55,37 +55,34 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
-        public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
+        internal bool playing;
+        internal bool paused;
+
+        public bool isPlaying => playing && !paused;
+
+        /// <summary>Paused, one-shots included, until UnPause.</summary>
+        public bool isPaused => paused;
 
         /// <summary>Every clip started with PlayOneShot, in order.</summary>
         public List<AudioClip> oneShots { get; private set; } = new List<AudioClip>();
 
         public void Play()
         {
-            isPlaying = clip != null;
-            isPaused = false;
+            playing = clip != null;
+            paused = false;
         }
 
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
 
         public void Stop()
         {
-            isPlaying = false;
-            isPaused = false;
+            playing = false;
+            paused = false;
         }
 
-        public void Pause()
-        {
-            isPaused = isPlaying;
-            isPlaying = false;
-        }
+        public void Pause() => paused = true;
 
-        public void UnPause()
-        {
-            isPlaying = isPaused;
-            isPaused = false;
-        }
+        public void UnPause() => paused = false;
     }
 
     public class ParticleSystem : Component
