@@ -154,9 +154,9 @@ public class GameController : MonoBehaviour
             {
                 System.TimeSpan heartTime = (PlayerData.heartTime - System.DateTime.UtcNow);
 
-                // TotalMinutes is a fractional double and the "00" format rounds it. The minus one
-                // offsets rounding up, e.g. 4:30 left gives 4.5 - 1 = 3.5, shown as "04:30".
-                timeString = (heartTime.TotalMinutes - 1).ToString("00") + ":" + heartTime.Seconds.ToString("00");
+                // TotalMinutes is a fractional double and the "00" format rounds it, so it is cut
+                // to whole minutes first, e.g. 4:10 left shows "04:10".
+                timeString = ((int)heartTime.TotalMinutes).ToString("00") + ":" + heartTime.Seconds.ToString("00");
 
                 if (heartTime.TotalSeconds <= 0)
                 {
@@ -172,7 +172,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            timeString = (freezeHeartTime.TotalMinutes - 1).ToString("00") + ":" + freezeHeartTime.Seconds.ToString("00");
+            timeString = ((int)freezeHeartTime.TotalMinutes).ToString("00") + ":" + freezeHeartTime.Seconds.ToString("00");
         }
     }
 

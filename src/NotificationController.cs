@@ -66,7 +66,7 @@ public class NotificationController : MonoBehaviour {
     {
         // shotReward is a DateTime saved with ToBinary; reminders whose time has already passed
         // are dropped in AddNotification.
-        AddNotification(DateTime.FromBinary(PlayerData.shotReward), Localization.GetString(PlayerData.gameLanguage, "Notification_CollectCoctails"));
+        AddNotification(DateTime.FromBinary(PlayerData.shotReward).ToUniversalTime(), Localization.GetString(PlayerData.gameLanguage, "Notification_CollectCoctails"));
     }
 
     private void HeartNotification()

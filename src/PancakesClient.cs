@@ -56,15 +56,13 @@ public class PancakesClient : Client
 
             for (int i = 0; i < currentPancake; i++)
             {
-                // Inside this branch the inner loop adds one pancake per scripted entry, so each
-                // pass of the outer loop appends the whole scripted list again.
+                // Inside this branch each pass adds the recipe of scripted entry i.
                 if (!firstClient && _currentLevel.FirstClientPancakeIngredients.Count != 0)
                 {
                     List<PancakeElements> pancakeIngredients = null;
-                    foreach (PancakeElements element in _currentLevel.FirstClientPancakeIngredients)
+                    PancakeElements element = _currentLevel.FirstClientPancakeIngredients[i];
                     {
-                        // Each scripted entry picks a preset recipe; an entry not handled here
-                        // adds the previous recipe again, or null if it is the first.
+                        // Each scripted entry picks a preset recipe, as the level menu builds it.
                         switch (element)
                         {
                             case PancakeElements.Pancake:
@@ -85,6 +83,22 @@ public class PancakesClient : Client
                                 {
                                     PancakeElements.Pancake,
                                     PancakeElements.Cream
+                                };
+                                break;
+                            case PancakeElements.Banana:
+                                pancakeIngredients = new List<PancakeElements>
+                                {
+                                    PancakeElements.Pancake,
+                                    PancakeElements.Chocolate,
+                                    PancakeElements.Banana
+                                };
+                                break;
+                            case PancakeElements.Strawberries:
+                                pancakeIngredients = new List<PancakeElements>
+                                {
+                                    PancakeElements.Pancake,
+                                    PancakeElements.Cream,
+                                    PancakeElements.Strawberries
                                 };
                                 break;
                         }

@@ -78,8 +78,7 @@ public class PlayFabLoginHandler : MonoBehaviour {
 
     private void OnGetPlayerData(GetUserDataResult result)
     {
-        // If there is no "Player" key, OnPlayFabLogin never fires; "World" is assumed to exist
-        // whenever "Player" does.
+        // "World" is assumed to exist whenever "Player" does.
         if (result.Data.ContainsKey("Player"))
         {
             SerializablePlayerData serializablePlayer = JsonUtility.FromJson<SerializablePlayerData>(result.Data["Player"].Value);
@@ -97,9 +96,8 @@ public class PlayFabLoginHandler : MonoBehaviour {
                 serializablePlayer.Deserialize();
                 serializableWorld.Deserialize();
             }
-            OnPlayFabLogin(playFabId);
         }
-
+        OnPlayFabLogin(playFabId);
     }
 
     private void OnLoginError(PlayFabError error)

@@ -161,10 +161,10 @@ public class ShopManager : MonoBehaviour
         int level = this.ItemLevel(shopItem);
         this.PlaySound(this.itemClickSound);
 
-        // The item is open when the last unlocked level is at least ItemBlock. For example, with a
-        // block of 5, unlock level 5 shows the upgrade panel and 4 shows the unlock panel. With
-        // the default block of 0, every item counts as open.
-        if (PlayerData.GetLastLevelUnlock() > this.ItemBlock(shopItem) - 1)
+        // The item is open when the last unlocked level is at least ItemBlock - 1, as ShopItem's
+        // padlock has it. For example, with a block of 5, unlock level 4 shows the upgrade panel
+        // and 3 shows the unlock panel. With the default block of 0, every item counts as open.
+        if (PlayerData.GetLastLevelUnlock() >= this.ItemBlock(shopItem) - 1)
         {
             this.upgradePanel.gameObject.SetActive(true);
             // The next-level values use level + 1 so the panel can show the current value and the

@@ -497,9 +497,8 @@ public class WorldManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// First finds the restaurant containing level (note &lt;=, so a level equal to a boundary
-    /// count maps to the earlier restaurant), then returns its difficulty-5 button, or else the
-    /// next level to unlock, or the last level.
+    /// First finds the restaurant containing level, then returns its difficulty-5 button, or else
+    /// the next level to unlock, or the last level.
     /// </summary>
     public RectTransform GetFarmeableLevel(int level)
     {
@@ -510,7 +509,7 @@ public class WorldManager : MonoBehaviour
         foreach (RestaurantManager restaurantManager in restaurantManagers)
         {
             levelCount += restaurantManager.Levels.Length;
-            if (level <= levelCount)
+            if (level < levelCount)
             {
                 restaurant = restaurantManager.RestaurantScene;
                 break;
