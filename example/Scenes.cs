@@ -13,15 +13,15 @@ public static class Scenes
     public const string Consent = "GDPR";
     public const string Title = "SplashScreen";
     public const string FirstSession = "Game_Pancake";
-    public static readonly List<string> Worlds = new List<string> { "World_USA" };
+    public static readonly List<string> Worlds = new List<string> { "World_USA", "World_Spain" };
 
     public static void Register()
     {
         Host.RegisterScene(Consent, BuildConsent);
         Host.RegisterScene(Title, BuildTitle);
         Host.RegisterScene(FirstSession, BuildPancakeLevel);
-        foreach (string world in Worlds)
-            Host.RegisterScene(world, BuildWorldUSA);
+        Host.RegisterScene(Worlds[0], BuildWorldUSA);
+        Host.RegisterScene(Worlds[1], BuildWorldSpain);
         Host.RegisterScene(GameConstants.SELECTWORLD_SCENE, BuildWorldSelect);
     }
 
@@ -52,9 +52,11 @@ public static class Scenes
         Host.Add<PlayFabLoginHandler>("PlayFabLoginHandler", "titleId", "5C1E7");
         Host.Add<NotificationController>("NotificationController");
         Host.Add<FirebaseManager>("FirebaseManager");
-        Host.Add<DailyQuestManager>("DailyQuestManager", "dailyQuest", Quests());
+        Host.Add<DailyQuestManager>("DailyQuestManager", "dailyQuest", Quests(), "dailyQuestProduct", QuestProducts());
         Host.Add<IAPManager>("IAPManager", "productsName", Products);
         Host.Add<AdmobMananger>("AdmobMananger");
+        Host.Add<FacebookEvents>("FacebookEvents");
+        Host.Add<TenjinManager>("TenjinManager");
     }
 
     /// <summary>
@@ -103,10 +105,10 @@ public static class Scenes
     /// <summary>
     /// The part of a level scene that every restaurant shares, for the restaurant's GameManager and
     /// client prefabs: the street the clients walk along (two ends, four places, with their tips and
-    /// cocktails), the interface (top banner with the goals and the combo bar; the win, lose, pause
-    /// and last-chance panels; the in-level shops; the loading screen), the power-ups (freeze and
-    /// cocktail in the level, instant cook, no burn and double coins in the pause panel), the bin,
-    /// and the level tutorial, whose restriction hints the player taps away.
+    /// cocktails), the interface (top banner with the goals and the combo bar; the win panel with its
+    /// video reward, the lose, pause and last-chance panels; the in-level shops; the loading screen),
+    /// the power-ups (freeze and cocktail in the level, instant cook, no burn and double coins in the
+    /// pause panel), the bin, and the level tutorial, whose restriction hints the player taps away.
     /// </summary>
     public static void LevelCommon(GameManager gameManager, Client[] clientPrefabs)
     {
@@ -143,10 +145,10 @@ public static class Scenes
         GameObject incomingText = Host.Prefab("IncomingText");
         incomingText.AddComponent<TMPro.TextMeshProUGUI>();
         Host.Add<GameInterfaceManager>("GameInterfaceManager", "topBanner", Host.Add<TopBanner>(banner, "comboHolder", combo),
-            "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"), "winPanel", Off<WinPanel>("WinPanel"),
+            "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"), "winPanel", Off<WinPanel>("WinPanel", "videoRewardPanel", Off<VideoRewardPanel>("VideoRewardPanel")),
             "losePanel", Off<LosePanel>("LosePanel", "loseTime", "Game_Lose_Time", "loseClientCantGo", "Game_Lose_ClientCantGo", "loseNoBurn", "Game_Lose_NoBurn", "loseGarbage", "Game_Lose_Garbage"),
             "pausePanel", pause, "powerUpPanel", Off<FinishGamePowerUpsPanel>("FinishGamePowerUpsPanel", "moreTimeLocalization", "Global_MoreTime", "moreClientsLocalization", "Global_MoreClients"),
-            "inGameShop", Off<InGameShop>("InGameShop"), "quickRollersShop", Off<QuickRollersShop>("QuickRollersShop"), "tutorial", tutorial, "incomingText", incomingText);
+            "inGameShop", Off<InGameShop>("InGameShop"), "quickRollersShop", Off<QuickRollersShop>("QuickRollersShop", "quickRollersOffer", Host.Add<QuickRollersOffer>(Host.Prefab("QuickRollersOffer"))), "tutorial", tutorial, "incomingText", incomingText);
     }
 
     /// <summary>
@@ -172,7 +174,7 @@ public static class Scenes
     }
 
     /// <summary>A countdown that the scene holds switched off until its station starts it.</summary>
-    static T Countdown<T>(GameObject parent) where T : Component
+    public static T Countdown<T>(GameObject parent) where T : Component
     {
         GameObject timer = Host.New(typeof(T).Name, parent);
         timer.SetActive(false);
@@ -180,7 +182,7 @@ public static class Scenes
     }
 
     /// <summary>An object with an animator: a prefab, or a child when a parent is given.</summary>
-    static GameObject Animated(string name, GameObject parent = null)
+    public static GameObject Animated(string name, GameObject parent = null)
     {
         GameObject animated = parent == null ? Host.Prefab(name) : Host.New(name, parent);
         animated.AddComponent<Animator>();
@@ -218,6 +220,33 @@ public static class Scenes
             Restaurant<PizzaLevelSO>(map, "Pizza", 31, 39, ref group, ScriptableObject.CreateInstance<PizzaMenuSO>(), ScriptableObject.CreateInstance<PizzaUpgradesSO>()),
             Restaurant<SteakhouseLevelSO>(map, "Steakhouse", 70, 50, ref group, ScriptableObject.CreateInstance<SteakhouseMenuSO>(), ScriptableObject.CreateInstance<SteakhouseUpgradeSO>()),
         };
+        MapCharacters(map);
+        // The third level's panel points at the kitchen; the present is shown once level 16 is reached.
+        Host.Fill(restaurants[0].Levels[2], "tutorialSelectLevel", new[] { Step(StepType.Shop, "Tutorial_World_Shop") });
+        Host.Fill(restaurants[1].Levels[5], "tutorialWorld", new[] { Step(StepType.WorldMovement_Present, "Tutorial_World_Present"),
+            Step(StepType.Present, "Tutorial_World_OpenPresent"), Step(StepType.Firebase_Step_Present, "Tutorial_World_Cocktails") });
+        BuildWorld(map, restaurants);
+    }
+
+    /// <summary>
+    /// The map of the second world (Spain), laid out as the first: the beach bar (espetos), the
+    /// paella and the cocido restaurants, forty levels each, in the order the game opens them.
+    /// </summary>
+    static void BuildWorldSpain()
+    {
+        GameObject map = Host.New("Map");
+        int group = 0;
+        BuildWorld(map, new[]
+        {
+            Restaurant<EspetosLevelSO>(map, "Espetos", 0, 40, ref group, ScriptableObject.CreateInstance<EspetosMenuSO>(), ScriptableObject.CreateInstance<EspetosUpgradeSO>()),
+            Restaurant<PaellaLevelSO>(map, "Paella", 40, 40, ref group, ScriptableObject.CreateInstance<PaellaMenuSO>(), ScriptableObject.CreateInstance<PaellaUpgradeSO>()),
+            Restaurant<CocidoLevelSO>(map, "Cocido", 80, 40, ref group, ScriptableObject.CreateInstance<CocidoMenuSO>(), ScriptableObject.CreateInstance<CocidoUpgradeSO>()),
+        });
+    }
+
+    /// <summary>A world map's scene around its restaurants: the star signal, the world manager and the map's interface.</summary>
+    static void BuildWorld(GameObject map, RestaurantManager[] restaurants)
+    {
         GameObject starSignal = Host.New("StarSignal", map);
         GameObject starPanel = Off<StarPanel>("StarPanel").gameObject;
         starSignal.AddComponent<Button>().onClick.AddListener(() => starPanel.SetActive(true));
@@ -226,23 +255,84 @@ public static class Scenes
         GameObject stateBar = Host.New("StateBar");
         VideoRewardPanel video = Off<VideoRewardPanel>("VideoRewardPanel");
         GameObject quickRollers = Off<QuickRollersShop>("QuickRollersShop", "quickRollersOffer", Host.Add<QuickRollersOffer>(Host.Prefab("QuickRollersOffer"))).gameObject;
-        Host.Add<WorldInterfaceManager>("WorldInterfaceManager",
+        ItemShopPurchase purchase = Host.Add<ItemShopPurchase>(Host.Prefab("ItemShopPurchase"));
+        GameObject rateMe = Off("RateMe");
+        Panel rateMePanel = Host.Add<Panel>(Host.New("RateMePanel", rateMe));
+        Host.Add<RateMe>(rateMe, "rateMePanel", rateMePanel, "animator", rateMePanel, "androidStore", "com.example.cooking", "likeString", "RateMe_Like", "rateString", "RateMe_Rate");
+        WorldInterfaceManager ui = Host.Add<WorldInterfaceManager>("WorldInterfaceManager",
             "stateBar", Host.Add<StateBar>(stateBar, "hearts", Children(stateBar, "Heart", GameConstants.MAXHEARTS)),
             "scrollView", Host.Add<ScrollRect>("ScrollView"), "backgroundContent", Content(map), "starSignal", starSignal,
-            "tutorial", Off<TutorialWorld>("TutorialWorld"),
+            "tutorial", WorldTutorial(map, restaurants), "presentWorld", map.transform.GetComponentInChildren<Present>(),
             "worldCoinsPrefab", Flying<WorldCoin>(), "worldRollerPrefab", Flying<WorldRoller>(),
             "worldPowerUpPrefab", Flying<WorldPowerUps>(), "worldStarPrefab", Flying<WorldStar>(),
             "selectLevelPanel", Off<SelectLevelPanel>("SelectLevelPanel", "progressRoller", Children(Host.New("Rollers"), "Roller", 3)),
             "buyHeartPanel", Off<BuyHeartPanel>("BuyHeartPanel", "heartCost", 10, "quickRollersShop", quickRollers, "videoRewardPanel", video),
             "restaurantPanel", Off<LockRestaurantPanel>("LockRestaurantPanel"), "unrestaurantPanel", Off<UnlockRestaurantPanel>("UnlockRestaurantPanel"),
             "blockLevelPanel", Off<BlockLevelPanel>("BlockLevelPanel"), "videoRewardPanel", video,
-            "hardCurrencyShopPanel", Off<HardCurrencyShop>("HardCurrencyShop"), "presentPanel", Off<PresentPanel>("PresentPanel"),
+            "hardCurrencyShopPanel", CurrencyShop(quickRollers, purchase), "presentPanel", GiftPanel(quickRollers),
             "cocktailsBanner", Host.Add<CocktailsBanner>("CocktailsBanner"),
-            "dailyRewardPanel", Off("DailyRewardPanel"), "dailyQuestPanel", Off("DailyQuestPanel"), "achievementPanel", Off("AchievementPanel"),
-            "settingsPanel", Off("SettingsPanel"), "starterPackPanel", Off("StarterPackPanel"), "winnerOfferPanel", Off("WinnerOfferPanel"),
-            "rateMe", Off("RateMe"), "rateMePanel", Off("RateMePanel"), "newWorldPanel", Off("NewWorldPanel"), "noInternetPanel", Off("NoInternetPanel"),
+            "dailyRewardPanel", DailyRewardBox(), "dailyQuestPanel", QuestList(), "achievementPanel", AchievementList(), "achievementsComplete", AchievementPopUp(),
+            "settingsPanel", Off<SettingsPanel>("SettingsPanel", "audioMixer", Host.Get<UnityEngine.Audio.AudioMixer>(AudioManager.Instance, "audioMixer")), "starterPackPanel", Off<StarterPack>("StarterPackPanel", "productName", GameConstants.STARTER_PACK_ID, "itemShopPurchase", purchase),
+            "winnerOfferPanel", Off<WinnerOfferPanel>("WinnerOfferPanel", "productName", Products[7], "itemShopPurchase", purchase),
+            "starterPackButton", Banner<StarterPackBanner>("StarterPackButton"), "winnerOfferButton", Banner<WinnerOfferBanner>("WinnerOfferButton"),
+            "rateMe", rateMe, "rateMePanel", rateMePanel, "newWorldPanel", Off("NewWorldPanel"), "noInternetPanel", Off("NoInternetPanel"),
             "infoPanel", Off("InfoPanel"), "facebookLoadingPanel", Off("FacebookLoadingPanel"),
             "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"));
+        Host.Add<EventsManager>("EventsManager", "gameEvents", new[] { ChristmasEvent() }, "selectLevelPanel", Host.Get<GameObject>(ui, "selectLevelPanel"),
+            "presentPanel", EventPresentPanel(), "loadingPanel", Host.Get<LoadingPanel>(ui, "loadingPanel"));
+        Host.Add<GameDebug>("GameDebug", "debugPanel", Off("DebugPanel"));
+    }
+
+    /// <summary>
+    /// The Christmas event on the map: its button showing the time left, and its panel with a path
+    /// of 15 event levels (one look per difficulty: locked, current, won) and a gift after every
+    /// fifth, each gift giving rollers.
+    /// </summary>
+    static EventsManager.GameEvent ChristmasEvent()
+    {
+        GameObject button = Host.New("EventButton"), panel = Off<EventPanel>("EventPanel").gameObject;
+        button.AddComponent<Button>();
+        EventLevel[] levels = Children(panel, "EventLevel", 15).Select(level => { level.AddComponent<Button>(); return Host.Add<EventLevel>(level, "levels", Children(level, "Difficulty", 3)); }).ToArray();
+        foreach (GameObject gift in Children(panel, "Gift", 3))
+            Host.Add<EventPresent>(gift);
+        return Host.Fill(new EventsManager.GameEvent(), "restaurantScene", "Game_Christmas", "eventPanel", panel, "eventButton", button,
+            "eventButtonText", Host.New("TimeLeft", button).AddComponent<TMPro.TextMeshProUGUI>(), "levelsButtons", levels,
+            "eventUpgrades", ScriptableObject.CreateInstance<ChristmasUpgradesSO>(), "eventMenus", ScriptableObject.CreateInstance<ChristmasMenuSO>(),
+            "levels", levels.Select(level => Host.Fill(ScriptableObject.CreateInstance<ChristmasLevelSO>(), "eventLevel", true, "levelStartTime", 1f, "time", 90f, "coins", 150)).ToArray(),
+            "eventPresents", Enumerable.Range(1, 3).Select(gift => new EventsManager.GameEvent.EventPresent { eventPresentRewards = new List<EventsManager.EventPresentReward> {
+                new EventsManager.EventPresentReward { rewardType = RewardType.Rollers, rewardQuantity = 5 * gift } } }).ToList());
+    }
+
+    /// <summary>The panel that opens an event gift: the gift's animation ends by calling AnimaionEvents.FinishAnimation.</summary>
+    static GameObject EventPresentPanel()
+    {
+        GameObject panel = Off("EventPresentPanel"), gift = Host.New("Gift", panel);
+        gift.AddComponent<Animator>();
+        Host.Add<AnimaionEvents>(gift);
+        return Host.Add<EventPresentPanel>(panel, "presentAnimator", gift).gameObject;
+    }
+
+    /// <summary>
+    /// The hard-currency shop: a boost tab with an item per booster (short of rollers, an item opens
+    /// the quick rollers shop) and a rollers tab with a product per rollers pack; both send icons flying.
+    /// </summary>
+    static HardCurrencyShop CurrencyShop(GameObject quickRollers, ItemShopPurchase purchase)
+    {
+        GameObject shop = Off("HardCurrencyShop"), boosts = Host.New("BoostPanel", shop), rolls = Host.New("RollsPanel", shop);
+        foreach (HardCurrencyItemType type in Boosters)
+            Host.Add<HardCurrencyItem>(Animated(type.ToString(), boosts), "quickRollersShop", quickRollers, "hardCurrencyItemType", type, "itemShopPurchase", purchase);
+        foreach (string product in Products.Take(6))
+            Host.Add<HardCurrencyProduct>(Animated(product, rolls), "productName", product, "itemShopPurchase", purchase);
+        return Host.Add<HardCurrencyShop>(shop, "boostPanel", boosts, "rollsPanel", rolls);
+    }
+
+    /// <summary>A map button with its offer's countdown banner.</summary>
+    static Button Banner<T>(string name) where T : Component
+    {
+        GameObject button = Host.New(name);
+        button.AddComponent<Button>();
+        Host.Add<T>(button);
+        return button.GetComponent<Button>();
     }
 
     /// <summary>
@@ -311,16 +401,164 @@ public static class Scenes
     static readonly string[] Products = { "tasty.chef.rollers50", "tasty.chef.rollers300", "tasty.chef.rollers650", "tasty.chef.rollers1700",
         "tasty.chef.rollers3500", "tasty.chef.rollers7200", GameConstants.STARTER_PACK_ID, "tasty.chef.winneroffer" };
 
-    /// <summary>The rollers shop: the six rollers packs with their quantities.</summary>
+    /// <summary>The rollers shop: the six rollers packs with their quantities, and the boosters sold for rollers (three for 20, 30 or 40).</summary>
     static HardCurrencyShopSO Store() => Host.Fill(ScriptableObject.CreateInstance<HardCurrencyShopSO>(), "storeProducts",
-        new[] { 50, 300, 650, 1700, 3500, 7200 }.Select((rollers, i) => Host.Fill((object)new HardCurrencyShopSO.StoreProduct(), "productId", Products[i], "productQuantity", rollers)).ToArray());
+        new[] { 50, 300, 650, 1700, 3500, 7200 }.Select((rollers, i) => Host.Fill((object)new HardCurrencyShopSO.StoreProduct(), "productId", Products[i], "productQuantity", rollers)).ToArray(),
+        "hardCurrencyItems", Boosters.Select((type, i) => Host.Fill((object)new HardCurrencyShopSO.HardCurrencyItem(), "hardCurrencyItemType", type, "rewardQuantity", 3, "rewardCost", 20 + 10 * (i / 2))).ToArray());
 
-    /// <summary>The achievements the controller counts (39, indexed by the code), their goals not set.</summary>
-    static AchievementSO[] Achievements() => Enumerable.Range(1, 39).Select(i => Host.Fill(ScriptableObject.CreateInstance<AchievementSO>(), "achievementString", "Achievement_" + i)).ToArray();
+    /// <summary>The boosters the shops sell, in the order of the shop's boost tab.</summary>
+    public static readonly HardCurrencyItemType[] Boosters = { HardCurrencyItemType.MoreTime, HardCurrencyItemType.MoreClients, HardCurrencyItemType.FreezeClients,
+        HardCurrencyItemType.MultiplieCoins, HardCurrencyItemType.InstantCook, HardCurrencyItemType.NoBurn };
+
+    /// <summary>The achievements the controller counts (39, indexed by the code), each with the goals of its three medals.</summary>
+    static AchievementSO[] Achievements() => Enumerable.Range(1, 39).Select(i => Host.Fill(ScriptableObject.CreateInstance<AchievementSO>(), "achievementString", "Achievement_" + i, "totalToComplete", Goals(i - 1))).ToArray();
+
+    /// <summary>An achievement's goals: wins, streaks, coins and presents have their own; power-ups, upgrades and cocktails are few; the rest (sales, combos, clients) many.</summary>
+    static int[] Goals(int achievement)
+    {
+        switch (achievement)
+        {
+            case 6: case 27: case 28: return new[] { 10, 60, 120 };
+            case 11: return new[] { 3, 7, 14 };
+            case 13: case 14: case 15: case 19: return new[] { 3, 10, 25 };
+            case 16: return new[] { 1000, 10000, 100000 };
+            default: return achievement < 6 || achievement == 17 || achievement == 18 || achievement == 20 ? new[] { 1, 10, 50 } : new[] { 10, 100, 1000 };
+        }
+    }
 
     /// <summary>The daily quests drawn from (three a day, of different kinds).</summary>
-    static DailyQuestManager.DailyQuest[] Quests() => new[] { DailyQuestType.ServeClients, DailyQuestType.PickUpTips, DailyQuestType.WinConcatenatedGames, DailyQuestType.Combo }
+    static DailyQuestManager.DailyQuest[] Quests() => new[] { DailyQuestType.ServeClients, DailyQuestType.PickUpTips, DailyQuestType.ServePlates, DailyQuestType.WinConcatenatedGames, DailyQuestType.Combo }
         .Select(type => Host.Fill(new DailyQuestManager.DailyQuest(), "dailyQuestType", type, "totalQuantity", new Vector2(5f, 8f))).ToArray();
+
+    /// <summary>The model a quest of serving a product shows, one per product.</summary>
+    static object[] QuestProducts()
+    {
+        System.Type product = typeof(DailyQuestManager).GetNestedType("DialyQuestProduct", System.Reflection.BindingFlags.NonPublic);
+        return System.Enum.GetValues(typeof(ProductType)).Cast<object>().Select(type => Host.Fill(System.Activator.CreateInstance(product), "productType", type, "productPrefab", Host.Prefab(type + "Model"))).ToArray();
+    }
+
+    /// <summary>A tutorial step: what it waits for, its bubble text and, in a level, the clients it lets in.</summary>
+    public static TutorialStepSO Step(StepType type, string text, int clients = 0) => Host.Fill(ScriptableObject.CreateInstance<TutorialStepSO>(), "stepType", type, "stepText", text, "stepClients", clients);
+
+    /// <summary>
+    /// The first world's map characters, each by the level that wakes it: the no-burn character (21),
+    /// the snowman (27), the salaryman (39) and the hot dog man (66), whose animations end by calling
+    /// WorldEvents.IncreaseAnimationFinish (the hot dog man's dance); the helicopter at the end of the
+    /// map; and the present by level 16, whose opening ends by calling WorldEvents.PresentOpen.
+    /// </summary>
+    static void MapCharacters(GameObject map)
+    {
+        GameObject Spot(string name, int level)
+        {
+            GameObject spot = Animated(name, map);
+            spot.GetComponent<RectTransform>().anchoredPosition = new Vector2(200f * level + 100f, 300f);
+            spot.AddComponent<WorldEvents>();
+            return spot;
+        }
+        Host.Add<NoBurnCharacter>(Spot("NoBurnCharacter", 20));
+        GameObject snowman = Spot("Snowman", 26), salaryman = Spot("Salaryman", 38), hotdogman = Spot("Hotdogman", 65), dance = Animated("Dance", hotdogman);
+        Host.Add<Snowman>(snowman, "snowmanAnimator", snowman);
+        Host.Add<Salaryman>(salaryman, "salarymanAnimator", salaryman);
+        dance.AddComponent<WorldEvents>();
+        Host.Add<Hotdogman>(hotdogman, "dance", dance);
+        Host.Add<PlayAnimation>(Spot("Helicopter", 119));
+        GameObject present = Spot("Present", 15);
+        present.AddComponent<Button>();
+        Host.Add<Present>(present, "cooktailPrefab", Flying<WorldCooktail>());
+    }
+
+    /// <summary>
+    /// The map tutorial, scrolling to the map's spots, with the world's own sequences: after the first
+    /// lost level, at the end of the world (to the helicopter) and when stars open a restaurant.
+    /// </summary>
+    static TutorialWorld WorldTutorial(GameObject map, RestaurantManager[] restaurants)
+    {
+        GameObject tutorial = Off("TutorialWorld");
+        tutorial.AddComponent<Animator>();
+        TutorialStepSO[] Unlock(StepType move, StepType unlock) => new[] { Step(move, "Tutorial_World_NewRestaurant"), Step(unlock, "Tutorial_World_UnlockRestaurant") };
+        return Host.Add<TutorialWorld>(tutorial, "present", map.transform.GetComponentInChildren<Present>(), "noBurn", map.transform.GetComponentInChildren<NoBurnCharacter>(),
+            "freeze", map.transform.GetComponentInChildren<Snowman>(), "multiplieCoins", map.transform.GetComponentInChildren<Salaryman>(),
+            "instantCook", map.transform.GetComponentInChildren<Hotdogman>(), "helicopter", map.transform.GetComponentInChildren<PlayAnimation>(),
+            "burgerRestaurant", restaurants[1].ShopButton, "pizzaRestaurant", restaurants[2].ShopButton, "steakhouseRestaurant", restaurants.Last().ShopButton,
+            "firstLostTutorial", Step(StepType.None, "Tutorial_World_FirstLost"),
+            "finishWorldTutorial", new[] { Step(StepType.WorldMovement_Helicopter, "Tutorial_World_Finish"), Step(StepType.ClickHelicopter, "Tutorial_World_Helicopter") },
+            "unlockBurgerRestaurant", Unlock(StepType.WorldMovement_BurgerRestaurant, StepType.UnlockBurgerRestaurant),
+            "unlockPizzaRestaurant", Unlock(StepType.WorldMovement_PizzaRestaurant, StepType.UnlockPizzaRestaurant),
+            "unlockSteakHouseRestaurant", Unlock(StepType.WorldMovement_SteakhouseRestaurant, StepType.UnlockSteakhouseRestaurant));
+    }
+
+    /// <summary>
+    /// The daily reward: the row of seven days (past ones checked), the box of the day's eggs, and the
+    /// eggs, which break and despawn at their animations' events.
+    /// </summary>
+    static GameObject DailyRewardBox()
+    {
+        GameObject panel = Off("DailyRewardPanel"), eggs = Host.New("Eggs", panel);
+        GameObject[] days = Children(panel, "Day", 7);
+        System.Func<int, Sprite[]> sprites = count => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
+        return Host.Add<DailyReward>(panel, "rewardPanel", eggs, "dailyRewardHolder", days.Select(day => day.AddComponent<Image>()).ToArray(),
+            "dailyTextHolder", days.Select(day => Host.New("Text", day).AddComponent<TMPro.TextMeshProUGUI>()).ToArray(),
+            "dailyCheckHolder", days.Select(day => { GameObject check = Host.New("Check", day); check.SetActive(false); return check; }).ToArray(),
+            "eggSprites", sprites(3), "eggDailySprite", sprites(3), "rewards", DailyRewards(),
+            "eggReward", Children(eggs, "Egg", 3).Select(egg => { egg.AddComponent<Animator>(); return Host.Add<EggReward>(egg); }).ToArray()).gameObject;
+    }
+
+    /// <summary>
+    /// The seven days' eggs, one to three a day, each drawing one of its rewards with equal chances;
+    /// no two eggs of a day share a reward.
+    /// </summary>
+    static object[] DailyRewards()
+    {
+        RewardType R = RewardType.Rollers, T = RewardType.MoreTime, C = RewardType.MoreClients, F = RewardType.FreezeClients,
+            N = RewardType.NoBurn, I = RewardType.InstantCook, M = RewardType.MultiplieCoins;
+        RewardType[][][] days =
+        {
+            new[] { new[] { R } }, new[] { new[] { T, C } }, new[] { new[] { R }, new[] { T, C } }, new[] { new[] { R }, new[] { F, N } },
+            new[] { new[] { T, C }, new[] { I, M } }, new[] { new[] { R }, new[] { T, C }, new[] { F, N } }, new[] { new[] { R }, new[] { T, C }, new[] { F, N, I, M } },
+        };
+        System.Type reward = typeof(DailyReward).GetNestedType("Reward", System.Reflection.BindingFlags.NonPublic), egg = reward.GetNestedType("Egg"), chance = egg.GetNestedType("EggReward");
+        return days.Select(day => Host.Fill(System.Activator.CreateInstance(reward), "eggs", day.Select(rewards => Host.Fill(System.Activator.CreateInstance(egg), "eggRewards",
+            rewards.Select(type => Host.Fill(System.Activator.CreateInstance(chance), "rewardTypes", type, "rewardProbability", 100 / rewards.Length)).ToArray())).ToArray())).ToArray();
+    }
+
+    /// <summary>The daily quests panel: a row per quest of the day.</summary>
+    static GameObject QuestList()
+    {
+        GameObject panel = Off("DailyQuestPanel");
+        DailyQuestElement[] quests = Children(panel, "DailyQuest", 3).Select(quest => { quest.AddComponent<Image>(); return Host.Add<DailyQuestElement>(quest); }).ToArray();
+        return Host.Add<DailyQuestPanel>(panel, "dailyQuestElements", quests).gameObject;
+    }
+
+    /// <summary>The achievements panel, which lays out a row per achievement (its three medals, progress and redeem button).</summary>
+    static GameObject AchievementList()
+    {
+        GameObject row = Host.Prefab("AchievementElement");
+        row.AddComponent<AudioSource>();
+        Host.Add<AchievementElement>(row, "medalSprite", new[] { new Sprite(), new Sprite(), new Sprite() });
+        return Off<AchievementPanel>("AchievementPanel", "achievementPrefab", row).gameObject;
+    }
+
+    /// <summary>The pop-up of a ready achievement: its medal and, second, its title.</summary>
+    static GameObject AchievementPopUp()
+    {
+        GameObject popUp = Animated("AchievementComplete");
+        Host.New("Medal", popUp).AddComponent<Image>();
+        Host.New("Title", popUp).AddComponent<Text>();
+        return popUp;
+    }
+
+    /// <summary>
+    /// The present panel: the time left and its price in rollers to open the present now, and a bar of
+    /// six upgrades adding cocktails to each present (the bar's animation ends by calling
+    /// PresentPanelBarAnimation.OnBarAnimationFinish); short of rollers it opens the quick rollers shop.
+    /// </summary>
+    static PresentPanel GiftPanel(GameObject quickRollers)
+    {
+        GameObject panel = Off("PresentPanel"), sub = Animated("SubPanel", panel), bar = Animated("IncreaseBar", sub);
+        Host.Add<PresentPanelBarAnimation>(bar);
+        return Host.Add<PresentPanel>(panel, "quickRollersShop", quickRollers, "subPanel", sub, "increaseBar", bar,
+            "increasePrice", new[] { 10, 20, 30, 40, 50, 60 }, "spawnCocktails", new[] { 5, 7, 9, 11, 13, 15, 20 });
+    }
 
     /// <summary>A panel that the scene holds switched off until the game opens it.</summary>
     static T Off<T>(string name, params object[] fields) where T : Component => Host.Add<T>(Off(name), fields);
@@ -332,7 +570,7 @@ public static class Scenes
         return panel;
     }
 
-    static GameObject[] Children(GameObject parent, string name, int count) => Enumerable.Range(0, count).Select(i => Host.New(name + i, parent)).ToArray();
+    public static GameObject[] Children(GameObject parent, string name, int count) => Enumerable.Range(0, count).Select(i => Host.New(name + i, parent)).ToArray();
 
     /// <summary>A reward that flies to the state bar: a prefab with its sound.</summary>
     static GameObject Flying<T>() where T : Component

@@ -334,6 +334,7 @@ public class AchievementController : MonoBehaviour
         }
 
         WinCoins();
+        GetStar();
         AddClient();
         powerUpAddClient = false;
         AddTime();

@@ -48,21 +48,16 @@ public class BurgerClient : Client
 
             for (int i = 0; i < currentBurgers; i++)
             {
-                // For a scripted first client every burger uses the scripted recipe; it stays null
-                // unless the scripted list contains Cheese.
+                // For a scripted first client every burger uses the scripted recipe: buns and meat,
+                // with the lettuce and cheese the scripted list holds.
                 if(!firstClient && _currentLevel.FisrtClientBurgerIngredients.Count != 0)
                 {
-                    List<BurgerIngredients> burgerIngredients = null;
+                    List<BurgerIngredients> burgerIngredients = new List<BurgerIngredients> { BurgerIngredients.Buns, BurgerIngredients.Meat };
                     foreach (BurgerIngredients ingredient in _currentLevel.FisrtClientBurgerIngredients)
                     {
-                        if (ingredient == BurgerIngredients.Cheese)
+                        if (ingredient == BurgerIngredients.Cheese || ingredient == BurgerIngredients.Lettuce)
                         {
-                            burgerIngredients = new List<BurgerIngredients>
-                            {
-                                BurgerIngredients.Buns,
-                                BurgerIngredients.Meat,
-                                BurgerIngredients.Cheese
-                            };
+                            burgerIngredients.Add(ingredient);
                         }
                     }
                     clientBurgers.Add(burgerIngredients);

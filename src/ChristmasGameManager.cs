@@ -31,7 +31,7 @@ public class ChristmasGameManager : GameManager
         // Both fields hold the same level: the base keeps it as its general type, and the cast
         // copy exposes the Christmas-only settings used below.
         currentLevel = _currentLevel = (ChristmasLevelSO)GameController.Instance.CurrentLevel;
-        christmasUpgrades = (ChristmasUpgradesSO)gameController.CurrentUpgrades;
+        christmasUpgrades = (ChristmasUpgradesSO)GameController.Instance.CurrentUpgrades;
     }
 
     protected override void OnEnable()

@@ -76,6 +76,7 @@ public class ClientPizza : Client {
 
     private void GenerateTutorialPizza() {
         var pizza = new PizzaIngredients();
+        clientService += 1 - currentPizzas;
         currentPizzas = 1;
         clientIngredient.Clear();
         foreach (var ingredient in _currentLevel.TutorialPizza) pizza.AddIngredient(ingredient);
@@ -253,12 +254,10 @@ public class ClientPizza : Client {
             iteraction++;
         } while (clientService != plateProbability && iteraction < 10);
 
-        // Priced before the tutorial pizza replaces the order, so the first tutorial client's
-        // price reflects the random pizzas.
-        CalculateMenuPrice();
-
         // Only the first client of a level with a tutorial pizza gets the scripted pizza.
         if (_currentLevel.TutorialPizza.Count != 0 && !firstClient) GenerateTutorialPizza();
+
+        CalculateMenuPrice();
 
         AddPizza();
         AddSoda();

@@ -162,7 +162,14 @@ public class CocidoGameManager : GameManager
         }
 
         //DrinkZone
-        drinkZone.InitDrinkZone(ProductType.Beer, upgrade.RefillTime[PlayerData.cocidoDrinkMachine - 1], menu.Drink[PlayerData.cocidoDrink - 1], PlayerData.cocidoDrinkMachine);
+        if (PlayerData.cocidoDrinkMachine == 0)
+        {
+            drinkZone.gameObject.SetActive(false);
+        }
+        else
+        {
+            drinkZone.InitDrinkZone(ProductType.Beer, upgrade.RefillTime[PlayerData.cocidoDrinkMachine - 1], menu.Drink[PlayerData.cocidoDrink - 1], PlayerData.cocidoDrinkMachine);
+        }
 
         // A zero fryer level swaps in the locked placeholder instead of initialising the zone.
         if (PlayerData.cocidoFryer == 0)

@@ -68,9 +68,9 @@ public class DailyQuestPanel : Panel
         {
             remindremainingTime = tomorrow - System.DateTime.Now;
 
-            // TotalHours has a fraction and "00" rounds it, so one is subtracted: 5h40m left gives
-            // 5.67 - 1 = 4.67, shown as "05".
-            string time = (remindremainingTime.TotalHours - 1).ToString("00") + "<size=18>h</size> " + remindremainingTime.Minutes.ToString("00") + "<size=18>m</size>";
+            // TotalHours has a fraction and "00" rounds it, so it is cut to whole hours first: 5h40m
+            // left shows "05".
+            string time = ((int)remindremainingTime.TotalHours).ToString("00") + "<size=18>h</size> " + remindremainingTime.Minutes.ToString("00") + "<size=18>m</size>";
             backText.text = Localization.GetString(PlayerData.gameLanguage, "DailyQuest_Back").Replace("[X]", time);
             yield return new WaitForSeconds(1f);
         }

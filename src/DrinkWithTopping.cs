@@ -22,6 +22,9 @@ public class DrinkWithTopping : Drink
 
     protected override void Start()
     {
+        // Every drink starts with the base element, so GetPrice always counts at least its price;
+        // the list must exist before base.Start clears the drink (ClearDrink adds the base).
+        productElements = new List<DrinkElements>();
         base.Start();
 
         animator = GetComponent<Animator>();
@@ -30,10 +33,6 @@ public class DrinkWithTopping : Drink
         {
             topping.SetActive(false);
         }
-
-        // Every drink starts with the base element, so GetPrice always counts at least its price.
-        productElements = new List<DrinkElements>();
-        productElements.Add(DrinkElements.Drink);
     }
 
     protected override void ClearDrink()

@@ -320,11 +320,10 @@ public class EspetosClient : Client
                 switch (ingredient)
                 {
                     case BoqueronesElements.Boquerones:
-                        // Boquerones prices are read from the Espetos tables.
-                        menuPrice += _gameManager.Menu.Espetos[PlayerData.boqueronesLevel - 1];
+                        menuPrice += _gameManager.Menu.Boquerones[PlayerData.boqueronesLevel - 1];
                         break;
                     case BoqueronesElements.Salad:
-                        menuPrice += _gameManager.Menu.EspetosLemon[PlayerData.boqueronesSaladLevel - 1];
+                        menuPrice += _gameManager.Menu.BoqueronesSalad[PlayerData.boqueronesSaladLevel - 1];
                         break;
                 }
             }
@@ -341,11 +340,10 @@ public class EspetosClient : Client
                 switch (ingredient)
                 {
                     case GazpachoElements.Gazpacho:
-                        // Gazpacho prices are read from the Espetos tables as well.
-                        menuPrice += _gameManager.Menu.Espetos[PlayerData.gazpachoLevel - 1];
+                        menuPrice += _gameManager.Menu.Gazpacho[PlayerData.gazpachoLevel - 1];
                         break;
                     case GazpachoElements.Garrison:
-                        menuPrice += _gameManager.Menu.EspetosLemon[PlayerData.gazpachoGarrisonLevel - 1];
+                        menuPrice += _gameManager.Menu.GazpachoGarrison[PlayerData.gazpachoGarrisonLevel - 1];
                         break;
                 }
             }

@@ -168,11 +168,16 @@ public class PaellaGameManager : GameManager
                 });
         }
 
-        // Called with no zero check, so this indexes with -1 unless paellaDrink and
-        // paellaDrinkMachine are already at least 1 from earlier play or the unlock above.
-        drinkZone.InitDrinkZone(ProductType.PaellaDrink, upgrades.RefillTimeDrink[
-            PlayerData.paellaDrinkMachine - 1], items.Drink[PlayerData.paellaDrink - 1],
-            PlayerData.paellaDrinkMachine);
+        if (PlayerData.paellaDrinkMachine == 0)
+        {
+            drinkZone.gameObject.SetActive(false);
+        }
+        else
+        {
+            drinkZone.InitDrinkZone(ProductType.PaellaDrink, upgrades.RefillTimeDrink[
+                PlayerData.paellaDrinkMachine - 1], items.Drink[PlayerData.paellaDrink - 1],
+                PlayerData.paellaDrinkMachine);
+        }
     }
 
     private void GenerateLevelMenu()

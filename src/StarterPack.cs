@@ -112,9 +112,8 @@ public class StarterPack : Panel
         DateTime startPackTimer = PlayerData.starterPackFirstDay.AddDays(3);
         while (startPackTimer.Subtract(DateTime.UtcNow).TotalSeconds > 0 && !PlayerData.buyStarterPack)
         {
-           // The hours figure takes one off the total hours and rounds it rather than truncating;
-           // with 10 h 40 m left it shows 10H 40M.
-           string timeText = ":   " + (startPackTimer.Subtract(DateTime.UtcNow).TotalHours -1).ToString("00") + "<size= 20>H </size>" + 
+           // The hours figure is the whole hours left: with 10 h 20 m left it shows 10H 20M.
+           string timeText = ":   " + ((int)startPackTimer.Subtract(DateTime.UtcNow).TotalHours).ToString("00") + "<size= 20>H </size>" + 
             startPackTimer.Subtract(DateTime.UtcNow).Minutes.ToString("00") + "<size= 20>M </size>" +
             startPackTimer.Subtract(DateTime.UtcNow).Seconds.ToString("00") + "<size= 20>S</size>";
             offerTime.text = Localization.GetString(PlayerData.gameLanguage, "World_StarterPack_OfferTime").Replace("[X]", timeText);

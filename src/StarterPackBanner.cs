@@ -29,7 +29,7 @@ public class StarterPackBanner : MonoBehaviour
         DateTime startPackTimer = PlayerData.starterPackFirstDay.AddDays(3);
         while (startPackTimer.Subtract(DateTime.UtcNow).TotalSeconds > 0 && !PlayerData.buyStarterPack)
         {
-           starterPackTimer.text = (startPackTimer.Subtract(DateTime.UtcNow).TotalHours -1).ToString("00") + "<size= 25>H </size>" + 
+           starterPackTimer.text = ((int)startPackTimer.Subtract(DateTime.UtcNow).TotalHours).ToString("00") + "<size= 25>H </size>" + 
             startPackTimer.Subtract(DateTime.UtcNow).Minutes.ToString("00") + "<size= 25>m</size>" ;
             yield return new WaitForSeconds(1);
         }

@@ -24,12 +24,11 @@ public class WinnerOfferBanner : MonoBehaviour
 
     IEnumerator UpdateWinnerOfferTime()
     {
-        // Offer ends 3 days after its first day, in UTC; the hours shown take one off the rounded
-        // total hours.
+        // Offer ends 3 days after its first day, in UTC; the hours shown are the whole hours left.
         DateTime winnerOffer = PlayerData.winnerOfferFirstDay.AddDays(3);
         while (winnerOffer.Subtract(DateTime.UtcNow).TotalSeconds > 0 && !PlayerData.buyWinnerOffer)
         {
-           winnerOfferTimer.text = (winnerOffer.Subtract(DateTime.UtcNow).TotalHours -1).ToString("00") + "<size= 25>H </size>" + 
+           winnerOfferTimer.text = ((int)winnerOffer.Subtract(DateTime.UtcNow).TotalHours).ToString("00") + "<size= 25>H </size>" + 
             winnerOffer.Subtract(DateTime.UtcNow).Minutes.ToString("00") + "<size= 25>m</size>" ;
             yield return new WaitForSeconds(1);
         }

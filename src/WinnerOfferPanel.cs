@@ -153,7 +153,7 @@ public class WinnerOfferPanel : Panel
             // Minutes and Seconds are TimeSpan components (0–59), so 2 h 5 m 7 s remaining gives
             // "05" and "07".
             string timeText =  ":   " +
-                              (startPackTimer.Subtract(DateTime.UtcNow).TotalHours - 1).ToString("00") +
+                              ((int)startPackTimer.Subtract(DateTime.UtcNow).TotalHours).ToString("00") +
                               "<size= 20>H </size>" +
                               startPackTimer.Subtract(DateTime.UtcNow).Minutes.ToString("00") +
                               "<size= 20>M </size>" +
