@@ -34,16 +34,13 @@ namespace Engine
         static Dictionary<Type, int> orders = new Dictionary<Type, int>();
 
         /// <summary>Seconds of unscaled time one frame lasts.</summary>
-        public static float FrameTime = 1f / 30f;
+        const float FrameTime = 1f / 30f;
 
         /// <summary>Exceptions the scripts threw in their messages and coroutines, as the engine's console would show them.</summary>
         public static List<Exception> Errors { get; } = new List<Exception>();
 
         /// <summary>Every line Debug wrote.</summary>
         public static List<string> Log { get; } = new List<string>();
-
-        /// <summary>Also print Debug's lines on the console.</summary>
-        public static bool Echo;
 
         internal static Scene ActiveScene { get; private set; }
 
@@ -102,7 +99,7 @@ namespace Engine
         public static void LoadScene(string name) => DoLoad(SceneIndex(name));
 
         /// <summary>Creates objects as a scene file would: their Awake and OnEnable run once all are made and filled.</summary>
-        public static void Build(Action build)
+        static void Build(Action build)
         {
             building++;
             try
@@ -499,12 +496,7 @@ namespace Engine
             Console.Error.WriteLine(where + ": " + exception);
         }
 
-        internal static void Logged(string line, LogType type)
-        {
-            Log.Add(line);
-            if (Echo)
-                Console.WriteLine(type + ": " + line);
-        }
+        internal static void Logged(string line) => Log.Add(line);
         #endregion
 
         #region Coroutines

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) => parameters[name] = value;
 
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object value) ? (int)value : 0;
-
         public void Play(string stateName) => state = stateName;
 
         public void Play(string stateName, int layer) => state = stateName;

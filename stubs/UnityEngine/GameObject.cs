@@ -136,8 +136,6 @@ namespace UnityEngine
                     Host.EnabledChanged(behaviour);
             }
         }
-
-        public bool isActiveAndEnabled => enabledValue && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -188,7 +186,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => local; set => local = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 eulerAngles { get => euler; set => euler = value; }
-        public Vector3 localEulerAngles { get => euler; set => euler = value; }
 
         public Vector3 lossyScale => parentTransform is null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
 
@@ -228,8 +225,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }

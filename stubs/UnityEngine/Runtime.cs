@@ -43,7 +43,7 @@ namespace UnityEngine
 
         internal static void Log(string condition, string stackTrace, LogType type)
         {
-            Host.Logged(condition, type);
+            Host.Logged(condition);
             logMessageReceived?.Invoke(condition, stackTrace, type);
         }
     }
@@ -55,8 +55,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Warning);
 
         public static void LogError(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Error);
-
-        public static void LogException(Exception exception) => Application.Log(exception.Message, exception.StackTrace ?? "", LogType.Exception);
     }
 
     public enum KeyCode { None, F9 }
