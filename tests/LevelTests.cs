@@ -89,7 +89,7 @@ public class LevelTests : LevelTest
         Host.Find<Cooktail>().OnEnableShot();
         Assert.Equal(0, PlayerData.cooktail);
         Assert.Equal(1f, client.ClientPercentage());
-        Assert.True(Game.CocktailHolder.HolderElements.Any(place => place.gameObject.activeSelf));
+        Assert.Contains(Game.CocktailHolder.HolderElements, place => place.gameObject.activeSelf);
         Host.Find<FreezeClients>().OnEnableFreezeClients();
         Host.Run(4f);
         Assert.Equal(1f, client.ClientPercentage());
