@@ -20,6 +20,14 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = saveFolder;
     }
 
+    /// <summary>The game is closed; the next launch starts from a clean engine on the same saves.</summary>
+    public static void Relaunch()
+    {
+        string saves = Application.persistentDataPath;
+        Host.Reset(typeof(GameController).Assembly);
+        Application.persistentDataPath = saves;
+    }
+
     public void Dispose()
     {
         if (Directory.Exists(saveFolder))

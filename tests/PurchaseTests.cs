@@ -311,8 +311,7 @@ public class PurchaseTests : LevelTest
         Assert.False(Host.Find<WinnerOfferPanel>().gameObject.activeSelf);
 
         Host.Quit();
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = saveFolder;
+        Relaunch();
         Enter(() =>
         {
             Progress(71, 80);

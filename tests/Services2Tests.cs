@@ -177,12 +177,10 @@ public class Services2Tests : LevelTest
     }
 
     /// <summary>The game is closed and started again on the same saves; the title screen shows.</summary>
-    static void Relaunch()
+    static void Restart()
     {
-        string saves = Application.persistentDataPath;
         Host.Quit();
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = saves;
+        Relaunch();
         Launch();
     }
 
@@ -206,7 +204,7 @@ public class Services2Tests : LevelTest
         Interface.OnSettingsButton();
         Host.Find<SettingsPanel>().OnMusicButton();
 
-        Relaunch();
+        Restart();
         AudioMixer mixer = Host.Get<AudioMixer>(AudioManager.Instance, "audioMixer");
         Assert.Equal((-80f, 0f, 0f), (Volume(mixer, "VolumeMusic"), Volume(mixer, "VolumeSfx"), Volume(mixer, "VolumeUI")));
         PlayToMap();

@@ -44,19 +44,7 @@ static class ShopScene
     }
 
     /// <summary>A player with the first <paramref name="won"/> levels won plays on from the title screen to the map.</summary>
-    public static void ToMap(int won, int unblock)
-    {
-        string saves = Application.persistentDataPath;
-        Launch();
-        WorldScene.Progress(won, unblock);
-        Host.Quit();
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = saves;
-        Launch();
-        Host.Find<InitScene>().OnInitGame();
-        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
-        Host.Frame();
-    }
+    public static void ToMap(int won, int unblock) => WorldScene.Enter(() => WorldScene.Progress(won, unblock), Launch);
 
     /// <summary>
     /// Opens a shop: from the map when it shows (its restaurant's assets filled with these prices

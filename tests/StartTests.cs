@@ -25,13 +25,6 @@ public class StartTests : GameTest
         Host.Frame();
     }
 
-    /// <summary>The game is closed; the next launch starts from a clean engine on the same saves.</summary>
-    void Relaunch()
-    {
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = saveFolder;
-    }
-
     [Fact]
     public void ConsentIsAskedOnceThenSkipped()
     {

@@ -17,15 +17,14 @@ static class WorldScene
 
     public static string Active => SceneManager.GetActiveScene().name;
 
-    public static void Enter(Action progress)
+    public static void Enter(Action progress, Action launch = null)
     {
-        string saves = Application.persistentDataPath;
-        Launch();
+        launch = launch ?? Launch;
+        launch();
         progress();
         Host.Quit();
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = saves;
-        Launch();
+        GameTest.Relaunch();
+        launch();
         Host.Find<InitScene>().OnInitGame();
         Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
         Host.Frame();
