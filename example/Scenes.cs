@@ -128,7 +128,7 @@ public static class Scenes
             "minCombo", 3, "maxCombo", 5, "coins", 10, "comboSource", Enumerable.Range(0, 5).Select(i => new AudioClip()).ToArray());
         GameObject goalPopUp = Host.New("GoalPopUp", banner);
         foreach (Objetives goal in new[] { Objetives.Coins, Objetives.Time, Objetives.Dishes, Objetives.Tips, Objetives.Combos })
-            Host.Add<PanelObjetive>(Host.New("Goal" + goal, banner), "popUp", goalPopUp, "objetive", goal);
+            Host.Add<PanelObjetive>(Host.New("Goal" + goal, banner), "popUp", goalPopUp, "objetive", goal, "locationString", "Game_Objetive_" + goal);
 
         GameObject powerUps = Host.New("GamePowerUpsPanel");
         GameObject freeze = Host.New("FreezeClients", powerUps);
@@ -272,7 +272,7 @@ public static class Scenes
             "hardCurrencyShopPanel", CurrencyShop(quickRollers, purchase), "presentPanel", GiftPanel(quickRollers),
             "cocktailsBanner", Host.Add<CocktailsBanner>("CocktailsBanner"),
             "dailyRewardPanel", DailyRewardBox(), "dailyQuestPanel", QuestList(), "achievementPanel", AchievementList(), "achievementsComplete", AchievementPopUp(),
-            "settingsPanel", Off<SettingsPanel>("SettingsPanel", "audioMixer", Host.Get<UnityEngine.Audio.AudioMixer>(AudioManager.Instance, "audioMixer")), "starterPackPanel", Off<StarterPack>("StarterPackPanel", "productName", GameConstants.STARTER_PACK_ID, "itemShopPurchase", purchase),
+            "settingsPanel", Off<SettingsPanel>("SettingsPanel", "audioMixer", Host.Get<UnityEngine.Audio.AudioMixer>(AudioManager.Instance, "audioMixer"), "facebookReward", Off<FacebookReward>("FacebookReward")), "starterPackPanel", Off<StarterPack>("StarterPackPanel", "productName", GameConstants.STARTER_PACK_ID, "itemShopPurchase", purchase),
             "winnerOfferPanel", Off<WinnerOfferPanel>("WinnerOfferPanel", "productName", Products[7], "itemShopPurchase", purchase),
             "starterPackButton", Banner<StarterPackBanner>("StarterPackButton"), "winnerOfferButton", Banner<WinnerOfferBanner>("WinnerOfferButton"),
             "rateMe", rateMe, "rateMePanel", rateMePanel, "newWorldPanel", Off("NewWorldPanel"), "noInternetPanel", Off("NoInternetPanel"),

@@ -20,6 +20,7 @@ public class LevelTests : LevelTest
         PanelObjetive goal = Host.Find<PanelObjetive>();
         goal.OnClickPanelObjetive();
         Assert.True(Host.Get<GameObject>(goal, "popUp").activeSelf);
+        Assert.Equal("Earn 15 coins", Host.Get<TMPro.TextMeshProUGUI>(goal, "popUpText").text);
 
         Ui.OnPauseButton();
         Assert.True(Shown("pausePanel"));

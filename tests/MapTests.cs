@@ -96,6 +96,7 @@ public class MapTests : MapTest
         Interface.OnAchivementsButton();
         Host.Frame();
         AchievementElement row = Host.FindAll<AchievementElement>()[10];
+        Assert.Equal("Serve clients", Host.Get<TextMeshProUGUI>(row, "achievementTittle").text);
         Assert.True(Host.Get<Button>(row, "redeemButton").gameObject.activeSelf);
         int rollers = PlayerData.totalRollers;
         row.OnRedeemButton();
@@ -183,7 +184,7 @@ public class MapTests : MapTest
         LevelButton(2).onClick.Invoke();
         TutorialWorld map = Interface.Tutorial;
         Assert.True(map.gameObject.activeSelf);
-        Assert.Equal("Tutorial_World_Shop", Bubble(map));
+        Assert.Equal("Upgrade your kitchen in its shop to cook faster.", Bubble(map));
         Host.Find<SelectLevelPanel>().OnClickShop();
         Assert.True(PlayerData.firstTimeShop);
         Assert.False(map.gameObject.activeSelf);
@@ -218,14 +219,14 @@ public class MapTests : MapTest
         Enter(() => Progress(15, 20));
         TutorialWorld tutorial = Interface.Tutorial;
         Assert.True(tutorial.gameObject.activeSelf);
-        Assert.Equal("Tutorial_World_Present", Bubble(tutorial));
-        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tutorial_World_OpenPresent", 5f));
+        Assert.Equal("A present for you!", Bubble(tutorial));
+        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tap the present to open it.", 5f));
         Present present = Host.Find<Present>();
         Assert.InRange(Panel<RectTransform>("backgroundContent").anchoredPosition.x, -3645f, -3635f);
         Assert.False(Interface.CanOpenPanel());
 
         present.OnClickPresent();
-        Assert.Equal("Tutorial_World_Cocktails", Bubble(tutorial));
+        Assert.Equal("You got cocktails! In a level a cocktail gives your most impatient client more patience.", Bubble(tutorial));
         Host.Run(1f);
         Assert.True(tutorial.gameObject.activeSelf);
         Host.Click(0);
@@ -350,7 +351,7 @@ public class MapTests : MapTest
 
         LeavePancakeLevel(4);
         Assert.Equal(0, PlayerData.currentDailyQuest[0].currentQuantity);
-        Assert.Equal("Tutorial_World_FirstLost", Bubble(Interface.Tutorial));
+        Assert.Equal("Don't give up! Upgrade your kitchen and try again.", Bubble(Interface.Tutorial));
         Host.Click(0);
         Host.Run(0.3f);
         WinPancakeLevel(3);
@@ -466,7 +467,7 @@ public class MapTests : MapTest
         Enter(() => Progress(MapLevels, MapLevels));
         TutorialWorld tutorial = Interface.Tutorial;
         Assert.True(PlayerData.finishFirstWorld);
-        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tutorial_World_Helicopter", 5f));
+        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tap the helicopter to fly to a new world.", 5f));
         PlayAnimation helicopter = Host.Find<PlayAnimation>();
         helicopter.OnClickElement();
         Assert.Contains("Unlock", helicopter.GetComponent<Animator>().triggers);
@@ -482,8 +483,8 @@ public class MapTests : MapTest
             PlayerData.getStarsTutorial = true;
         });
         TutorialWorld tutorial = Interface.Tutorial;
-        Assert.Equal("Tutorial_World_NewRestaurant", Bubble(tutorial));
-        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tutorial_World_UnlockRestaurant", 5f));
+        Assert.Equal("You have the stars to open a new restaurant!", Bubble(tutorial));
+        Assert.True(Host.RunUntil(() => Bubble(tutorial) == "Tap the restaurant to open it.", 5f));
         float burger = Map.GetShopButton(1).GetComponent<RectTransform>().anchoredPosition.x;
         Assert.InRange(Panel<RectTransform>("backgroundContent").anchoredPosition.x, -burger - 545f, -burger - 535f);
         Map.GetShopButton(1).onClick.Invoke();

@@ -131,7 +131,7 @@ public class Services2Tests : LevelTest
     static float Volume(AudioMixer mixer, string name) => mixer.GetFloat(name, out float volume) ? volume : float.NaN;
 
     [Fact]
-    public void RateMeShowsOnceAndTheSettingsMuteThroughTheMixerAndCycleTheLanguage()
+    public void RateMeShowsOnceAndTheSettingsMuteThroughTheMixerCycleTheLanguageAndOpenTheLogin()
     {
         Enter(() => Progress(6, 10));
         RateMe rate = Host.Find<RateMe>();
@@ -174,6 +174,17 @@ public class Services2Tests : LevelTest
         }
         Assert.Equal(6, changes);
         Assert.False(Host.Get<GameObject>(settings, "koreanIcon").activeSelf);
+
+        // Login opens the reward panel, whose login pays the reward and takes the game back to its start.
+        settings.OnFacebookButton();
+        FacebookReward reward = Host.Get<GameObject>(settings, "facebookReward").GetComponent<FacebookReward>();
+        Assert.True(reward.gameObject.activeSelf);
+        int rollers = PlayerData.totalRollers;
+        FB.SetTestUser("Ana Cook", null);
+        reward.OnLogin();
+        Host.Frame();
+        Assert.Equal(rollers + 25, PlayerData.totalRollers);
+        Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
     }
 
     /// <summary>The game is closed and started again on the same saves; the title screen shows.</summary>
