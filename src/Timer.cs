@@ -18,11 +18,12 @@ public class Timer : MonoBehaviour
     private float timerTime;
     private float currentTime;
     private bool running;
-    // Only ClientTip passes true, and nothing there shows what it changes, so it is kept unused.
-    private bool timerFlag;
 
     protected bool Running { get { return running; } }
 
+    /// <summary>
+    /// Only ClientTip passes flag true, and nothing there shows what it changes, so it is unused.
+    /// </summary>
     public void InitTimer(float seconds, bool flag = false)
     {
         // Cancels an AnimOut still playing from the last use.
@@ -31,7 +32,6 @@ public class Timer : MonoBehaviour
 
         timerTime = seconds;
         currentTime = seconds;
-        timerFlag = flag;
         running = true;
 
         UpdateImage();
