@@ -495,11 +495,10 @@ public static class Scenes
     {
         GameObject panel = Off("DailyRewardPanel"), eggs = Host.New("Eggs", panel);
         GameObject[] days = Children(panel, "Day", 7);
-        System.Func<int, Sprite[]> sprites = count => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
         return Host.Add<DailyReward>(panel, "rewardPanel", eggs, "dailyRewardHolder", days.Select(day => day.AddComponent<Image>()).ToArray(),
             "dailyTextHolder", days.Select(day => Host.New("Text", day).AddComponent<TMPro.TextMeshProUGUI>()).ToArray(),
             "dailyCheckHolder", days.Select(day => { GameObject check = Host.New("Check", day); check.SetActive(false); return check; }).ToArray(),
-            "eggSprites", sprites(3), "eggDailySprite", sprites(3), "rewards", DailyRewards(),
+            "eggSprites", Sprites(3), "eggDailySprite", Sprites(3), "rewards", DailyRewards(),
             "eggReward", Children(eggs, "Egg", 3).Select(egg => { egg.AddComponent<Animator>(); return Host.Add<EggReward>(egg); }).ToArray()).gameObject;
     }
 
@@ -561,16 +560,25 @@ public static class Scenes
     }
 
     /// <summary>A panel that the scene holds switched off until the game opens it.</summary>
-    static T Off<T>(string name, params object[] fields) where T : Component => Host.Add<T>(Off(name), fields);
+    public static T Off<T>(string name, params object[] fields) where T : Component => Host.Add<T>(Off(name), fields);
 
-    static GameObject Off(string name)
+    public static GameObject Off(string name)
     {
         GameObject panel = Host.New(name);
         panel.SetActive(false);
         return panel;
     }
 
-    public static GameObject[] Children(GameObject parent, string name, int count) => Enumerable.Range(0, count).Select(i => Host.New(name + i, parent)).ToArray();
+    /// <summary>Objects under a parent, each holding the given engine parts.</summary>
+    public static GameObject[] Children(GameObject parent, string name, int count, params System.Type[] engine) => Enumerable.Range(0, count).Select(i =>
+    {
+        GameObject child = Host.New(name + i, parent);
+        foreach (System.Type type in engine)
+            child.AddComponent(type);
+        return child;
+    }).ToArray();
+
+    public static Sprite[] Sprites(int count) => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
 
     /// <summary>A reward that flies to the state bar: a prefab with its sound.</summary>
     static GameObject Flying<T>() where T : Component

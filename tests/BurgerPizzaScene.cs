@@ -80,13 +80,13 @@ public abstract class BurgerPizzaTest : LevelTest
         GameObject kitchen = Host.New("Kitchen");
 
         GameObject plates = Host.New("BurgerHolder", kitchen);
-        BurgerHolder burgers = Host.Add<BurgerHolder>(plates, "burgers", Animated(plates, "Burger", 3).Select(plate => Host.Add<Burger>(plate, "clientBurgerPrefab", clientBurger)).ToArray(),
+        BurgerHolder burgers = Host.Add<BurgerHolder>(plates, "burgers", Scenes.Children(plates, "Burger", 3, typeof(Animator)).Select(plate => Host.Add<Burger>(plate, "clientBurgerPrefab", clientBurger)).ToArray(),
             "lettuce", Scenes.Animated("Lettuce", plates), "cheese", Scenes.Animated("Cheese", plates));
         Host.Add<BurgerBunButton>(Host.New("BurgerBuns", kitchen), "burgerHolder", burgers);
         Grills(kitchen, GrillType.Burger);
 
         GameObject dishes = Host.New("HotdogHolder", kitchen);
-        HotdogHolder hotdogs = Host.Add<HotdogHolder>(dishes, "hotdogs", Animated(dishes, "Hotdog", 2).Select(dish => Host.Add<Hotdog>(dish, "clientHotdogPrefab", clientHotdog)).ToArray(),
+        HotdogHolder hotdogs = Host.Add<HotdogHolder>(dishes, "hotdogs", Scenes.Children(dishes, "Hotdog", 2, typeof(Animator)).Select(dish => Host.Add<Hotdog>(dish, "clientHotdogPrefab", clientHotdog)).ToArray(),
             "sauce", Scenes.Animated("Sauce", dishes));
         Host.Add<HotdogBunButton>(Host.New("HotdogBuns", kitchen), "hotdogHolder", hotdogs);
         Grills(kitchen, GrillType.Hotdog);
@@ -107,7 +107,7 @@ public abstract class BurgerPizzaTest : LevelTest
     static void Grills(GameObject kitchen, GrillType type)
     {
         GameObject station = Host.New(type + "Grill", kitchen);
-        Grill[] grills = Animated(station, "Grill", 3).Select(grill =>
+        Grill[] grills = Scenes.Children(station, "Grill", 3, typeof(Animator)).Select(grill =>
             Host.Add<Grill>(grill, "cookTimer", Scenes.Countdown<CookTimer>(grill), "overcookTimer", Scenes.Countdown<OvercookTimer>(grill))).ToArray();
         Host.Add<MeatButton>(Host.New(type + "Meat", station), "grillHolder", Host.Add<GrillHolder>(station, "grillType", type, "grillHolder", grills));
     }
@@ -167,8 +167,6 @@ public abstract class BurgerPizzaTest : LevelTest
         Host.Fill(gameManager, "sodaHolder", sodas, "doughHolder", doughs, "fryerZone", fryerZone, "furnace", furnace, "pizzaBox", pizzaBox,
             "pizzaHolder", Row(kitchen, "PizzaPlace", 3), "pizzaPlates", Scenes.Children(kitchen, "PizzaPlate", 2), "pizzaPrefab", pizza);
     }
-
-    static IEnumerable<GameObject> Animated(GameObject parent, string name, int count) => Enumerable.Range(0, count).Select(i => Scenes.Animated(name + i, parent)).ToArray();
 
     /// <summary>A row of places (a Holder) under the parent.</summary>
     static Holder Row(GameObject parent, string name, int count)

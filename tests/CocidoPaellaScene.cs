@@ -116,30 +116,30 @@ public abstract class CocidoPaellaLevelTest : LevelTest
         CocidoGameManager game = Host.Add<CocidoGameManager>("CocidoGameManager");
         GameObject kitchen = Host.New("Kitchen");
         MenuCocido menuCocido = Menu<MenuCocido>("MenuCocido", "ingredients", 4);
-        Cocido[] plates = Parts(kitchen, "Cocido", 2, typeof(Animator)).Select(plate =>
-            Host.Add<Cocido>(plate, "ingredients", Parts(plate, "Ingredient", 4), "menuCocidoPrefab", menuCocido)).ToArray();
-        CocidoIngredientPlate[] trays = Parts(kitchen, "Tray", 4, typeof(Animator)).Select(tray =>
-            Host.Add<CocidoIngredientPlate>(tray, "ingredients", Parts(tray, "Portion", 3))).ToArray();
+        Cocido[] plates = Scenes.Children(kitchen, "Cocido", 2, typeof(Animator)).Select(plate =>
+            Host.Add<Cocido>(plate, "ingredients", Scenes.Children(plate, "Ingredient", 4), "menuCocidoPrefab", menuCocido)).ToArray();
+        CocidoIngredientPlate[] trays = Scenes.Children(kitchen, "Tray", 4, typeof(Animator)).Select(tray =>
+            Host.Add<CocidoIngredientPlate>(tray, "ingredients", Scenes.Children(tray, "Portion", 3))).ToArray();
         GameObject pot = Host.New("CocidoZone", kitchen);
-        CocidoZone zone = Host.Add<CocidoZone>(pot, "cookTimer", Countdown<CookTimer>(pot), "overcookTimer", Countdown<OvercookTimer>(pot),
+        CocidoZone zone = Host.Add<CocidoZone>(pot, "cookTimer", Scenes.Countdown<CookTimer>(pot), "overcookTimer", Scenes.Countdown<OvercookTimer>(pot),
             "ingredientPlates", trays, "cocidos", plates);
         foreach (CocidoIngredientPlate tray in trays)
             Host.Fill(tray, "cocidoZone", zone);
 
         GameObject fryers = Host.New("FryerZone", kitchen);
         MenuFryer menuFryer = Menu<MenuFryer>("MenuFryer", "ingredients", 3);
-        FryerZone fryerZone = Host.Add<FryerZone>(fryers, "elements", Parts(fryers, "Button", 3, typeof(Animator)),
-            "fryers", Parts(fryers, "Fryer", 2).Select(fryer => Host.Add<Fryer>(fryer, "cookTimer", Countdown<CookTimer>(fryer), "overcookTimer", Countdown<OvercookTimer>(fryer))).ToArray(),
-            "padlock", Parts(fryers, "Padlock", 2),
-            "fryerPlates", Parts(fryers, "FryerPlate", 2, typeof(Animator)).Select(plate => Host.Add<FryerPlate>(plate, "ingredients", Parts(plate, "Part", 3), "menuFryerPrefab", menuFryer)).ToArray());
+        FryerZone fryerZone = Host.Add<FryerZone>(fryers, "elements", Scenes.Children(fryers, "Button", 3, typeof(Animator)),
+            "fryers", Scenes.Children(fryers, "Fryer", 2).Select(fryer => Host.Add<Fryer>(fryer, "cookTimer", Scenes.Countdown<CookTimer>(fryer), "overcookTimer", Scenes.Countdown<OvercookTimer>(fryer))).ToArray(),
+            "padlock", Scenes.Children(fryers, "Padlock", 2),
+            "fryerPlates", Scenes.Children(fryers, "FryerPlate", 2, typeof(Animator)).Select(plate => Host.Add<FryerPlate>(plate, "ingredients", Scenes.Children(plate, "Part", 3), "menuFryerPrefab", menuFryer)).ToArray());
         GameObject bread = Host.New("BreadZone", kitchen);
-        BreadZone breadZone = Host.Add<BreadZone>(bread, "fryerZone", fryerZone, "breads", Parts(bread, "Bread", 3), "cookTimer", Countdown<CookTimer>(bread));
+        BreadZone breadZone = Host.Add<BreadZone>(bread, "fryerZone", fryerZone, "breads", Scenes.Children(bread, "Bread", 3), "cookTimer", Scenes.Countdown<CookTimer>(bread));
         Host.Add<BasketButton>(Host.New("Basket", bread), "breadZone", breadZone);
 
         GameObject ham = Host.New("BasicZone", kitchen);
         MovementProduct hamIcon = Host.Add<MovementProduct>(Host.Prefab("MenuHam"));
-        BasicZone basicZone = Host.Add<BasicZone>(ham, "cookTimer", Countdown<CookTimer>(ham),
-            "plates", Parts(ham, "HamPlate", 2, typeof(Animator)).Select(plate => Host.Add<BasicPlate>(plate, "menuPrefab", hamIcon)).ToArray());
+        BasicZone basicZone = Host.Add<BasicZone>(ham, "cookTimer", Scenes.Countdown<CookTimer>(ham),
+            "plates", Scenes.Children(ham, "HamPlate", 2, typeof(Animator)).Select(plate => Host.Add<BasicPlate>(plate, "menuPrefab", hamIcon)).ToArray());
 
         Host.Fill(game, "fryerZone", fryerZone, "breadZone", breadZone, "drinkZone", Drinks(kitchen), "basicZone", basicZone);
         Scenes.LevelCommon(game, Scenes.ClientPrefabs<CocidoClient>("cocidoPrefab", menuCocido, "fryerPrefab", menuFryer));
@@ -157,32 +157,34 @@ public abstract class CocidoPaellaLevelTest : LevelTest
         GameObject main = Host.New("Worktop", zone);
         MenuPaella menuPaella = Host.Add<MenuPaella>(Host.Prefab("MenuPaella"));
         // The pans wait switched off on the worktop; their ingredients show a raw, cooked or burnt picture.
-        Paella[] pans = Parts(main, "Paella", 3, typeof(Animator)).Select(pan =>
+        Paella[] pans = Scenes.Children(main, "Paella", 3, typeof(Animator)).Select(pan =>
         {
             pan.SetActive(false);
-            return Host.Add<Paella>(pan, new object[] { "cookTimer", Countdown<CookTimer>(pan), "overcookTimer", Countdown<OvercookTimer>(pan), "menuPaellaPrefab", menuPaella }
+            return Host.Add<Paella>(pan, new object[] { "cookTimer", Scenes.Countdown<CookTimer>(pan), "overcookTimer", Scenes.Countdown<OvercookTimer>(pan), "menuPaellaPrefab", menuPaella }
                 .Concat(new[] { "rice", "fidegua", "chicken", "shellfish", "vegetables", "rabbit" }.SelectMany(part =>
-                    new object[] { part, Host.Add<CookingProduct>(Parts(pan, part, 1, typeof(Image))[0]) })).ToArray());
+                    new object[] { part, Host.Add<CookingProduct>(Scenes.Children(pan, part, 1, typeof(Image))[0]) })).ToArray());
         }).ToArray();
         // A free grill holds only its fire.
-        GameObject[] grills = Parts(zone, "Grill", 2);
+        GameObject[] grills = Scenes.Children(zone, "Grill", 2);
         foreach (GameObject grill in grills)
             Host.New("Fire", grill);
-        Host.Add<PaellaZone>(zone, "paellas", pans, "grills", grills, "noBurn", Parts(zone, "NoBurn", 2), "mainPosition", main);
+        Host.Add<PaellaZone>(zone, "paellas", pans, "grills", grills, "noBurn", Scenes.Children(zone, "NoBurn", 2), "mainPosition", main);
 
         GameObject pot = Host.New("Stewpot", kitchen);
-        MenuStewpot menuOlla = Host.Add<MenuStewpot>(Parts(null, "MenuStewpot", 1, typeof(Image))[0], "stewpot", Sprites(4));
-        Stewpot stewpot = Host.Add<Stewpot>(pot, "cookTimer", Countdown<CookTimer>(pot), "garrison", Parts(pot, "Garrison", 2),
-            "stewpotPlates", Parts(pot, "StewpotPlate", 2, typeof(Animator)).Select(plate =>
+        GameObject stewpotIcon = Host.Prefab("MenuStewpot");
+        stewpotIcon.AddComponent<Image>();
+        MenuStewpot menuOlla = Host.Add<MenuStewpot>(stewpotIcon, "stewpot", Scenes.Sprites(4));
+        Stewpot stewpot = Host.Add<Stewpot>(pot, "cookTimer", Scenes.Countdown<CookTimer>(pot), "garrison", Scenes.Children(pot, "Garrison", 2),
+            "stewpotPlates", Scenes.Children(pot, "StewpotPlate", 2, typeof(Animator)).Select(plate =>
             {
-                Parts(plate, "Picture", 1, typeof(Image));
-                return Host.Add<StewpotPlate>(plate, "garrisonPlate", Sprites(2), "menuStewpotPrefab", menuOlla);
+                Scenes.Children(plate, "Picture", 1, typeof(Image));
+                return Host.Add<StewpotPlate>(plate, "garrisonPlate", Scenes.Sprites(2), "menuStewpotPrefab", menuOlla);
             }).ToArray());
 
         GameObject oven = Host.New("DessertOven", kitchen);
         MovementProduct cocaIcon = Host.Add<MovementProduct>(Host.Prefab("MenuCoca"));
-        DessertOven dessertOven = Host.Add<DessertOven>(oven, "cookTimer", Countdown<CookTimer>(oven), "overcookTimer", Countdown<OvercookTimer>(oven),
-            "desserts", Parts(oven, "Coca", 2).Select(coca => Host.Add<Dessert>(coca, "menuDessertPrefab", cocaIcon)).ToArray());
+        DessertOven dessertOven = Host.Add<DessertOven>(oven, "cookTimer", Scenes.Countdown<CookTimer>(oven), "overcookTimer", Scenes.Countdown<OvercookTimer>(oven),
+            "desserts", Scenes.Children(oven, "Coca", 2).Select(coca => Host.Add<Dessert>(coca, "menuDessertPrefab", cocaIcon)).ToArray());
 
         Host.Fill(game, "dessertOven", dessertOven, "stewpotZone", stewpot, "drinkZone", Drinks(kitchen));
         Scenes.LevelCommon(game, Scenes.ClientPrefabs<PaellaClient>("paellaPrefab", menuPaella, "ollaValencinaPrefab", menuOlla));
@@ -197,31 +199,31 @@ public abstract class CocidoPaellaLevelTest : LevelTest
     {
         ChristmasGameManager game = Host.Add<ChristmasGameManager>("ChristmasGameManager");
         GameObject kitchen = Host.New("Kitchen");
-        GameObject pancakes = Parts(kitchen, "PancakeZone", 1, typeof(AudioSource))[0];
+        GameObject pancakes = Scenes.Children(kitchen, "PancakeZone", 1, typeof(AudioSource))[0];
         MenuPancake menuPancake = Host.Add<MenuPancake>(Host.Prefab("MenuPancake"));
-        ChristmasPancakeZone pancakeZone = Host.Add<ChristmasPancakeZone>(pancakes, "panslocks", Parts(pancakes, "PanLock", 3),
-            "pancakePans", Parts(pancakes, "Pan", 3, typeof(AudioSource)).Select(pan =>
-                Host.Add<ChristmasPancakePan>(pan, "cookTimer", Countdown<CookTimer>(pan), "overcookTimer", Countdown<OvercookTimer>(pan))).ToArray(),
-            "pancakePlates", Parts(pancakes, "Plate", 3).Select(plate => Host.Add<ChristmasPancakePlate>(plate, "menuPancakePrefab", menuPancake)).ToArray());
+        ChristmasPancakeZone pancakeZone = Host.Add<ChristmasPancakeZone>(pancakes, "panslocks", Scenes.Children(pancakes, "PanLock", 3),
+            "pancakePans", Scenes.Children(pancakes, "Pan", 3, typeof(AudioSource)).Select(pan =>
+                Host.Add<ChristmasPancakePan>(pan, "cookTimer", Scenes.Countdown<CookTimer>(pan), "overcookTimer", Scenes.Countdown<OvercookTimer>(pan))).ToArray(),
+            "pancakePlates", Scenes.Children(pancakes, "Plate", 3).Select(plate => Host.Add<ChristmasPancakePlate>(plate, "menuPancakePrefab", menuPancake)).ToArray());
 
         GameObject bar = Host.New("MilkZone", kitchen);
         MenuDrinkWithTopping menuMilk = Menu<MenuDrinkWithTopping>("MenuMilk", "drinkMenuObjects", 3);
-        DrinkZoneWithToppings milkZone = Host.Add<DrinkZoneWithToppings>(bar, "toppings", Parts(bar, "ToppingButton", 2),
-            "drinks", Parts(bar, "Milk", 3, typeof(Animator)).Select(glass => Host.Add<DrinkWithTopping>(glass, "toppings", Parts(glass, "Topping", 2),
-                "menuPrefab", menuMilk, "refillTimer", Countdown<CookTimer>(glass))).ToArray());
+        DrinkZoneWithToppings milkZone = Host.Add<DrinkZoneWithToppings>(bar, "toppings", Scenes.Children(bar, "ToppingButton", 2),
+            "drinks", Scenes.Children(bar, "Milk", 3, typeof(Animator)).Select(glass => Host.Add<DrinkWithTopping>(glass, "toppings", Scenes.Children(glass, "Topping", 2),
+                "menuPrefab", menuMilk, "refillTimer", Scenes.Countdown<CookTimer>(glass))).ToArray());
 
         GameObject ovens = Host.New("MultiOvenZone", kitchen);
         MenuDessertWithTopping menuCupcake = Menu<MenuDessertWithTopping>("MenuCupcake", "cupkcakesMenuObjects", 5);
         List<DessertWithToppings> cupcakes = new List<DessertWithToppings>();
-        DessertOven[] multiOvens = Parts(ovens, "Oven", 2).Select(oven =>
+        DessertOven[] multiOvens = Scenes.Children(ovens, "Oven", 2).Select(oven =>
         {
-            DessertWithToppings[] own = Parts(oven, "Cupcake", 2, typeof(Animator), typeof(AudioSource)).Select(cupcake => Host.Add<DessertWithToppings>(cupcake,
-                "toppings", Parts(cupcake, "Topping", 4), "toppingAudios", new[] { new AudioClip(), new AudioClip(), new AudioClip() }, "menuDessertPrefab", menuCupcake)).ToArray();
+            DessertWithToppings[] own = Scenes.Children(oven, "Cupcake", 2, typeof(Animator), typeof(AudioSource)).Select(cupcake => Host.Add<DessertWithToppings>(cupcake,
+                "toppings", Scenes.Children(cupcake, "Topping", 4), "toppingAudios", new[] { new AudioClip(), new AudioClip(), new AudioClip() }, "menuDessertPrefab", menuCupcake)).ToArray();
             cupcakes.AddRange(own);
-            return Host.Add<DessertOven>(oven, "cookTimer", Countdown<CookTimer>(oven), "overcookTimer", Countdown<OvercookTimer>(oven), "desserts", own);
+            return Host.Add<DessertOven>(oven, "cookTimer", Scenes.Countdown<CookTimer>(oven), "overcookTimer", Scenes.Countdown<OvercookTimer>(oven), "desserts", own);
         }).ToArray();
-        MultiOvenZone ovenZone = Host.Add<MultiOvenZone>(ovens, "dessertOvens", multiOvens, "desserts", cupcakes, "dish", Parts(ovens, "Dish", 2),
-            "toppings", Parts(ovens, "ToppingButton", 3), "lockOven", Parts(ovens, "OvenLock", 2), "noBurnOven", Parts(ovens, "NoBurn", 2));
+        MultiOvenZone ovenZone = Host.Add<MultiOvenZone>(ovens, "dessertOvens", multiOvens, "desserts", cupcakes, "dish", Scenes.Children(ovens, "Dish", 2),
+            "toppings", Scenes.Children(ovens, "ToppingButton", 3), "lockOven", Scenes.Children(ovens, "OvenLock", 2), "noBurnOven", Scenes.Children(ovens, "NoBurn", 2));
 
         Host.Fill(game, "christmasPancakeZone", pancakeZone, "drinkZone", milkZone, "cupcakesZone", ovenZone);
         Scenes.LevelCommon(game, Scenes.ClientPrefabs<ChristmasClient>("pancakePrefab", menuPancake, "milkPrefab", menuMilk, "cupcakePrefab", menuCupcake));
@@ -232,33 +234,14 @@ public abstract class CocidoPaellaLevelTest : LevelTest
     {
         GameObject bar = Host.New("DrinkZone", kitchen);
         MovementProduct glass = Host.Add<MovementProduct>(Host.Prefab("MenuDrink"));
-        return Host.Add<DrinkZone>(bar, "taps", Parts(bar, "Tap", 3),
-            "drinks", Parts(bar, "Drink", 3).Select(drink => Host.Add<Drink>(drink, "menuPrefab", glass, "refillTimer", Countdown<CookTimer>(drink))).ToArray());
+        return Host.Add<DrinkZone>(bar, "taps", Scenes.Children(bar, "Tap", 3),
+            "drinks", Scenes.Children(bar, "Drink", 3).Select(drink => Host.Add<Drink>(drink, "menuPrefab", glass, "refillTimer", Scenes.Countdown<CookTimer>(drink))).ToArray());
     }
 
     /// <summary>An order icon (a prefab) showing one child per element.</summary>
     static T Menu<T>(string name, string field, int count) where T : Component
     {
         GameObject menu = Host.Prefab(name);
-        return Host.Add<T>(menu, field, Parts(menu, "Icon", count));
+        return Host.Add<T>(menu, field, Scenes.Children(menu, "Icon", count));
     }
-
-    /// <summary>Objects under a parent (prefabs without one) holding the given engine parts.</summary>
-    static GameObject[] Parts(GameObject parent, string name, int count, params Type[] engine) => Enumerable.Range(0, count).Select(i =>
-    {
-        GameObject part = parent == null ? Host.Prefab(name) : Host.New(name + i, parent);
-        foreach (Type type in engine)
-            part.AddComponent(type);
-        return part;
-    }).ToArray();
-
-    /// <summary>A countdown that the scene holds switched off until its station starts it.</summary>
-    static T Countdown<T>(GameObject parent) where T : Component
-    {
-        GameObject timer = Host.New(typeof(T).Name, parent);
-        timer.SetActive(false);
-        return Host.Add<T>(timer);
-    }
-
-    static Sprite[] Sprites(int count) => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
 }

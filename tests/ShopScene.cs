@@ -111,12 +111,11 @@ static class ShopScene
             .Concat(typeof(T).GetField("menu", BindingFlags.Instance | BindingFlags.NonPublic) != null ? new object[] { "menu", GameController.Instance.CurrentMenu } : new object[0])
             .ToArray();
 
-        GameObject quickRollers = Host.New("QuickRollersShop");
-        quickRollers.SetActive(false);
+        GameObject quickRollers = Scenes.Off("QuickRollersShop");
         Host.Add<T>("ShopManager", fields.Concat(new object[] {
             "stateBar", Host.Add<StateBar>("StateBar"),
             "upgradePanel", Host.Add<UpgradePanel>("UpgradePanel", "coinsText", Label("[X] of [Y] coins"), "costText", Label("[X] coins and [Y] rollers"),
-                "padlockIcon", Enumerable.Range(0, 10).Select(i => new Sprite()).ToArray()),
+                "padlockIcon", Scenes.Sprites(10)),
             "unlockPanel", Host.Add<ShopUnlockPanel>("ShopUnlockPanel", "panelText", Label("Shop_Unlock")),
             "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"),
             "quickRollersShop", Host.Add<QuickRollersShop>(quickRollers, "quickRollersOffer", Host.Add<QuickRollersOffer>(Host.Prefab("QuickRollersOffer"))),

@@ -189,12 +189,7 @@ public abstract class SteakEspetosTest : LevelTest
 
     /// <summary>A row of stations or plates (each with its animator and image), their fields made per object.</summary>
     static T[] Row<T>(GameObject parent, string name, int count, Func<GameObject, object[]> fields) where T : Component =>
-        Scenes.Children(parent, name, count).Select(item =>
-        {
-            item.AddComponent<Animator>();
-            item.AddComponent<Image>();
-            return Host.Add<T>(item, fields(item));
-        }).ToArray();
+        Scenes.Children(parent, name, count, typeof(Animator), typeof(Image)).Select(item => Host.Add<T>(item, fields(item))).ToArray();
 
     /// <summary>The order of the client (a list of dishes, each a list of its elements) held in this field.</summary>
     protected static List<List<T>> Order<T>(Client client, string field) => Host.Get<List<List<T>>>(client, field);

@@ -87,17 +87,10 @@ static class WorldScene
     static void BuildBurgerLevel()
     {
         Host.Add<AdmobMananger>("AdmobMananger");
-        Host.Add<GameManager>("GameManager", "tutorial", Off<Tutorial>("Tutorial"));
+        Host.Add<GameManager>("GameManager", "tutorial", Scenes.Off<Tutorial>("Tutorial"));
         Host.Add<GameInterfaceManager>("GameInterfaceManager", "topBanner", Host.Add<TopBanner>("TopBanner"),
-            "winPanel", Off<WinPanel>("WinPanel"), "inGameShop", Off<InGameShop>("InGameShop"),
-            "quickRollersShop", Off<QuickRollersShop>("QuickRollersShop"), "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"));
+            "winPanel", Scenes.Off<WinPanel>("WinPanel"), "inGameShop", Scenes.Off<InGameShop>("InGameShop"),
+            "quickRollersShop", Scenes.Off<QuickRollersShop>("QuickRollersShop"), "loadingPanel", Host.Add<LoadingPanel>("LoadingPanel"));
         Host.Add<GameDebug>("GameDebug");
-    }
-
-    static T Off<T>(string name) where T : Component
-    {
-        GameObject panel = Host.New(name);
-        panel.SetActive(false);
-        return Host.Add<T>(panel);
     }
 }
