@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Engine;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,10 +21,24 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = saveFolder;
     }
 
-    /// <summary>The game is closed; the next launch starts from a clean engine on the same saves.</summary>
-    public static void Relaunch()
+    public static string Active => SceneManager.GetActiveScene().name;
+
+    /// <summary>The title screen, with the persistent singletons and the saved game loaded, one frame in.</summary>
+    protected static InitScene Title()
     {
-        string saves = Application.persistentDataPath;
+        Scenes.Register();
+        Host.LoadScene(Scenes.Title);
+        Host.Frame();
+        return Host.Find<InitScene>();
+    }
+
+    /// <summary>
+    /// The game is closed; the next launch starts from a clean engine on the same saves, or on those
+    /// of another device's folder.
+    /// </summary>
+    public static void Relaunch(string saves = null)
+    {
+        saves = saves ?? Application.persistentDataPath;
         Host.Reset(typeof(GameController).Assembly);
         Application.persistentDataPath = saves;
     }

@@ -11,17 +11,8 @@ using Xunit;
 /// </summary>
 public abstract class LevelTest : GameTest
 {
-    protected static string Active => SceneManager.GetActiveScene().name;
     protected static GameManager Game => GameManager.Instance;
     protected static GameInterfaceManager Ui => GameInterfaceManager.Instance;
-
-    /// <summary>The title screen, with the saved game loaded.</summary>
-    protected static void Title()
-    {
-        Scenes.Register();
-        Host.LoadScene(Scenes.Title);
-        Host.Frame();
-    }
 
     /// <summary>Title, Play, the loading screen, then the first-session level starts.</summary>
     protected static void PlayFirstSession()

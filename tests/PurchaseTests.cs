@@ -17,8 +17,6 @@ public class PurchaseTests : LevelTest
 {
     static HardCurrencyShop Shop => Panel<HardCurrencyShop>("hardCurrencyShopPanel");
 
-    static HardCurrencyItem Item(HardCurrencyItemType type) => Host.FindAll<HardCurrencyItem>().Single(item => Host.Get<HardCurrencyItemType>(item, "hardCurrencyItemType") == type);
-
     static string Label(object owner, string field) => Host.Get<TextMeshProUGUI>(owner, field).text;
 
     static int Refusals => Host.Log.Count(line => line.Contains("Invalid receipt"));

@@ -107,7 +107,7 @@ public class Services2Tests : LevelTest
         PlayerData.totalRollers = 100;
         HardCurrencyShop shop = Panel<HardCurrencyShop>("hardCurrencyShopPanel");
         shop.OnClickBoost();
-        Host.FindAll<HardCurrencyItem>().Single(item => Host.Get<HardCurrencyItemType>(item, "hardCurrencyItemType") == HardCurrencyItemType.MoreTime).OnClickItem();
+        Item(HardCurrencyItemType.MoreTime).OnClickItem();
         Assert.Equal("CompraTiempo", Events.Last());
     }
 
@@ -185,21 +185,6 @@ public class Services2Tests : LevelTest
         Host.Frame();
         Assert.Equal(rollers + 25, PlayerData.totalRollers);
         Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
-    }
-
-    /// <summary>The game is closed and started again on the same saves; the title screen shows.</summary>
-    static void Restart()
-    {
-        Host.Quit();
-        Relaunch();
-        Launch();
-    }
-
-    static void PlayToMap()
-    {
-        Host.Find<InitScene>().OnInitGame();
-        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
-        Host.Frame();
     }
 
     [Fact]

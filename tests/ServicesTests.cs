@@ -13,15 +13,6 @@ using Xunit;
 /// <summary>Facebook login and reward, the cloud copy of the save, local notifications (J34, J35, J37).</summary>
 public class ServicesTests : GameTest
 {
-    /// <summary>The title screen, with the persistent singletons, one frame in.</summary>
-    static InitScene Title()
-    {
-        Scenes.Register();
-        Host.LoadScene(Scenes.Title);
-        Host.Frame();
-        return Host.Find<InitScene>();
-    }
-
     /// <summary>The title's Facebook button, then the reward panel's login button; the photo arrives a frame later.</summary>
     static FacebookReward LogIn(InitScene title)
     {
@@ -30,13 +21,6 @@ public class ServicesTests : GameTest
         reward.OnLogin();
         Host.Frame();
         return reward;
-    }
-
-    /// <summary>The game starts again from a clean engine, on the saves of this device or of a new one.</summary>
-    void Relaunch(string device = "")
-    {
-        Host.Reset(typeof(GameController).Assembly);
-        Application.persistentDataPath = Path.Combine(saveFolder, device);
     }
 
     static string TitleText(InitScene title) => Host.Get<TextMeshProUGUI>(title, "facebookText").text;
@@ -126,7 +110,7 @@ public class ServicesTests : GameTest
 
         // A new device; the server keeps the account and its data.
         string token = AccessToken.CurrentAccessToken.TokenString, titleId = PlayFabManager.TitleId;
-        Relaunch("new device");
+        Relaunch(Path.Combine(saveFolder, "new device"));
         PlayFabManager.Init(titleId);
         PlayFabManager.LoginWithFacebook(token, true);
         PlayFabManager.UpdatePublicPlayerData(cloud);

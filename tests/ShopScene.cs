@@ -4,7 +4,6 @@ using System.Reflection;
 using Engine;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -18,8 +17,6 @@ using Xunit;
 /// </summary>
 static class ShopScene
 {
-    public static string Active => SceneManager.GetActiveScene().name;
-
     static readonly (string name, Action build, Func<UpgradesSO> upgrades, Func<MenuSO> menu)[] Shops =
     {
         ("Shop_Pancake", Build<PancakeShopManager>, New<PancakeUpgradesSO>, New<PancakeMenuSO>),
@@ -58,7 +55,7 @@ static class ShopScene
             Host.Fill(WorldManager.Instance.GetUpgrades(shop), upgrades);
             Host.Fill(WorldManager.Instance.GetMenu(shop), menu);
             WorldInterfaceManager.Instance.OnClickShop(shop);
-            Assert.True(Host.RunUntil(() => Active == shop, 3f));
+            Assert.True(Host.RunUntil(() => GameTest.Active == shop, 3f));
         }
         else
         {

@@ -3,28 +3,12 @@ using System.Linq;
 using BayatGames.SaveGameFree;
 using Engine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The start: consent, title screen, save, sound and the loading screen (J1-J3, J5, J6).</summary>
 public class StartTests : GameTest
 {
-    static string Active => SceneManager.GetActiveScene().name;
-
-    /// <summary>The engine loads the first scene; the consent is accepted when it shows.</summary>
-    static void ToTitle()
-    {
-        Scenes.Register();
-        Host.LoadScene(Scenes.Consent);
-        if (!Host.RunUntil(() => Active == Scenes.Title, 2f))
-        {
-            Host.Find<GDPRScene>().OnAcceptTerms();
-            Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
-        }
-        Host.Frame();
-    }
-
     [Fact]
     public void ConsentIsAskedOnceThenSkipped()
     {
@@ -48,7 +32,7 @@ public class StartTests : GameTest
     [Fact]
     public void PlayStartsTheFirstSessionLevelThenTheWorld()
     {
-        ToTitle();
+        WorldScene.Launch();
         InitScene title = Host.Find<InitScene>();
         Assert.Equal("v: " + Application.version, Host.Get<TMPro.TextMeshProUGUI>(title, "gameData").text);
         Assert.True(Host.Get<GameObject>(title, "loginFacebook").activeSelf);
@@ -61,7 +45,7 @@ public class StartTests : GameTest
         Assert.Same(Host.Get<LevelSO>(title, "firstSessionLevel"), GameController.Instance.CurrentLevel);
 
         Relaunch();
-        ToTitle();
+        WorldScene.Launch();
         Assert.False(PlayerData.firstSession);
         Host.Find<InitScene>().OnInitGame();
         Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[PlayerData.currentWorld], 3f));
@@ -70,7 +54,7 @@ public class StartTests : GameTest
     [Fact]
     public void TheSaveIsWrittenEncodedAndReadBack()
     {
-        ToTitle();
+        WorldScene.Launch();
         string player = Directory.GetFiles(saveFolder).Single(f => Path.GetFileName(f).StartsWith("Player"));
         Assert.DoesNotContain("\"tr\"", File.ReadAllText(player));
         Assert.NotNull(SaveGame.Load<SerializablePlayerData>("Player"));
@@ -80,14 +64,14 @@ public class StartTests : GameTest
         Host.Pause(true);
         PlayerData.totalRollers = 7;
         Relaunch();
-        ToTitle();
+        WorldScene.Launch();
         Assert.Equal(42, PlayerData.totalRollers);
         Assert.False(PlayerData.firstSession);
 
         PlayerData.totalRollers = 9;
         Host.Quit();
         Relaunch();
-        ToTitle();
+        WorldScene.Launch();
         Assert.Equal(9, PlayerData.totalRollers);
     }
 
@@ -95,14 +79,14 @@ public class StartTests : GameTest
     public void TheFirstRunTakesTheSystemLanguage()
     {
         Application.systemLanguage = SystemLanguage.German;
-        ToTitle();
+        WorldScene.Launch();
         Assert.Equal("German", PlayerData.gameLanguage);
     }
 
     [Fact]
     public void SoundPlaysOverlapsAndPauses()
     {
-        ToTitle();
+        WorldScene.Launch();
         AudioManager audio = AudioManager.Instance;
         AudioSource music = Host.Get<AudioSource>(audio, "musicSource");
         Assert.Same(Host.Get<AudioClip>(Host.Find<InitScene>(), "initSceneMusic"), music.clip);

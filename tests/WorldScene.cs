@@ -1,7 +1,7 @@
 using System;
+using System.Linq;
 using Engine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,18 +15,28 @@ static class WorldScene
 {
     public const int MapLevels = 120;
 
-    public static string Active => SceneManager.GetActiveScene().name;
-
     public static void Enter(Action progress, Action launch = null)
     {
         launch = launch ?? Launch;
         launch();
         progress();
+        Restart(launch);
+        PlayToMap();
+    }
+
+    /// <summary>The game is closed and started again on the same saves; the title screen shows.</summary>
+    public static void Restart(Action launch = null)
+    {
         Host.Quit();
         GameTest.Relaunch();
-        launch();
+        (launch ?? Launch)();
+    }
+
+    /// <summary>The title screen's Play loads the map.</summary>
+    public static void PlayToMap()
+    {
         Host.Find<InitScene>().OnInitGame();
-        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
+        Assert.True(Host.RunUntil(() => GameTest.Active == Scenes.Worlds[0], 3f));
         Host.Frame();
     }
 
@@ -37,10 +47,10 @@ static class WorldScene
         Host.RegisterScene("Game_Burger", BuildBurgerLevel);
         Host.RegisterScene("Shop_Burger", () => { });
         Host.LoadScene(Scenes.Consent);
-        if (!Host.RunUntil(() => Active == Scenes.Title, 2f))
+        if (!Host.RunUntil(() => GameTest.Active == Scenes.Title, 2f))
         {
             Host.Find<GDPRScene>().OnAcceptTerms();
-            Assert.True(Host.RunUntil(() => Active == Scenes.Title, 3f));
+            Assert.True(Host.RunUntil(() => GameTest.Active == Scenes.Title, 3f));
         }
         Host.Frame();
     }
@@ -81,6 +91,8 @@ static class WorldScene
     public static WorldInterfaceManager Interface => WorldInterfaceManager.Instance;
 
     public static T Panel<T>(string field) => Host.Get<T>(Interface, field);
+
+    public static HardCurrencyItem Item(HardCurrencyItemType type) => Host.FindAll<HardCurrencyItem>().Single(item => Host.Get<HardCurrencyItemType>(item, "hardCurrencyItemType") == type);
 
     public static Button LevelButton(int level) => Map.GetWorldLevel(level).GetComponent<Button>();
 
