@@ -24,20 +24,10 @@ public abstract class BurgerPizzaTest : LevelTest
     }
 
     /// <summary>A burger level with these fields (pairs of name and value) is chosen as the map chooses one, and starts.</summary>
-    protected static void PlayBurger(params object[] levelFields) => Enter(BurgerScene, Level<BurgerLevelSO>(levelFields), BurgerUpgrades(), BurgerMenu());
+    protected static void PlayBurger(params object[] levelFields) => EnterLevel(Title, BurgerScene, Level<BurgerLevelSO>(levelFields), BurgerUpgrades(), BurgerMenu());
 
     /// <summary>A pizza level with these fields (pairs of name and value) is chosen as the map chooses one, and starts.</summary>
-    protected static void PlayPizza(params object[] levelFields) => Enter(PizzaScene, Level<PizzaLevelSO>(levelFields), PizzaUpgrades(), PizzaMenu());
-
-    static void Enter(string scene, LevelSO level, UpgradesSO upgrades, MenuSO menu)
-    {
-        if (GameController.Instance == null)
-            Title();
-        GameController.Instance.SetCurrentLevel(0, level, upgrades, menu);
-        SceneManager.LoadScene(scene);
-        Host.Frame();
-        Host.Frame();
-    }
+    protected static void PlayPizza(params object[] levelFields) => EnterLevel(Title, PizzaScene, Level<PizzaLevelSO>(levelFields), PizzaUpgrades(), PizzaMenu());
 
     /// <summary>Two clients at most at once, 40 s of patience, one dish each unless the fields say otherwise.</summary>
     static T Level<T>(object[] fields) where T : LevelSO => Host.Fill(ScriptableObject.CreateInstance<T>(), new object[] {

@@ -14,13 +14,21 @@ using Xunit;
 public abstract class CocidoPaellaLevelTest : LevelTest
 {
     protected const string Cocido = "Game_Cocido", Paella = "Game_Paella", Christmas = "Game_Christmas";
-    bool registered;
+
+    /// <summary>The title screen, with the three restaurants' level scenes in the build.</summary>
+    protected static new void Title()
+    {
+        LevelTest.Title();
+        Host.RegisterScene(Cocido, BuildCocido);
+        Host.RegisterScene(Paella, BuildPaella);
+        Host.RegisterScene(Christmas, BuildChristmas);
+    }
 
     /// <summary>
     /// A cocido level: one client who wants four dishes (a stew, squid with bread and alioli, ham
     /// and a beer), then the fields given as pairs of name and value.
     /// </summary>
-    protected void PlayCocido(params object[] levelFields) => Enter(Cocido, Level<CocidoLevelSO>(new object[] { "levelDish", 4,
+    protected void PlayCocido(params object[] levelFields) => EnterLevel(Title, Cocido, Level<CocidoLevelSO>(new object[] { "levelDish", 4,
         "maxClientCocido", 1, "maxClientFryer", 1, "maxClientDrink", 1, "maxClientHam", 1, "fryerIngredients", new[] { FryerElements.Element2 } }, levelFields),
         Host.Fill(ScriptableObject.CreateInstance<CocidoUpgradeSO>(), "cookTimeCocido", new[] { 3, 2 }, "overcookTimeCocido", new[] { 5, 5 }, "cookTimeFryer", new[] { 2 },
             "overcookTimeFryer", new[] { 5 }, "cookTimeBread", new[] { 2 }, "refillTime", new[] { 3 }, "cookTimeHam", new[] { 2 }),
@@ -28,7 +36,7 @@ public abstract class CocidoPaellaLevelTest : LevelTest
             "bread", new[] { 1 }, "alioli", new[] { 2 }, "drink", new[] { 4 }, "ham", new[] { 6 }));
 
     /// <summary>A paella level: one client who wants a chicken paella with rice, an olla (with or without potatoes), a coca and a sangria.</summary>
-    protected void PlayPaella(params object[] levelFields) => Enter(Paella, Level<PaellaLevelSO>(new object[] { "levelDish", 4,
+    protected void PlayPaella(params object[] levelFields) => EnterLevel(Title, Paella, Level<PaellaLevelSO>(new object[] { "levelDish", 4,
         "maxClientPaella", 1, "maxClientOllasValenciana", 1, "maxClientDrink", 1, "maxClientCoca", 1,
         "paellaIngredients", new[] { PaellaElements.Rice, PaellaElements.Chicken }, "ollaValencianaIngredients", new[] { StewpotElements.Stew, StewpotElements.Garrison1 } }, levelFields),
         Host.Fill(ScriptableObject.CreateInstance<PaellaUpgradeSO>(), "cookTimePaella", new[] { 3 }, "overcookTimePaella", new[] { 5 }, "cookTimeOllaValenciana", new[] { 2, 2 },
@@ -47,43 +55,23 @@ public abstract class CocidoPaellaLevelTest : LevelTest
         LevelSO level = Level<ChristmasLevelSO>(new object[] { "eventLevel", true, "levelDish", 3, "maxClientPancake", 1, "maxClientMilk", 1, "maxClientCupcakes", 1,
             "pancakeElements", new[] { PancakeElements.Chocolate }, "milkElements", new[] { DrinkElements.Topping1 }, "cupcakesElements", new[] { DessertElements.Topping1 },
             "pancakePanLevel", 2, "pancakePlateLevel", 2, "drinkLevel", 2, "ovenLevel", 1, "ovenQuantity", 2 }, levelFields);
-        Enter(Christmas, level,
+        if (GameController.Instance == null)
+            Title();
+        PlayerData.InitEvent(10);
+        GameController.Instance.SetCurrentLevel(level,
             Host.Fill(ScriptableObject.CreateInstance<ChristmasUpgradesSO>(), "cookTimePancakePan", new[] { 3, 2 }, "overCookTimePancakePan", new[] { 5, 5 },
                 "refillTimeMilk", new[] { 3, 3 }, "cookTimeCupcake", new[] { 2 }, "overcookTimeCupcake", new[] { 5 }),
             Host.Fill(ScriptableObject.CreateInstance<ChristmasMenuSO>(), "pancake", 5, "chocolate", 3, "cream", 3, "banana", 4, "strawberries", 4,
                 "milk", 4, "cookie", 2, "candy", 2, "cupcakes", 5, "whiteCream", 2, "greenCream", 2, "balls", 1));
+        PlayerData.currentEvent.currentEventLevel = 0;
+        SceneManager.LoadScene(Christmas);
+        Host.Frame();
+        Host.Frame();
     }
 
     static LevelSO Level<T>(object[] restaurantFields, object[] levelFields) where T : LevelSO => Host.Fill(ScriptableObject.CreateInstance<T>(), new object[] {
         "levelStartTime", 1f, "numberClients", 1, "maxConcurrentClients", 2, "clientMovementSpeed", 20f, "clientWaitTime", 60f, "queueTime", 3f, "onePlate", 1f }
         .Concat(restaurantFields).Concat(levelFields).ToArray());
-
-    /// <summary>From the title, the level is chosen as the map (or the event panel) chooses it, and its scene starts.</summary>
-    void Enter(string scene, LevelSO level, UpgradesSO upgrades, MenuSO menu)
-    {
-        if (GameController.Instance == null)
-            Title();
-        if (!registered)
-        {
-            Host.RegisterScene(Cocido, BuildCocido);
-            Host.RegisterScene(Paella, BuildPaella);
-            Host.RegisterScene(Christmas, BuildChristmas);
-            registered = true;
-        }
-        if (level.EventLevel)
-        {
-            PlayerData.InitEvent(10);
-            GameController.Instance.SetCurrentLevel(level, upgrades, menu);
-            PlayerData.currentEvent.currentEventLevel = 0;
-        }
-        else
-        {
-            GameController.Instance.SetCurrentLevel(0, level, upgrades, menu);
-        }
-        SceneManager.LoadScene(scene);
-        Host.Frame();
-        Host.Frame();
-    }
 
     /// <summary>Runs frames until a station's private flag is set.</summary>
     protected static bool Until(object station, string flag, float seconds = 10f) => Host.RunUntil(() => Host.Get<bool>(station, flag), seconds);

@@ -24,12 +24,16 @@ public abstract class LevelTest : GameTest
     }
 
     /// <summary>From the title, the first-session level with other values is chosen as the map chooses a level, and starts.</summary>
-    protected static void Play(params object[] levelFields)
+    protected static void Play(params object[] levelFields) =>
+        EnterLevel(() => Title(), Scenes.FirstSession, Host.Fill(Scenes.FirstSessionLevel(), levelFields), Scenes.PancakeUpgrades(), Scenes.PancakeMenu());
+
+    /// <summary>From the title (shown first if the game is not running), the level is chosen as the map chooses one, and its scene starts.</summary>
+    protected static void EnterLevel(System.Action title, string scene, LevelSO level, UpgradesSO upgrades, MenuSO menu)
     {
         if (GameController.Instance == null)
-            Title();
-        GameController.Instance.SetCurrentLevel(0, Host.Fill(Scenes.FirstSessionLevel(), levelFields), Scenes.PancakeUpgrades(), Scenes.PancakeMenu());
-        SceneManager.LoadScene(Scenes.FirstSession);
+            title();
+        GameController.Instance.SetCurrentLevel(0, level, upgrades, menu);
+        SceneManager.LoadScene(scene);
         Host.Frame();
         Host.Frame();
     }

@@ -31,7 +31,7 @@ public abstract class SteakEspetosTest : LevelTest
 
     /// <summary>A steakhouse level with these fields (pairs of name and value) is chosen as the map chooses one, and starts.</summary>
     protected static void PlaySteakhouse(params object[] levelFields) =>
-        Enter(SteakhouseScene, Host.Fill(ScriptableObject.CreateInstance<SteakhouseLevelSO>(), Level(levelFields)), SteakUpgrades(), SteakMenu());
+        EnterLevel(Title, SteakhouseScene, Host.Fill(ScriptableObject.CreateInstance<SteakhouseLevelSO>(), Level(levelFields)), SteakUpgrades(), SteakMenu());
 
     /// <summary>From the title, the second world made current as the world select makes it (its save set up once).</summary>
     protected static void Spain()
@@ -46,17 +46,7 @@ public abstract class SteakEspetosTest : LevelTest
     protected static void PlayEspetos(params object[] levelFields)
     {
         Spain();
-        Enter(EspetosScene, Host.Fill(ScriptableObject.CreateInstance<EspetosLevelSO>(), Level(levelFields)), EspetosUpgrades(), EspetosMenu());
-    }
-
-    static void Enter(string scene, LevelSO level, UpgradesSO upgrades, MenuSO menu)
-    {
-        if (GameController.Instance == null)
-            Title();
-        GameController.Instance.SetCurrentLevel(0, level, upgrades, menu);
-        SceneManager.LoadScene(scene);
-        Host.Frame();
-        Host.Frame();
+        EnterLevel(Title, EspetosScene, Host.Fill(ScriptableObject.CreateInstance<EspetosLevelSO>(), Level(levelFields)), EspetosUpgrades(), EspetosMenu());
     }
 
     /// <summary>On the map (scene built by the map's builder), the restaurant's data filled as its assets hold it; the level's button tapped and Play pressed.</summary>
