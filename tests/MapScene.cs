@@ -36,9 +36,7 @@ public abstract class MapTest : LevelTest
         Host.Fill(Map.GetLevel(level), "time", 0f, "numberClients", 1, "coins", 5, "clientsTip", 0,
             "fisrtClientPancakeIngredients", new[] { PancakeElements.Pancake, PancakeElements.Pancake }, "firstClientSmoothies", 1);
         Assert.True(Host.RunUntil(() => Host.Find<WorldCoin>() == null && Host.Find<WorldRoller>() == null && Host.Find<WorldStar>() == null, 30f));
-        LevelButton(level).onClick.Invoke();
-        Host.Find<SelectLevelPanel>().OnPlayLevel();
-        Assert.True(Host.RunUntil(() => Active == Scenes.FirstSession, 3f));
+        PlayLevel(level, Scenes.FirstSession);
         Waiting();
         PancakePlate one = Cook(), two = Cook();
         one.OnClickProduct();
@@ -76,24 +74,10 @@ public abstract class MapTest : LevelTest
         Scenes.Step(StepType.PancakeDough, "Tutorial_Level_Dough"), Scenes.Step(StepType.PancakeWait, "Tutorial_Level_Wait"),
         Scenes.Step(StepType.Pancake, "Tutorial_Level_Pan"), Scenes.Step(StepType.SellPancake, "Tutorial_Level_Sell"), Scenes.Step(StepType.StartLevel, "", 2) });
 
-    /// <summary>The map is left for the world select screen and entered again.</summary>
-    protected static void ReloadMap()
-    {
-        Interface.OnOpenWorldSelect();
-        Assert.True(Host.RunUntil(() => Active == GameConstants.SELECTWORLD_SCENE, 3f));
-        Host.Frame();
-        Host.Find<WorldSelectManager>().LoadWorld(0);
-        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
-        Host.Frame();
-    }
-
     /// <summary>A pancake level of the map is started, then left from the pause panel (a loss), and the map is back.</summary>
     protected static void LeavePancakeLevel(int level)
     {
-        LevelButton(level).onClick.Invoke();
-        Host.Find<SelectLevelPanel>().OnPlayLevel();
-        Assert.True(Host.RunUntil(() => Active == Scenes.FirstSession, 3f));
-        Host.Frame();
+        PlayLevel(level, Scenes.FirstSession);
         Ui.OnPauseButton();
         Host.Find<PausePanel>().OnBackWorld();
         Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));

@@ -361,21 +361,20 @@ public class MapTests : MapTest
     [Fact]
     public void OnlyTheFirstReadyAchievementPopsUpOnceUntilItsMedalIsTakenAndALossBreaksTheStreaks()
     {
-        AchievementSO[] achievements = null;
         Enter(() =>
         {
             Progress(12, 20);
-            achievements = AchievementController.Instance.Achievements;
-            (achievements[10].CurrentComplete, achievements[10].CurrentLevel, achievements[15].CurrentComplete, achievements[19].CurrentComplete) = (99, 1, 2, 2);
+            AchievementSO[] saved = AchievementController.Instance.Achievements;
+            (saved[10].CurrentComplete, saved[10].CurrentLevel, saved[15].CurrentComplete, saved[19].CurrentComplete) = (99, 1, 2, 2);
         });
-        achievements = AchievementController.Instance.Achievements;
+        AchievementSO[] achievements = AchievementController.Instance.Achievements;
         WinPancakeLevel(3);
         Assert.Equal((100, 3, 3), (achievements[10].CurrentComplete, achievements[15].CurrentComplete, achievements[19].CurrentComplete));
         Assert.Equal(new[] { true, false }, new[] { achievements[10].ShowPanel, achievements[15].ShowPanel });
         Assert.Equal(1, Interface.AchievementHolder.childCount);
         Assert.DoesNotContain(Firebase.Analytics.FirebaseAnalytics.Recorded, record => record.Name.StartsWith("Logro"));
 
-        ReloadMap();
+        ToWorld(0);
         Assert.Equal(0, Interface.AchievementHolder.childCount);
         Assert.True(Interface.AchievementAlert.activeSelf);
         Interface.OnAchivementsButton();
@@ -384,7 +383,7 @@ public class MapTests : MapTest
         Host.FindAll<AchievementElement>()[10].OnRedeemButton();
         Assert.Equal(rollers + 3, PlayerData.totalRollers);
 
-        ReloadMap();
+        ToWorld(0);
         Assert.Equal(Localization.GetString("English", "Achievement_16_Tittle"), Interface.AchievementHolder.GetChild(0).GetChild(1).GetComponent<Text>().text);
         Assert.Equal("Logro7D", Firebase.Analytics.FirebaseAnalytics.Recorded.Last(record => record.Name.StartsWith("Logro")).Name);
         LeavePancakeLevel(4);

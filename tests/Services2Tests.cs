@@ -73,10 +73,7 @@ public class Services2Tests : LevelTest
     public void AMapLevelWonLogsItsLevelAndDifficultyAndTheFacebookMilestone()
     {
         Enter(() => Progress(31, 40, 3));
-        LevelButton(30).onClick.Invoke();
-        Host.Find<SelectLevelPanel>().OnPlayLevel();
-        Assert.True(Host.RunUntil(() => Active == "Game_Burger", 3f));
-        Host.Frame();
+        PlayLevel(30, "Game_Burger");
         GameDebug debug = Host.Find<GameDebug>();
         Assert.Equal("Win Game", Host.Get<Text>(debug, "debugButtonText").text);
         debug.OnDebugButton();

@@ -71,8 +71,6 @@ static class ShopScene
 
     public static UpgradePanel Upgrade => Host.Find<UpgradePanel>();
 
-    public static T Shown<T>(object owner, string field) => Host.Get<T>(owner, field);
-
     /// <summary>Taps an item; the panel it opens runs its first frame.</summary>
     public static void Tap(ShopItems item)
     {
@@ -89,7 +87,7 @@ static class ShopScene
     }
 
     /// <summary>The item's price as its banner shows it, or null when it shows complete.</summary>
-    public static string Price(ShopItems item) => Shown<GameObject>(Item(item), "priceBanner").activeSelf ? Shown<Text>(Item(item), "costText").text : null;
+    public static string Price(ShopItems item) => Host.Get<GameObject>(Item(item), "priceBanner").activeSelf ? Host.Get<Text>(Item(item), "costText").text : null;
 
     /// <summary>
     /// The shop scene: its items (the ones the manager refers to, or the range given), the panels,

@@ -18,23 +18,23 @@ public class ShopTests : GameTest
         PlayerData.AddCoins(250);
         Enter("Shop_Pancake", new object[] { "costUpgradePancakePan", new[] { 100, 200, 300, 400 }, "cookTimePancakePan", new[] { 30, 25, 20, 15 } });
         Assert.Equal("200", Price(ShopItems.PancakePan));
-        Assert.True(Shown<Animator>(Item(ShopItems.PancakePan), "iconAnimator").GetBool("Recommended"));
+        Assert.True(Host.Get<Animator>(Item(ShopItems.PancakePan), "iconAnimator").GetBool("Recommended"));
 
         Tap(ShopItems.PancakePan);
         Assert.True(Upgrade.gameObject.activeSelf);
-        Assert.Equal(new[] { "2", "4", "25", "20" }, new[] { "currentQuantity", "upgradeQuantity", "currentTime", "upgradeTime" }.Select(f => Shown<Text>(Upgrade, f).text));
-        Assert.Equal("Pancake Pans", Shown<TextMeshProUGUI>(Upgrade, "itemName").text);
+        Assert.Equal(new[] { "2", "4", "25", "20" }, new[] { "currentQuantity", "upgradeQuantity", "currentTime", "upgradeTime" }.Select(f => Host.Get<Text>(Upgrade, f).text));
+        Assert.Equal("Pancake Pans", Host.Get<TextMeshProUGUI>(Upgrade, "itemName").text);
         Upgrade.OnUpdateClick();
         Assert.Equal(4, PlayerData.pancakePansLevel);
         Assert.Equal(50, PlayerData.GetCoins());
         Assert.False(Upgrade.gameObject.activeSelf);
-        Assert.Equal("50", Shown<Text>(Host.Find<StateBar>(), "coinsText").text);
+        Assert.Equal("50", Host.Get<Text>(Host.Find<StateBar>(), "coinsText").text);
         Assert.Equal("400", Price(ShopItems.PancakePan));
         AnalyticsRecord upgrade = FirebaseAnalytics.Recorded.Last();
         Assert.Equal(("Cocina_01_01", "03", 4L), (upgrade.Name, upgrade.Parameters[0].Value, upgrade.Parameters[1].Value));
-        Assert.True(Shown<Animator>(Item(ShopItems.SmoothieMachine), "iconAnimator").GetBool("Recommended"));
-        Assert.False(Shown<Animator>(Item(ShopItems.PancakePan), "iconAnimator").GetBool("Recommended"));
-        Assert.Same(Item(ShopItems.SmoothieMachine).transform, Shown<GameObject>(ShopManager.Instance, "recommendedGameObject").transform.parent);
+        Assert.True(Host.Get<Animator>(Item(ShopItems.SmoothieMachine), "iconAnimator").GetBool("Recommended"));
+        Assert.False(Host.Get<Animator>(Item(ShopItems.PancakePan), "iconAnimator").GetBool("Recommended"));
+        Assert.Same(Item(ShopItems.SmoothieMachine).transform, Host.Get<GameObject>(ShopManager.Instance, "recommendedGameObject").transform.parent);
 
         ShopManager.Instance.OnBackMenu();
         Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[0], 3f));
@@ -48,7 +48,7 @@ public class ShopTests : GameTest
         PlayerData.AddCoins(150);
         Enter("Shop_Burger", new object[] { "costUpgradeBurgerMeat", new[] { 150, 300 } }, "burgerMeat", new[] { 10, 12, 15 });
         Tap(ShopItems.BurgerMeat);
-        Assert.Equal(("10", "12"), (Shown<Text>(Upgrade, "currentCost").text, Shown<Text>(Upgrade, "upgradeCost").text));
+        Assert.Equal(("10", "12"), (Host.Get<Text>(Upgrade, "currentCost").text, Host.Get<Text>(Upgrade, "upgradeCost").text));
         Upgrade.OnUpdateClick();
         Assert.Equal((2, 0), (PlayerData.burgerMeatLevel, PlayerData.GetCoins()));
     }
@@ -121,20 +121,20 @@ public class ShopTests : GameTest
         Enter("Shop_Pancake", new object[] { "costUpgradePancake", new[] { 250, 500 } }, "pancake", new[] { 10, 12, 14 });
         Buy(ShopItems.Pancake);
         Assert.Equal((1, 183), (PlayerData.pancakeLevel, PlayerData.GetCoins()));
-        Assert.True(Shown<GameObject>(Upgrade, "rollersPanel").activeSelf);
-        Assert.Equal("183 of 250 coins", Shown<TextMeshProUGUI>(Upgrade, "coinsText").text);
-        Assert.Equal("183 coins and 7 rollers", Shown<TextMeshProUGUI>(Upgrade, "costText").text);
+        Assert.True(Host.Get<GameObject>(Upgrade, "rollersPanel").activeSelf);
+        Assert.Equal("183 of 250 coins", Host.Get<TextMeshProUGUI>(Upgrade, "coinsText").text);
+        Assert.Equal("183 coins and 7 rollers", Host.Get<TextMeshProUGUI>(Upgrade, "costText").text);
 
         Upgrade.OnUpdateRollersClick();
         QuickRollersShop quick = ShopManager.Instance.QuickRollersShop;
         Assert.True(quick.gameObject.activeSelf);
-        Assert.Equal("UpgradeShopItem", Shown<string>(quick, "source"));
+        Assert.Equal("UpgradeShopItem", Host.Get<string>(quick, "source"));
         Assert.Equal((1, 183, 5), (PlayerData.pancakeLevel, PlayerData.GetCoins(), PlayerData.totalRollers));
 
         PlayerData.totalRollers = 10;
         Upgrade.OnUpdateRollersClick();
         Assert.Equal((2, 0, 3), (PlayerData.pancakeLevel, PlayerData.GetCoins(), PlayerData.totalRollers));
-        Assert.Equal("3", Shown<Text>(Host.Find<StateBar>(), "rollersText").text);
+        Assert.Equal("3", Host.Get<Text>(Host.Find<StateBar>(), "rollersText").text);
         Assert.Equal(new object[] { 183L, 7L }, FirebaseAnalytics.Recorded.Last().Parameters.Skip(2).Take(2).Select(p => p.Value));
     }
 
@@ -150,7 +150,7 @@ public class ShopTests : GameTest
         int completed = 0;
         ShopManager.OnShopComplete += () => completed++;
         Enter("Shop_Pancake", new object[] { "costUpgradeSmoothie", new[] { 70, 90 } }, "smoothie", new[] { 5, 6, 7 });
-        Assert.True(Shown<Animator>(Item(ShopItems.Smoothie), "iconAnimator").GetBool("Recommended"));
+        Assert.True(Host.Get<Animator>(Item(ShopItems.Smoothie), "iconAnimator").GetBool("Recommended"));
         Assert.Equal(0, completed);
 
         Buy(ShopItems.Smoothie);
@@ -167,17 +167,17 @@ public class ShopTests : GameTest
         Launch();
         PlayerData.SetLastLevelUnlock(31);
         Enter("Shop_Pizza", new object[] { "costUpdadeJam", new[] { 60, 120 } }, "pizzaJam", new[] { 4, 6, 8 });
-        Assert.True(Shown<GameObject>(Item(ShopItems.Jam), "padlock").activeSelf);
+        Assert.True(Host.Get<GameObject>(Item(ShopItems.Jam), "padlock").activeSelf);
         Assert.Null(Price(ShopItems.Jam));
         Tap(ShopItems.Jam);
         Assert.False(Upgrade.gameObject.activeSelf);
         ShopUnlockPanel unlock = Host.Find<ShopUnlockPanel>();
         Assert.True(unlock.gameObject.activeSelf);
-        Assert.Equal("The shop unlocks at level 33", Shown<TextMeshProUGUI>(unlock, "panelText").text);
+        Assert.Equal("The shop unlocks at level 33", Host.Get<TextMeshProUGUI>(unlock, "panelText").text);
 
         PlayerData.SetLastLevelUnlock(32);
         Enter("Shop_Pizza", new object[] { "costUpdadeJam", new[] { 60, 120 } }, "pizzaJam", new[] { 4, 6, 8 });
-        Assert.False(Shown<GameObject>(Item(ShopItems.Jam), "padlock").activeSelf);
+        Assert.False(Host.Get<GameObject>(Item(ShopItems.Jam), "padlock").activeSelf);
         Assert.Equal("60", Price(ShopItems.Jam));
         Tap(ShopItems.Jam);
         Assert.True(Upgrade.gameObject.activeSelf);
@@ -204,7 +204,7 @@ public class ShopTests : GameTest
         PlayerData.AddCoins(200);
         Buy(ShopItems.BeefMeat);
         Assert.Null(Price(ShopItems.BeefMeat));
-        Assert.True(Shown<GameObject>(Item(ShopItems.BeefMeat), "completeStars").activeSelf);
+        Assert.True(Host.Get<GameObject>(Item(ShopItems.BeefMeat), "completeStars").activeSelf);
         Tap(ShopItems.BeefMeat);
         Assert.False(Upgrade.gameObject.activeSelf);
         Assert.Equal(3, PlayerData.beefMeatLevel);

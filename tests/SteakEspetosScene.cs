@@ -56,10 +56,7 @@ public abstract class SteakEspetosTest : LevelTest
         Host.Fill(WorldScene.Map.GetLevel(level), Level(levelFields));
         Host.Fill(WorldScene.Map.GetUpgrades(level), upgrades);
         Host.Fill(WorldScene.Map.GetMenu(level), menu);
-        WorldScene.LevelButton(level).onClick.Invoke();
-        Host.Find<SelectLevelPanel>().OnPlayLevel();
-        Assert.True(Host.RunUntil(() => Active == scene, 3f));
-        Host.Frame();
+        WorldScene.PlayLevel(level, scene);
     }
 
     /// <summary>No clock, two clients (two at most at once), 60 s of patience, one dish each, 10 coins to win, unless the fields say otherwise.</summary>

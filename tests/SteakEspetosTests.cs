@@ -365,12 +365,7 @@ public class SteakEspetosTests : SteakEspetosTest
     public void ABeachBarClientInTheSecondWorldOrdersPaysAndTips()
     {
         WorldScene.Enter(() => WorldScene.Progress(WorldScene.MapLevels, WorldScene.MapLevels));
-        WorldScene.Interface.OnOpenWorldSelect();
-        Assert.True(Host.RunUntil(() => Active == GameConstants.SELECTWORLD_SCENE, 3f));
-        Host.Frame();
-        Host.Find<WorldSelectManager>().LoadWorld(1);
-        Assert.True(Host.RunUntil(() => Active == Scenes.Worlds[1], 3f));
-        Host.Frame();
+        WorldScene.ToWorld(1);
         Assert.Equal(2, PlayerData.GetWorld().Count);
         PlayFromMap(0, EspetosScene, new object[] { "numberClients", 1, "firstClientTip", true, "coins", 20, "onePlate", 0f, "threePlate", 1f,
             "maxClientFish", 1, "fishIngredients", new[] { F.Fish }, "maxClientBoquerones", 1, "boqueronesIngredients", new[] { BoqueronesElements.Boquerones },

@@ -94,6 +94,26 @@ static class WorldScene
 
     public static HardCurrencyItem Item(HardCurrencyItemType type) => Host.FindAll<HardCurrencyItem>().Single(item => Host.Get<HardCurrencyItemType>(item, "hardCurrencyItemType") == type);
 
+    /// <summary>The map's level button tapped and Play pressed; the level's scene starts.</summary>
+    public static void PlayLevel(int level, string scene)
+    {
+        LevelButton(level).onClick.Invoke();
+        Host.Find<SelectLevelPanel>().OnPlayLevel();
+        Assert.True(Host.RunUntil(() => GameTest.Active == scene, 3f));
+        Host.Frame();
+    }
+
+    /// <summary>The map is left for the world select screen, and this world's map entered.</summary>
+    public static void ToWorld(int world)
+    {
+        Interface.OnOpenWorldSelect();
+        Assert.True(Host.RunUntil(() => GameTest.Active == GameConstants.SELECTWORLD_SCENE, 3f));
+        Host.Frame();
+        Host.Find<WorldSelectManager>().LoadWorld(world);
+        Assert.True(Host.RunUntil(() => GameTest.Active == Scenes.Worlds[world], 3f));
+        Host.Frame();
+    }
+
     public static Button LevelButton(int level) => Map.GetWorldLevel(level).GetComponent<Button>();
 
     static void BuildBurgerLevel()
