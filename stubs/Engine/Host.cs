@@ -22,6 +22,7 @@ namespace Engine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static List<GameObject> objects = new List<GameObject>();
+        // In execution order (DefaultExecutionOrder), then in order of creation.
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<(Object target, float due)> doomed = new List<(Object, float)>();
@@ -165,7 +166,7 @@ namespace Engine
             Time.time += Time.deltaTime;
             Time.frameCount++;
 
-            MonoBehaviour[] running = Ordered(behaviours);
+            MonoBehaviour[] running = behaviours.ToArray();
             foreach (MonoBehaviour behaviour in running)
             {
                 if (Runs(behaviour) && !behaviour.started)
@@ -175,14 +176,14 @@ namespace Engine
                 }
             }
             if (Time.deltaTime > 0f)
-                SendAll(running, "FixedUpdate");
-            SendAll(running, "Update");
+                SendAll(running, true, "FixedUpdate");
+            SendAll(running, true, "Update");
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
                 if (!coroutine.done && coroutine.yieldFrame < Time.frameCount && (coroutine.waiting == null || coroutine.waiting()))
                     Step(coroutine);
             }
-            SendAll(running, "OnGUI");
+            SendAll(running, true, "OnGUI");
 
             foreach (AsyncOperation load in loads.ToArray())
             {
@@ -237,10 +238,10 @@ namespace Engine
         }
 
         /// <summary>The device sends the game to the background (true) or back (false).</summary>
-        public static void Pause(bool paused) => SendAll(Ordered(behaviours), "OnApplicationPause", paused);
+        public static void Pause(bool paused) => SendAll(behaviours.ToArray(), false, "OnApplicationPause", paused);
 
         /// <summary>The player quits the game.</summary>
-        public static void Quit() => SendAll(Ordered(behaviours), "OnApplicationQuit");
+        public static void Quit() => SendAll(behaviours.ToArray(), false, "OnApplicationQuit");
 
         /// <summary>A key pressed during the next frame.</summary>
         public static void Press(KeyCode key) => Input.keysDown.Add(key);
@@ -262,7 +263,8 @@ namespace Engine
         {
             if (component is MonoBehaviour behaviour)
             {
-                behaviours.Add(behaviour);
+                int order = Order(behaviour.GetType());
+                behaviours.Insert(behaviours.FindLastIndex(other => Order(other.GetType()) <= order) + 1, behaviour);
                 if (building == 0 && behaviour.owner.activeInHierarchy)
                     Wake(behaviour);
             }
@@ -284,7 +286,7 @@ namespace Engine
 
         static void Flush()
         {
-            foreach (MonoBehaviour behaviour in Ordered(behaviours))
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 if (!behaviour.awoken && !behaviour.destroyed && behaviour.owner.activeInHierarchy)
                     Wake(behaviour);
@@ -293,13 +295,14 @@ namespace Engine
 
         static bool Runs(MonoBehaviour behaviour) => !behaviour.destroyed && behaviour.awoken && behaviour.enabledValue && behaviour.owner.activeInHierarchy;
 
-        static bool InPrefab(GameObject gameObject)
+        static Transform Root(Transform transform)
         {
-            Transform root = gameObject.transform;
-            while (root.parentTransform != null)
-                root = root.parentTransform;
-            return root.gameObject.prefab;
+            while (transform.parentTransform != null)
+                transform = transform.parentTransform;
+            return transform;
         }
+
+        static bool InPrefab(GameObject gameObject) => Root(gameObject.transform).gameObject.prefab;
 
         internal static void SetActive(GameObject gameObject, bool value)
         {
@@ -374,11 +377,7 @@ namespace Engine
         {
             bool was = transform.gameObject.activeInHierarchy;
             Vector3 world = transform.position;
-            if (transform.parentTransform != null)
-            {
-                transform.parentTransform.children.Remove(transform);
-                transform.parentTransform.extras.Remove(transform);
-            }
+            Detach(transform);
             transform.parentTransform = parent;
             parent?.children.Add(transform);
             if (worldPositionStays)
@@ -388,10 +387,7 @@ namespace Engine
 
         internal static void Keep(Object target)
         {
-            Transform root = target is GameObject gameObject ? gameObject.transform : ((Component)target).transform;
-            while (root.parentTransform != null)
-                root = root.parentTransform;
-            root.gameObject.kept = true;
+            Root(target is GameObject gameObject ? gameObject.transform : ((Component)target).transform).gameObject.kept = true;
         }
 
         internal static void Destroy(Object target, float delay)
@@ -426,13 +422,15 @@ namespace Engine
             GameObject gameObject = transform.gameObject;
             foreach (Component component in gameObject.components.ToArray())
                 DestroyComponent(component);
-            if (transform.parentTransform != null)
-            {
-                transform.parentTransform.children.Remove(transform);
-                transform.parentTransform.extras.Remove(transform);
-            }
+            Detach(transform);
             objects.Remove(gameObject);
             gameObject.destroyed = true;
+        }
+
+        static void Detach(Transform transform)
+        {
+            transform.parentTransform?.children.Remove(transform);
+            transform.parentTransform?.extras.Remove(transform);
         }
 
         static void DestroyComponent(Component component)
@@ -457,13 +455,12 @@ namespace Engine
             return order;
         }
 
-        static MonoBehaviour[] Ordered(List<MonoBehaviour> list) => list.OrderBy(behaviour => Order(behaviour.GetType())).ToArray();
-
-        static void SendAll(MonoBehaviour[] list, string message, params object[] arguments)
+        /// <summary>To the running behaviours; with startedOnly, to those that have had their Start.</summary>
+        static void SendAll(MonoBehaviour[] list, bool startedOnly, string message, params object[] arguments)
         {
             foreach (MonoBehaviour behaviour in list)
             {
-                if (Runs(behaviour) && (behaviour.started || message.StartsWith("OnApplication")))
+                if (Runs(behaviour) && (behaviour.started || !startedOnly))
                     Send(behaviour, message, arguments);
             }
         }
@@ -521,7 +518,7 @@ namespace Engine
             coroutines.Remove(coroutine);
         }
 
-        static void StopAll(MonoBehaviour behaviour)
+        internal static void StopAll(MonoBehaviour behaviour)
         {
             foreach (Coroutine coroutine in behaviour.coroutines.ToArray())
                 StopCoroutine(behaviour, coroutine);
@@ -638,8 +635,7 @@ namespace Engine
                 return copy;
             }
             GameObject source = original as GameObject ?? ((Component)original).owner;
-            building++;
-            try
+            Build(() =>
             {
                 Transform root = CopyTree(source.transform, map);
                 root.gameObject.name = source.name + "(Clone)";
@@ -651,13 +647,7 @@ namespace Engine
                 Reparent(root, parent, false);
                 if (position.HasValue)
                     root.position = position.Value;
-            }
-            finally
-            {
-                building--;
-            }
-            if (building == 0)
-                Flush();
+            });
             return (Object)map[original];
         }
 
@@ -840,7 +830,7 @@ namespace Engine
         /// <summary>A blank engine object for an unset field; the game's own types get none.</summary>
         static Object Placeholder(Type type, string name, Object owner)
         {
-            if (!IsEngine(type) || type.IsAbstract || !(type.Namespace ?? "").StartsWith("UnityEngine") && type.Namespace != "TMPro" || type == typeof(Object) || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+            if (!IsEngine(type) || type.IsAbstract || !(type.Namespace ?? "").StartsWith("UnityEngine") && type.Namespace != "TMPro" || IsBase(type))
                 return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {

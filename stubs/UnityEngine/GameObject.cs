@@ -162,11 +162,7 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine coroutine in coroutines.ToArray())
-                Host.StopCoroutine(this, coroutine);
-        }
+        public void StopAllCoroutines() => Host.StopAll(this);
     }
 
     public class Transform : Component, IEnumerable
