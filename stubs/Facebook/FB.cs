@@ -59,15 +59,12 @@ namespace Facebook.Unity
         public string Name { get; private set; }
         /// <summary>valueToSum of LogAppEvent, or the amount of LogPurchase.</summary>
         public float? Value { get; private set; }
-        /// <summary>The currency of LogPurchase; null for LogAppEvent.</summary>
-        public string Currency { get; private set; }
         public Dictionary<string, object> Parameters { get; private set; }
 
-        internal FacebookLoggedEvent(string name, float? value, string currency, Dictionary<string, object> parameters)
+        internal FacebookLoggedEvent(string name, float? value, Dictionary<string, object> parameters)
         {
             Name = name;
             Value = value;
-            Currency = currency;
             Parameters = parameters;
         }
     }
@@ -86,9 +83,6 @@ namespace Facebook.Unity
         {
             get { return AccessToken.CurrentAccessToken != null; }
         }
-
-        /// <summary>Number of ActivateApp calls.</summary>
-        public static int ActivateAppCount { get; private set; }
 
         /// <summary>Every LogAppEvent and LogPurchase call, in order.</summary>
         public static IReadOnlyList<FacebookLoggedEvent> LoggedEvents
@@ -118,7 +112,6 @@ namespace Facebook.Unity
 
         public static void ActivateApp()
         {
-            ActivateAppCount++;
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
@@ -164,12 +157,12 @@ namespace Facebook.Unity
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
-            loggedEvents.Add(new FacebookLoggedEvent(logEvent, valueToSum, null, parameters));
+            loggedEvents.Add(new FacebookLoggedEvent(logEvent, valueToSum, parameters));
         }
 
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
         {
-            loggedEvents.Add(new FacebookLoggedEvent("fb_mobile_purchase", logPurchase, currency, parameters));
+            loggedEvents.Add(new FacebookLoggedEvent("fb_mobile_purchase", logPurchase, parameters));
         }
 
         private static Result AnswerQuery(string query, HttpMethod method)
@@ -213,10 +206,7 @@ namespace Facebook.Unity
             {
                 var picture = new Dictionary<string, object>
                 {
-                    { "url", testUserName != null && UserIdOf(testUserName) == token.UserId ? testUserPicture : null },
-                    { "width", NumberParameter(parameters, "width") },
-                    { "height", NumberParameter(parameters, "height") },
-                    { "is_silhouette", false }
+                    { "url", testUserName != null && UserIdOf(testUserName) == token.UserId ? testUserPicture : null }
                 };
                 return new Result(new Dictionary<string, object> { { "data", picture } });
             }
@@ -249,12 +239,6 @@ namespace Facebook.Unity
                 }
             }
             return null;
-        }
-
-        private static long NumberParameter(string parameters, string key)
-        {
-            long number;
-            return long.TryParse(Parameter(parameters, key), out number) ? number : 50;
         }
     }
 

@@ -18,9 +18,8 @@ public static class PlayFabManager
     public static event Action<GetUserDataResult> onGetPlayerData;
     public static event Action<PlayFabError> onPlayFabError;
 
-    // Player ids by login ("title|facebook:token" or "title|device:id").
-    private static readonly Dictionary<string, string> accounts = new Dictionary<string, string>();
-    // Stored data by player id, then by key.
+    // Stored data by player id (made from the login, "title|facebook:token" or "title|device:id"),
+    // then by key; a player id is here once its account exists.
     private static readonly Dictionary<string, Dictionary<string, string>> storedData = new Dictionary<string, Dictionary<string, string>>();
 
     /// <summary>The title id given to Init; null before it.</summary>
@@ -125,22 +124,16 @@ public static class PlayFabManager
             return;
         }
 
-        string key = TitleId + "|" + login;
-        string playFabId;
-        if (!accounts.TryGetValue(key, out playFabId))
+        // Sixteen hex digits, the same for the same title and login.
+        string playFabId = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(TitleId + "|" + login)), 0, 8);
+        if (!storedData.ContainsKey(playFabId))
         {
             if (!createAccount)
             {
                 Fail("Account not found.");
                 return;
             }
-            // Sixteen hex digits, the same for the same title and login.
-            playFabId = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(key)), 0, 8);
-            accounts[key] = playFabId;
-            if (!storedData.ContainsKey(playFabId))
-            {
-                storedData[playFabId] = new Dictionary<string, string>();
-            }
+            storedData[playFabId] = new Dictionary<string, string>();
         }
 
         LoggedInPlayFabId = playFabId;

@@ -4,7 +4,7 @@
 // (at once when the listener is not an active MonoBehaviour): unpaid, through the listener's
 // OnPurchaseFailed with UserCancelled, unless a test has set UnityPurchasing.TestPaysPurchases; then
 // the listener's ProcessPurchase gets the product with a JSON receipt. The receipt carries no
-// signature, so the receipt check (CrossPlatformValidator) refuses it.
+// signature, and the receipt check (CrossPlatformValidator), which holds no store key, refuses it.
 using System;
 using System.Collections;
 using System.Collections.Generic;

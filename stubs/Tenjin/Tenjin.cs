@@ -19,7 +19,7 @@ public static class Tenjin
         BaseTenjin instance;
         if (!instances.TryGetValue(key, out instance))
         {
-            instance = new BaseTenjin(key);
+            instance = new BaseTenjin();
             instances[key] = instance;
         }
         return instance;
@@ -53,7 +53,6 @@ public class BaseTenjin
 {
     private readonly List<TenjinTransaction> transactions = new List<TenjinTransaction>();
 
-    public string ApiKey { get; private set; }
     public bool OptedIn { get; private set; }
     /// <summary>Number of Connect calls.</summary>
     public int ConnectCount { get; private set; }
@@ -64,9 +63,8 @@ public class BaseTenjin
         get { return transactions; }
     }
 
-    internal BaseTenjin(string apiKey)
+    internal BaseTenjin()
     {
-        ApiKey = apiKey;
     }
 
     public void OptIn()

@@ -52,7 +52,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
         internal bool playing;
         internal bool paused;
 
@@ -154,8 +153,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
-
     /// <summary>The exposed parameters (volumes in decibels), 0 until set.</summary>
     public class AudioMixer : Object
     {

@@ -163,8 +163,6 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     /// <summary>A curve through its keys, straight between them.</summary>
@@ -174,8 +172,6 @@ namespace UnityEngine
         public Keyframe[] keys;
 
         public AnimationCurve() { keys = new Keyframe[0]; }
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public float Evaluate(float time)
         {
