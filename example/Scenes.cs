@@ -105,10 +105,11 @@ public static class Scenes
     /// <summary>
     /// The part of a level scene that every restaurant shares, for the restaurant's GameManager and
     /// client prefabs: the street the clients walk along (two ends, four places, with their tips and
-    /// cocktails), the interface (top banner with the goals and the combo bar; the win panel with its
-    /// video reward, the lose, pause and last-chance panels; the in-level shops; the loading screen),
-    /// the power-ups (freeze and cocktail in the level, instant cook, no burn and double coins in the
-    /// pause panel), the bin, and the level tutorial, whose restriction hints the player taps away.
+    /// cocktails), the interface (top banner with the goals, their shared pop-up and the combo bar;
+    /// the win panel with its video reward, the lose, pause and last-chance panels; the in-level
+    /// shops; the loading screen), the power-ups (freeze and cocktail in the level, instant cook, no
+    /// burn and double coins in the pause panel, which share one pop-up while locked), the bin, and
+    /// the level tutorial, whose restriction hints the player taps away.
     /// </summary>
     public static void LevelCommon(GameManager gameManager, Client[] clientPrefabs)
     {
@@ -127,17 +128,23 @@ public static class Scenes
         ComboPanel combo = Host.Add<ComboPanel>(Host.New("ComboPanel", banner), "comboPrefab", Animated("ComboIcon"), "timeBetweenProducts", 3f,
             "minCombo", 3, "maxCombo", 5, "coins", 10, "comboSource", Enumerable.Range(0, 5).Select(i => new AudioClip()).ToArray());
         GameObject goalPopUp = Host.New("GoalPopUp", banner);
+        goalPopUp.AddComponent<TMPro.TextMeshProUGUI>();
         foreach (Objetives goal in new[] { Objetives.Coins, Objetives.Time, Objetives.Dishes, Objetives.Tips, Objetives.Combos })
-            Host.Add<PanelObjetive>(Host.New("Goal" + goal, banner), "popUp", goalPopUp, "objetive", goal, "locationString", "Game_Objetive_" + goal);
+            Host.Add<PanelObjetive>(Host.New("Goal" + goal, banner), "popUp", goalPopUp, "popUpText", goalPopUp, "objetive", goal, "locationString", "Game_Objetive_" + goal);
 
         GameObject powerUps = Host.New("GamePowerUpsPanel");
         GameObject freeze = Host.New("FreezeClients", powerUps);
         Host.Add<FreezeClients>(freeze, "freezeTimer", Countdown<Timer>(freeze), "powerUpDuration", 5f);
         Host.Add<GamePowerUpsPanel>(powerUps, "freezeClientsPowerUp", freeze, "shotPowerUp", Host.Add<Cooktail>(Host.New("Cooktail", powerUps)));
-        PausePanel pause = Off<PausePanel>("PausePanel");
-        Host.Add<InstantCook>(Host.New("InstantCook", pause.gameObject));
-        Host.Add<NoBurn>(Host.New("NoBurn", pause.gameObject));
-        Host.Add<MultiplieCost>(Host.New("MultiplieCost", pause.gameObject));
+        GameObject pausePanel = Off("PausePanel"), powerUpPopUp = Host.New("PowerUpPopUp", pausePanel);
+        TMPro.TextMeshProUGUI levelText = Host.New("LevelText", pausePanel).AddComponent<TMPro.TextMeshProUGUI>();
+        levelText.text = "Global_Level";
+        PausePanel pause = Host.Add<PausePanel>(pausePanel, "levelText", levelText);
+        powerUpPopUp.AddComponent<TMPro.TextMeshProUGUI>();
+        powerUpPopUp.SetActive(false);
+        Host.Add<InstantCook>(Host.New("InstantCook", pausePanel), "popUp", powerUpPopUp, "popUpText", powerUpPopUp, "locationString", "Game_Unlock_InstantCook");
+        Host.Add<NoBurn>(Host.New("NoBurn", pausePanel), "popUp", powerUpPopUp, "popUpText", powerUpPopUp, "locationString", "Game_Unlock_NoBurn");
+        Host.Add<MultiplieCost>(Host.New("MultiplieCost", pausePanel), "popUp", powerUpPopUp, "popUpText", powerUpPopUp, "locationString", "Game_Unlock_MultiplieCoins");
         GameObject bin = Host.New("Garbage");
         bin.AddComponent<Animator>();
         Host.Add<Garbage>(bin);

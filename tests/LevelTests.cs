@@ -25,6 +25,15 @@ public class LevelTests : LevelTest
         Ui.OnPauseButton();
         Assert.True(Shown("pausePanel"));
         Assert.Equal(0f, Time.timeScale);
+        Host.Frame();
+        Assert.Equal("Level 1", Host.Get<TMPro.TextMeshProUGUI>(Host.Find<PausePanel>(), "levelText").text);
+        InstantCook locked = Host.Find<InstantCook>();
+        GameObject popUp = Host.Get<GameObject>(locked, "popUp");
+        locked.OnEnableQuickCook();
+        Assert.True(popUp.activeInHierarchy);
+        Assert.Contains("66", Host.Get<TMPro.TextMeshProUGUI>(locked, "popUpText").text);
+        locked.OnEnableQuickCook();
+        Assert.False(popUp.activeSelf);
         Host.Find<PausePanel>().OnResumeGame();
         Assert.Equal(1f, Time.timeScale);
         Host.Pause(true);

@@ -97,6 +97,7 @@ public class MapTests : MapTest
         Host.Frame();
         AchievementElement row = Host.FindAll<AchievementElement>()[10];
         Assert.Equal("Serve clients", Host.Get<TextMeshProUGUI>(row, "achievementTittle").text);
+        Assert.Equal("Serve 10 clients", Host.Get<TextMeshProUGUI>(row, "achievementDescription").text);
         Assert.True(Host.Get<Button>(row, "redeemButton").gameObject.activeSelf);
         int rollers = PlayerData.totalRollers;
         row.OnRedeemButton();
