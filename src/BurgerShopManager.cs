@@ -812,6 +812,10 @@ public class BurgerShopManager : ShopManager
         {
             hotdogBuns.SetRecommended();
         }
+        else if (PlayerData.hotdogSauceLevel == 2)
+        {
+            hotdogSauce.SetRecommended();
+        }
         else if (PlayerData.milkshakeLevel == 2)
         {
             milkshake.SetRecommended();

@@ -162,6 +162,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void TheBurgerShopSteersToTheSauceBeforeItCompletes()
+    {
+        ToMap(30, 31);
+        PlayerData.burgerGrillLevel = PlayerData.hotdogGrillLevel = PlayerData.burgerMeatLevel = PlayerData.burgerDishLevel = PlayerData.milkshakeMachineLevel = 3;
+        PlayerData.hotdogDishLevel = PlayerData.burgerBunsLevel = PlayerData.hotdogSausageLevel = PlayerData.fryerPotatoLevel = PlayerData.burgerLettuceLevel = 3;
+        PlayerData.burgerCheeseLevel = PlayerData.hotdogBunsLevel = PlayerData.milkshakeLevel = PlayerData.potatoLevel = 3;
+        PlayerData.hotdogSauceLevel = 2;
+        Enter("Shop_Burger", new object[0]);
+        Assert.True(Host.Get<Animator>(Item(ShopItems.HotdogSauce), "iconAnimator").GetBool("Recommended"));
+        Assert.False(PlayerData.completeBurgerRestaurant);
+    }
+
+    [Fact]
     public void ItemsOpenAtTheLevelTheirPadlockNames()
     {
         Launch();
