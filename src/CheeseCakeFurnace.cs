@@ -140,6 +140,7 @@ public class CheeseCakeFurnace : MonoBehaviour, IPointerDownHandler {
         cookingCheesecake.SetActive(false);
         overcookCheesecake.SetActive(false);
         overcookTimer.AnimOut();
+        overcookParticles.Stop();
     }
 
     private void StartCookTimer()
