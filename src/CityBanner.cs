@@ -66,7 +66,7 @@ public class CityBanner : MonoBehaviour
 
             levelsHat[i] += aux;
 
-            if(levelsHat[i] < world.levels.Count)
+            if(levelsHat[i] < world.levels.Count || (i == levelsHat.Length - 1 && world.levels.Count > 0))
             {
                 maxHatIndex = i;
                 maxHat = levelsHat[i];

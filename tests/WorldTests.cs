@@ -145,6 +145,13 @@ public class WorldTests : GameTest
         Assert.All(Host.Get<GameObject[]>(usa, "stars"), star => Assert.True(star.activeSelf));
         Assert.Same(Host.Get<Sprite[]>(usa, "hatLevels")[2], Host.Get<Image>(usa, "chefHat").sprite);
         Assert.Equal("120/120", Host.Get<TextMeshProUGUI>(usa, "levelsText").text);
+
+        levels.ForEach(level => level.levelDifficulty = 5);
+        Host.LoadScene(GameConstants.SELECTWORLD_SCENE);
+        Host.Frame();
+        usa = Host.Find<CityBanner>();
+        Assert.All(Host.Get<GameObject[]>(usa, "stars"), star => Assert.True(star.activeSelf));
+        Assert.Equal("120/120", Host.Get<TextMeshProUGUI>(usa, "levelsText").text);
     }
 
     [Fact]
