@@ -45,6 +45,10 @@ public class CocktailsBanner : MonoBehaviour
         currentCocktails = PlayerData.cooktail;
         Present.OnPresentClick += OnPresentClicked;
         PresentPanel.OnPresentReset += OnPresentReseted;
+        if (coroutine != null)
+        {
+            coroutine = StartCoroutine(UpdatePresentTime());
+        }
     }
 
     private void OnDisable()
