@@ -63,6 +63,10 @@ public class ComboPanel : MonoBehaviour
     private void Start()
     {
         audioManager = AudioManager.Instance;
+    }
+
+    private void OnEnable()
+    {
         GameManager.OnProductSell += OnProductSold;
     }
 
