@@ -266,7 +266,7 @@ public class EggReward : MonoBehaviour
     {
         // An egg opened but never collected still pays out when it despawns, so the reward is not
         // lost.
-        if (!getReward)
+        if (spawnReward && !getReward)
         {
             if(rollerReward != 0)
             {
