@@ -36,7 +36,7 @@ public class EspetosShopManager : ShopManager
             case ShopItems.EspetosBoat: name = "Shop_Ingredient_Boat"; break;
             case ShopItems.Espetos:    name = "Shop_Ingredient_Sardines"; break;
             case ShopItems.EspetosLemon: name = "Shop_Ingredient_Lemon"; break;
-            case ShopItems.EspetosDish:  name = "Shot_Ingredient_SardinesDish";break;
+            case ShopItems.EspetosDish:  name = "Shop_Ingredient_SardinesDish";break;
             case ShopItems.BoqueronesFryer:name = "Shop_Ingredient_BoqueronesFryer";break;
             case ShopItems.Boquerones: name = "Shop_Ingredient_Boquerones";break;
             case ShopItems.BoqueronesSalad: name = "Shop_Ingredient_BoqueronesSalad";break;
