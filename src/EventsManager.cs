@@ -101,10 +101,11 @@ public class EventsManager : MonoBehaviour
 
     internal void EnablePresentPanel()
     {
-        // Reads the entry after currentEventLevel, so currentEventLevel must be below the last
+        // Reads the entry after currentEventLevel only when currentEventLevel is below the last
         // index. The first check short-circuits this read when the last level has difficulty 2.
         if (PlayerData.currentEvent.eventLevels[PlayerData.currentEvent.eventLevels.Count-1].levelDifficulty == 2 || 
-            PlayerData.currentEvent.eventLevels[PlayerData.currentEvent.currentEventLevel+1].levelDifficulty == 1)
+            (PlayerData.currentEvent.currentEventLevel+1 < PlayerData.currentEvent.eventLevels.Count &&
+            PlayerData.currentEvent.eventLevels[PlayerData.currentEvent.currentEventLevel+1].levelDifficulty == 1))
         {
             // A gift is offered after every fifth level. For example, level index 9 gives (9+1)%5
             // == 0 and slot 1, shown only if that slot is unclaimed.
