@@ -397,6 +397,7 @@ public class Client : MonoBehaviour
 
             StartCoroutine(CloseMenu());
 
+            yield return null;
             AnimatorClipInfo[] currentClipInfo = clientVeryHappy.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0);
             // Waits for the very happy clip to end. The animator must be playing a clip on layer
             // 0, or indexing throws.

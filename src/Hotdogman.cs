@@ -123,6 +123,7 @@ public class Hotdogman : MonoBehaviour
     {
         // Waits about 1.9 plays of the current attention clip. This needs the attention animator
         // to be playing a clip on layer 0.
+        yield return null;
         yield return new WaitForSeconds(attention.GetCurrentAnimatorClipInfo(0)[0].clip.length * 1.9f);
         idle.gameObject.SetActive(true);
         attention.gameObject.SetActive(false);
