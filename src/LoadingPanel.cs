@@ -59,6 +59,7 @@ public class LoadingPanel : MonoBehaviour {
             if (Time.unscaledTime - startTime >= 5f) {
                 Debug.Log ("############ FORCE LOAD ############");
                 SceneManager.LoadScene (sceneName);
+                yield break;
             }
 
             yield return null;
