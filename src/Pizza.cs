@@ -221,7 +221,7 @@ public class Pizza : Product
                     // smoke by looking at this parent.
                     transform.SetParent(box);
                     GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-                    GetComponent<RectTransform>().localScale = Vector2.one;
+                    GetComponent<RectTransform>().localScale = Vector3.one;
 
                     gameManager.PizzaBox.AddPizza(this);
                     gameManager.Furnace.RemovePizza(this);
