@@ -53,6 +53,29 @@ public class Tutorial : MonoBehaviour
 		firebaseManager = FirebaseManager.Instance;
 		animator = GetComponent<Animator>();
 	}
+	private void OnDestroy()
+	{
+		Client.OnClientInit -= OnClientInited;
+		ClientTip.OnClientTip -= OnClientTipped;
+		Client.OnClientTip -= OnClientTipped;
+		ComboPanel.OnCombo -= OnCombed;
+		PancakeZone.OnPancakeDoughClick -= OnPancakeDoughClicked;
+		PancakePan.OnPancakePanCook -= OnPancakePanCooked;
+		PancakePan.OnPancakeClick -= OnPancakeClicked;
+		PancakeZone.OnPancakeChocolateClick -= OnPancakeChocolateClicked;
+		Product.OnProductClick -= OnProductClicked;
+		PancakePlate.OnPancakeSell -= OnPancakeSold;
+		Smoothie.OnSmoothieSell -= OnSmoothieSold;
+		PancakePlate.OnPancakeClick -= OnPancakeClicked;
+		Garbage.OnProductRemove -= OnProductRemoved;
+		Cooktail.OnCooktailDrink -= OnCooktailDrunk;
+		FreezeClients.OnClientFreeze -= OnClientFreezed;
+		InstantCook.OnInstantCook -= OnQuickcooked;
+		PaellaZone.OnAddNewPaella -= OnAddNewPaella;
+		CocidoZone.OnCocidoAddChickpeas -= OnCocidoAddChickpeas;
+		CocidoZone.OnCocidoEnableFire -= OnCocidoEnableFire;
+		CocidoZone.OnCocidoAddVegetables -= OnCocidoAddVegetables;
+	}
 	public void InitTutorial(TutorialStepSO[] tutorialSteps)
 	{
 		this.tutorialSteps = tutorialSteps;

@@ -112,6 +112,11 @@ public class TutorialShop : MonoBehaviour
 			gameObject.SetActive(false);
 		}
 	}
+	private void OnDestroy()
+	{
+		ShopManager.OnItemUpgrade -= OnItemUpgraded;
+		ShopItem.OnItemTouch -= OnItemTouched;
+	}
 	public void InitCircleAnim()
 	{
 		circleAnimator.Play("TutorialCircle");
