@@ -71,8 +71,7 @@ public class TutorialWorld : MonoBehaviour
     RectTransform steakhouseRestaurant;
 
     /// <summary>
-    /// Index into tutorialStep. It is only reset by InitTutorial, so the other Init methods
-    /// continue from whatever value it already holds.
+    /// Index into tutorialStep. Each Init method resets it before starting its sequence.
     /// </summary>
     int currentStep;
     TutorialStepSO[] tutorialStep;
@@ -106,6 +105,20 @@ public class TutorialWorld : MonoBehaviour
     {
         OnEnableTutorial();
     }
+
+    private void OnDestroy()
+    {
+        SelectLevelPanel.OnShopClick -= OnShopClicked;
+        WorldInterfaceManager.OnWorldMovementFinish -= OnWorldMovementFinished;
+        Present.OnPresentClick -= OnPresentClicked;
+        NoBurn.OnNoBurn -= OnNoBurned;
+        MultiplieCost.OnMultiplieCost -= OnMultiplieCosted;
+        InstantCook.OnInstantCook -= OnInstantCooked;
+        WorldEvents.OnUnlockAnimationStart -= OnUnlockAnimationStarted;
+        NoBurnCharacter.OnCharacterUnlock -= OnUnlockAnimationStarted;
+        WorldInterfaceManager.OnClickUnlockShop -= OnClickUnlockShop;
+        PlayAnimation.OnClickAnimation -= OnClickAnimation;
+    }
     #endregion
 
     #region Init Tutorial
@@ -122,11 +135,12 @@ public class TutorialWorld : MonoBehaviour
     }
 
     /// <summary>
-    /// Single-step sequence. worldInterfaceManager and currentStep are not set here, so this relies
+    /// Single-step sequence. worldInterfaceManager is not set here, so this relies
     /// on earlier state and on its step not needing a world move.
     /// </summary>
     public void InitLostGameTutorial()
     {
+        currentStep = 0;
         tutorialStep = new TutorialStepSO[1];
         tutorialStep[0] = firstLostTutorial;
         InitStep();
@@ -135,6 +149,7 @@ public class TutorialWorld : MonoBehaviour
     public void InitFinishWorldTutorial()
     {
         worldInterfaceManager = WorldInterfaceManager.Instance;
+        currentStep = 0;
         tutorialStep = finishWorldTutorial;
         InitStep();
     }
@@ -142,6 +157,7 @@ public class TutorialWorld : MonoBehaviour
     public void InitUnlockBurgerRestaurant()
     {
         worldInterfaceManager = WorldInterfaceManager.Instance;
+        currentStep = 0;
         tutorialStep = unlockBurgerRestaurant;
         InitStep();
     }
@@ -149,6 +165,7 @@ public class TutorialWorld : MonoBehaviour
     public void InitUnlockPizzaRestaurant()
     {
         worldInterfaceManager = WorldInterfaceManager.Instance;
+        currentStep = 0;
         tutorialStep = unlockPizzaRestaurant;
         InitStep();
     }
@@ -156,6 +173,7 @@ public class TutorialWorld : MonoBehaviour
     public void InitUnlockSteakhouseRestaurant()
     {
         worldInterfaceManager = WorldInterfaceManager.Instance;
+        currentStep = 0;
         tutorialStep = unlockSteakHouseRestaurant;
         InitStep();
     }
