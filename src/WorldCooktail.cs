@@ -53,7 +53,7 @@ public class WorldCooktail : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     {
         float startTime = Time.time;
         float animTime = 0.5f;
-        Vector2 startPosition = transform.position;
+        Vector2 startPosition = rectTransform.anchoredPosition;
         // Bezier control point above the destination; its x is half of initPosition.x.
         Vector2 middlePoint = new Vector2(initPosition.x / 2f, initPosition.y + 100f);
 
