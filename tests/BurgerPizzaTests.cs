@@ -8,7 +8,7 @@ using B = BurgerIngredients;
 using H = HotdogIngredients;
 using I = Ingredients;
 
-/// <summary>Playing a level at the burger joint (J26) and at the pizzeria (J27), then the rules they rest on.</summary>
+/// <summary>Playing a level at the burger joint and at the pizzeria, then the rules they rest on.</summary>
 public class BurgerPizzaTests : BurgerPizzaTest
 {
     [Fact]

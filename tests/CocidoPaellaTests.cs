@@ -4,7 +4,7 @@ using Engine;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Playing the cocido, paella and Christmas restaurants (J30-J32), then the rules they rest on.</summary>
+/// <summary>Playing the cocido, paella and Christmas restaurants, then the rules they rest on.</summary>
 public class CocidoPaellaTests : CocidoPaellaLevelTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using P = PancakeElements;
 
-/// <summary>Playing a level: its flow, clients, power-ups, the bin and the pancake house (J21-J25), then the rules they rest on.</summary>
+/// <summary>Playing a level: its flow, clients, power-ups, the bin and the pancake house, then the rules they rest on.</summary>
 public class LevelTests : LevelTest
 {
     [Fact]

@@ -8,7 +8,7 @@ using static WorldScene;
 using Quest = DailyQuestManager.DailyQuestSaveData;
 
 /// <summary>
-/// The map's extras (J10-J15) as the player meets them: the world map entered as WorldScene enters
+/// The map's extras as the player meets them: the world map entered as WorldScene enters
 /// it, a pancake level of the map played and won through the level's stations, today's quests as a
 /// save holds them, and the tutorials the scenes hold that the start does not: the kitchen's (the
 /// shop scenes of ShopScene, each with its TutorialShop) and the first-session level's.

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static WorldScene;
 
-/// <summary>The map's daily reward, quests, achievements, present, characters and tutorials (J10-J15), then the rules they rest on.</summary>
+/// <summary>The map's daily reward, quests, achievements, present, characters and tutorials, then the rules they rest on.</summary>
 public class MapTests : MapTest
 {
     [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 using static WorldScene;
 
 /// <summary>
-/// Shops and purchases (J17-J20): boosters for rollers, real-money offers behind the receipt check,
+/// Shops and purchases: boosters for rollers, real-money offers behind the receipt check,
 /// the in-level shop and last chance, and video rewards; then the rules they rest on.
 /// </summary>
 public class PurchaseTests : LevelTest

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 using static WorldScene;
 
-/// <summary>The seasonal event, analytics, settings and rating, and the debug tools (J16, J36, J38, J39).</summary>
+/// <summary>The seasonal event, analytics, settings and rating, and the debug tools.</summary>
 public class Services2Tests : LevelTest
 {
     static string[] Events => FirebaseAnalytics.Recorded.Where(r => !r.IsUserProperty).Select(r => r.Name).ToArray();

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Facebook login and reward, the cloud copy of the save, local notifications (J34, J35, J37).</summary>
+/// <summary>Facebook login and reward, the cloud copy of the save, local notifications.</summary>
 public class ServicesTests : GameTest
 {
     /// <summary>The title's Facebook button, then the reward panel's login button; the photo arrives a frame later.</summary>

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The kitchen shops (J33) as code: one scene per restaurant, named as the map's restaurants name
+/// The kitchen shops as code: one scene per restaurant, named as the map's restaurants name
 /// them, holding the restaurant's ShopManager, a ShopItem per item, the upgrade, unlock and quick
 /// rollers panels, the state bar and the loading screen. The first world's shops are entered from
 /// the map (WorldInterfaceManager.OnClickShop); the second world has no map scene yet, so its shops

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using static ShopScene;
 
-/// <summary>Upgrading the kitchen: each restaurant's shop (J33).</summary>
+/// <summary>Upgrading the kitchen: each restaurant's shop.</summary>
 public class ShopTests : GameTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The start: consent, title screen, save, sound and the loading screen (J1-J3, J5, J6).</summary>
+/// <summary>The start: consent, title screen, save, sound and the loading screen.</summary>
 public class StartTests : GameTest
 {
     [Fact]

@@ -8,7 +8,7 @@ using B = BeefElements;
 using E = EspetosElements;
 using F = FishElements;
 
-/// <summary>The steakhouse (J28) and the beach bar (J29), then the rules they rest on.</summary>
+/// <summary>The steakhouse and the beach bar, then the rules they rest on.</summary>
 public class SteakEspetosTests : SteakEspetosTest
 {
     /// <summary>Beef on a free grill, cooked, then onto a free plate with the sides the dish lists: the plate.</summary>

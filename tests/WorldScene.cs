@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The way to the world map (J4, J7-J9) as the start goes there: a first launch through the consent
+/// The way to the world map as the start goes there: a first launch through the consent
 /// and title screens leaves a save, the progress of earlier play is put in it, and on the next launch
 /// the title screen's Play loads the map. Also the scenes the map loads that the start does not hold:
 /// a burger level without its kitchen (it starts, and the debug tool's Win Game wins it) and the shops.

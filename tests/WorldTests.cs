@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static WorldScene;
 
-/// <summary>The world map: cities, levels, restaurants and hearts (J4, J7, J8, J9).</summary>
+/// <summary>The world map: cities, levels, restaurants and hearts.</summary>
 public class WorldTests : GameTest
 {
     [Fact]
