@@ -12,7 +12,7 @@ using Xunit;
 using static WorldScene;
 
 /// <summary>The seasonal event, analytics, settings and rating, and the debug tools.</summary>
-public class Services2Tests : LevelTest
+public class EventAnalyticsAndSettingsTests : LevelTest
 {
     static string[] Events => FirebaseAnalytics.Recorded.Where(r => !r.IsUserProperty).Select(r => r.Name).ToArray();
 
