@@ -59,7 +59,7 @@ public class Burger : Product
 
     protected override void OnProductRemoved(Product product)
     {
-        if (product == (Product)this)
+        if (product == this)
         {
             ResetBurger();
         }

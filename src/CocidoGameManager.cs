@@ -89,7 +89,6 @@ public class CocidoGameManager : GameManager
         // is random.
         LorribexUtils.Shuffle<List<CocidoElements>>(levelCocidoBag);
 
-        List<FryerElements> Fryeritem;
         List<List<FryerElements>> listF = new List<List<FryerElements>>();
 
         // Each configured fryer ingredient adds one cumulative combination. Element2 also carries
@@ -100,13 +99,11 @@ public class CocidoGameManager : GameManager
             switch (frieri)
             {
                 case FryerElements.Element1:
-                    Fryeritem = new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1 };
-                    listF.Add(Fryeritem);
+                    listF.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1 });
                     break;
 
                 case FryerElements.Element2:
-                    Fryeritem = new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1, FryerElements.Element2 };
-                    listF.Add(Fryeritem);
+                    listF.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1, FryerElements.Element2 });
                     break;
             }
         }

@@ -67,7 +67,7 @@ public class FryerPlate : Product
         Client currentClient = gameManager.SellProduct(this);
         if (currentClient != null)
         {
-            MenuFryer menuFryer = Instantiate(menuFryerPrefab, transform) as MenuFryer;
+            MenuFryer menuFryer = Instantiate(menuFryerPrefab, transform);
 
             foreach (FryerElements fryerIngredient in productElements)
             {

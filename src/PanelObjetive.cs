@@ -62,9 +62,7 @@ public class PanelObjetive : MonoBehaviour {
                     break;
             }
 
-            string t = Localization.GetString (PlayerData.gameLanguage, locationString);
-
-            popUpText.text = t.Replace ("[X]", objetiveString);
+            popUpText.text = Localization.GetString (PlayerData.gameLanguage, locationString).Replace ("[X]", objetiveString);
 
         } else {
             popUp.transform.SetParent (null);

@@ -141,7 +141,6 @@ public class SteakhouseGameManager : GameManager
     /// </summary>
     private void GenerateLevelMenu()
     {
-        List<BeefElements> beefs = null;
         List<List<BeefElements>> originalBeefs = new List<List<BeefElements>>();
 
         foreach (var beef in _currentLevel.BeefIngredients)
@@ -149,16 +148,13 @@ public class SteakhouseGameManager : GameManager
             switch (beef)
             {
                 case BeefElements.Beef:
-                    beefs = new List<BeefElements> { BeefElements.Beef };
-                    originalBeefs.Add(beefs);
+                    originalBeefs.Add(new List<BeefElements> { BeefElements.Beef });
                     break;
                 case BeefElements.MashedPod:
-                    beefs = new List<BeefElements> { BeefElements.Beef, BeefElements.MashedPod };
-                    originalBeefs.Add(beefs);
+                    originalBeefs.Add(new List<BeefElements> { BeefElements.Beef, BeefElements.MashedPod });
                     break;
                 case BeefElements.Asparagus:
-                    beefs = new List<BeefElements> { BeefElements.Beef, BeefElements.Asparagus };
-                    originalBeefs.Add(beefs);
+                    originalBeefs.Add(new List<BeefElements> { BeefElements.Beef, BeefElements.Asparagus });
                     break;
             }
         }
@@ -166,8 +162,7 @@ public class SteakhouseGameManager : GameManager
         // A level with both sides also gets a combined beef order, which adds 20 more entries.
         if (_currentLevel.BeefIngredients.Contains(BeefElements.MashedPod) && _currentLevel.BeefIngredients.Contains(BeefElements.Asparagus))
         {
-            beefs = new List<BeefElements> { BeefElements.Beef, BeefElements.MashedPod, BeefElements.Asparagus };
-            originalBeefs.Add(beefs);
+            originalBeefs.Add(new List<BeefElements> { BeefElements.Beef, BeefElements.MashedPod, BeefElements.Asparagus });
         }
 
         foreach (var originalBeef in originalBeefs)
@@ -180,7 +175,6 @@ public class SteakhouseGameManager : GameManager
 
         levelBeefsBag.Shuffle();
 
-        List<LobsterElements> lobsters = null;
         List<List<LobsterElements>> originalLobsters = new List<List<LobsterElements>>();
 
         foreach (var lobster in _currentLevel.LobsterIngredients)
@@ -188,12 +182,10 @@ public class SteakhouseGameManager : GameManager
             switch (lobster)
             {
                 case LobsterElements.Lobster:
-                    lobsters = new List<LobsterElements> { LobsterElements.Lobster };
-                    originalLobsters.Add(lobsters);
+                    originalLobsters.Add(new List<LobsterElements> { LobsterElements.Lobster });
                     break;
                 case LobsterElements.Garrison:
-                    lobsters = new List<LobsterElements> { LobsterElements.Lobster, LobsterElements.Garrison };
-                    originalLobsters.Add(lobsters);
+                    originalLobsters.Add(new List<LobsterElements> { LobsterElements.Lobster, LobsterElements.Garrison });
                     break;
             }
         }
@@ -208,7 +200,6 @@ public class SteakhouseGameManager : GameManager
 
         levelLobstersBag.Shuffle();
 
-        List<SoupElements> soups = null;
         List<List<SoupElements>> originalSoups = new List<List<SoupElements>>();
 
         foreach (var soup in _currentLevel.SoupIngredients)
@@ -216,12 +207,10 @@ public class SteakhouseGameManager : GameManager
             switch (soup)
             {
                 case SoupElements.Soup:
-                    soups = new List<SoupElements> { SoupElements.Soup };
-                    originalSoups.Add(soups);
+                    originalSoups.Add(new List<SoupElements> { SoupElements.Soup });
                     break;
                 case SoupElements.Garrison:
-                    soups = new List<SoupElements> { SoupElements.Soup, SoupElements.Garrison };
-                    originalSoups.Add(soups);
+                    originalSoups.Add(new List<SoupElements> { SoupElements.Soup, SoupElements.Garrison });
                     break;
             }
         }

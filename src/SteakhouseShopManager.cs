@@ -12,10 +12,10 @@ public class SteakhouseShopManager : ShopManager
 	protected override void Awake()
 	{
 		base.Awake();
-		// The cast goes through object, so it is checked at runtime. If CurrentUpgrades holds a
+		// The cast is checked at runtime. If CurrentUpgrades holds a
 		// different upgrade asset, it throws InvalidCastException here. base.Awake runs first,
 		// before gameController is read.
-		this.upgrades = (SteakhouseUpgradeSO)(object)gameController.CurrentUpgrades;
+		this.upgrades = (SteakhouseUpgradeSO)gameController.CurrentUpgrades;
 	}
 
 	/// <summary>

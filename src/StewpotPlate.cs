@@ -59,7 +59,7 @@ public class StewpotPlate : Product
         Client currentClient = gameManager.SellProduct(this);
         if (currentClient != null)
         {
-            MenuStewpot menuStewpot = Instantiate(menuStewpotPrefab, transform) as MenuStewpot;
+            MenuStewpot menuStewpot = Instantiate(menuStewpotPrefab, transform);
 
             foreach (StewpotElements stewpotIngredient in productElements)
             {

@@ -358,9 +358,7 @@ public class WorldInterfaceManager : MonoBehaviour
     private Vector2 GetWorldPosition(RectTransform targetPosition)
     {
         Vector2 targetPoint = new Vector2(targetPosition.anchoredPosition.x, 0);
-        Vector2 realPoint = new Vector2(-Mathf.Clamp(targetPoint.x + canvas.referenceResolution.x / 2, canvas.referenceResolution.x / 2, backgroundContent.sizeDelta.x - canvas.referenceResolution.x / 2), 0);
-
-        return realPoint;
+        return new Vector2(-Mathf.Clamp(targetPoint.x + canvas.referenceResolution.x / 2, canvas.referenceResolution.x / 2, backgroundContent.sizeDelta.x - canvas.referenceResolution.x / 2), 0);
     }
 
     /// <summary>
