@@ -221,70 +221,68 @@ public class BurgerShopManager : ShopManager
         switch (shopItems)
         {
             case ShopItems.BurgerLettuce:
-                value = PlayerData.burgerLettuceLevel == 0 ? 19 : 0;
+                value = PlayerData.burgerLettuceLevel == 0 ? GameConstants.UNLOCK_BURGER_BURGERLETTUCE : 0;
                 // Unlocks the item one level early. For example, with a threshold of 19, reaching
                 // level 18 sets the item to level 1. The value returned by this call was computed
                 // just before the write, so it is still 19. The next call returns 0.
-                if (PlayerData.GetLastLevelUnlock() >= 19 - 1 && PlayerData.burgerLettuceLevel == 0)
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_BURGERLETTUCE - 1 && PlayerData.burgerLettuceLevel == 0)
                 {
                     PlayerData.burgerLettuceLevel = 1;
                 }
                 break;
             case ShopItems.HotdogGrill:
-                // The hotdog grill, sausage, dish and buns all share threshold 12. Changing one
-                // number here without its twin in the condition splits the displayed level from
-                // the real unlock.
-                value = PlayerData.hotdogGrillLevel == 0 ? 12 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 12 - 1 && PlayerData.hotdogGrillLevel == 0)
+                // The hotdog grill, sausage, dish and buns all share threshold 12.
+                value = PlayerData.hotdogGrillLevel == 0 ? GameConstants.UNLOCK_BURGER_HOTDOGGRILL : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_HOTDOGGRILL - 1 && PlayerData.hotdogGrillLevel == 0)
                 {
                     PlayerData.hotdogGrillLevel = 1;
                 }
                 break;
             case ShopItems.HotdogSausace:
-                value = PlayerData.hotdogSausageLevel == 0 ? 12 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 12 - 1 && PlayerData.hotdogSausageLevel == 0)
+                value = PlayerData.hotdogSausageLevel == 0 ? GameConstants.UNLOCK_BURGER_HOTDOGSAUSACE : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_HOTDOGSAUSACE - 1 && PlayerData.hotdogSausageLevel == 0)
                 {
                     PlayerData.hotdogSausageLevel = 1;
                 }
                 break;
             case ShopItems.HotdogDish:
-                value = PlayerData.hotdogDishLevel == 0 ? 12 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 12 - 1 && PlayerData.hotdogDishLevel == 0)
+                value = PlayerData.hotdogDishLevel == 0 ? GameConstants.UNLOCK_BURGER_HOTDOGDISH : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_HOTDOGDISH - 1 && PlayerData.hotdogDishLevel == 0)
                 {
                     PlayerData.hotdogDishLevel = 1;
                 }
                 break;
             case ShopItems.HotdogBuns:
-                value = PlayerData.hotdogBunsLevel == 0 ? 12 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 12 - 1 && PlayerData.hotdogBunsLevel == 0)
+                value = PlayerData.hotdogBunsLevel == 0 ? GameConstants.UNLOCK_BURGER_HOTDOGBUNS : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_HOTDOGBUNS - 1 && PlayerData.hotdogBunsLevel == 0)
                 {
                     PlayerData.hotdogBunsLevel = 1;
                 }
                 break;
             case ShopItems.HotdogSauce:
-                value = PlayerData.hotdogSauceLevel == 0 ? 18 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 18 - 1 && PlayerData.hotdogSauceLevel == 0)
+                value = PlayerData.hotdogSauceLevel == 0 ? GameConstants.UNLOCK_BURGER_HOTDOGSAUCE : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_HOTDOGSAUCE - 1 && PlayerData.hotdogSauceLevel == 0)
                 {
                     PlayerData.hotdogSauceLevel = 1;
                 }
                 break;
             case ShopItems.BurgerCheese:
-                value = PlayerData.burgerCheeseLevel == 0 ? 24 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 24 - 1 && PlayerData.burgerCheeseLevel == 0)
+                value = PlayerData.burgerCheeseLevel == 0 ? GameConstants.UNLOCK_BURGER_BURGERCHEESE : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_BURGERCHEESE - 1 && PlayerData.burgerCheeseLevel == 0)
                 {
                     PlayerData.burgerCheeseLevel = 1;
                 }
                 break;
             case ShopItems.PotatoesFryer:
-                value = PlayerData.fryerPotatoLevel == 0 ? 24 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 24 - 1 && PlayerData.fryerPotatoLevel == 0)
+                value = PlayerData.fryerPotatoLevel == 0 ? GameConstants.UNLOCK_BURGER_POTATOESFRYER : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_POTATOESFRYER - 1 && PlayerData.fryerPotatoLevel == 0)
                 {
                     PlayerData.fryerPotatoLevel = 1;
                 }
                 break;
             case ShopItems.Potatoes:
-                value = PlayerData.potatoLevel == 0 ? 24 : 0;
-                if (PlayerData.GetLastLevelUnlock() >= 24 - 1 && PlayerData.potatoLevel == 0)
+                value = PlayerData.potatoLevel == 0 ? GameConstants.UNLOCK_BURGER_POTATOES : 0;
+                if (PlayerData.GetLastLevelUnlock() >= GameConstants.UNLOCK_BURGER_POTATOES - 1 && PlayerData.potatoLevel == 0)
                 {
                     PlayerData.potatoLevel = 1;
                 }

@@ -31,7 +31,7 @@ public class BuyHeartPanel : Panel
 
         quickRollersShop.gameObject.SetActive(false);
         // Videos are limited to fewer than 10 per day and need a network connection.
-        videoRewardButton.SetActive(PlayerData.dailyVideoHeart < 10 && Application.internetReachability != NetworkReachability.NotReachable);
+        videoRewardButton.SetActive(PlayerData.dailyVideoHeart < GameConstants.DAILY_VIDEOS_HEARTS && Application.internetReachability != NetworkReachability.NotReachable);
     }
 
     private void OnDisable()

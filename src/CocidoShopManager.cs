@@ -209,7 +209,7 @@ public class CocidoShopManager : ShopManager
         {
             // The returned number is one above the threshold checked below, for example 81
             // returned against a check of >= 80.
-            level = PlayerData.cocidoPot == 0 ? 81 : 0;
+            level = PlayerData.cocidoPot == 0 ? GameConstants.UNLOCK_COCIDO : 0;
 
             if (PlayerData.GetLastLevelUnlock() >= 80 && PlayerData.cocidoPot == 0)
             {
@@ -221,7 +221,7 @@ public class CocidoShopManager : ShopManager
         }
         else if (shopItems == ShopItems.CocidoFryer || shopItems == ShopItems.CocidoFryerPlate || shopItems == ShopItems.CocidoBread || shopItems == ShopItems.CocidoSquid)
         {
-            level = PlayerData.cocidoFryer == 0 ? 82 : 0;
+            level = PlayerData.cocidoFryer == 0 ? GameConstants.UNLOCK_COCIDO_FRYER : 0;
 
             if (PlayerData.GetLastLevelUnlock() >= 81 && PlayerData.cocidoFryer == 0)
             {
@@ -233,7 +233,7 @@ public class CocidoShopManager : ShopManager
         }
         else if (shopItems == ShopItems.CocidoAlioli)
         {
-            level = PlayerData.cocidoAlioli == 0 ? 101 : 0;
+            level = PlayerData.cocidoAlioli == 0 ? GameConstants.UNLOCK_COCIDO_ALIOLI : 0;
 
             if (PlayerData.GetLastLevelUnlock() >= 100 && PlayerData.cocidoAlioli == 0)
             {
@@ -242,7 +242,7 @@ public class CocidoShopManager : ShopManager
         }
         else if (shopItems == ShopItems.CocidoHam || shopItems == ShopItems.CocidoHamPlate)
         {
-            level = PlayerData.cocidoHam == 0 ? 92 : 0;
+            level = PlayerData.cocidoHam == 0 ? GameConstants.UNLOCK_COCIDO_HAM : 0;
 
             if (PlayerData.GetLastLevelUnlock() >= 91 && PlayerData.cocidoHam == 0)
             {
@@ -252,7 +252,7 @@ public class CocidoShopManager : ShopManager
         }
         else if (shopItems == ShopItems.CocidoDrink || shopItems == ShopItems.CocidoDrinkMachine)
         {
-            level = PlayerData.cocidoDrink == 0 ? 81 : 0;
+            level = PlayerData.cocidoDrink == 0 ? GameConstants.UNLOCK_COCIDO_DRINK : 0;
 
             if (PlayerData.GetLastLevelUnlock() >= 80 && PlayerData.cocidoDrink == 0)
             {

@@ -34,7 +34,7 @@ public class CocktailsBanner : MonoBehaviour
     #region Main Function
     private void Start()
     {
-        cocktailsText.text = PlayerData.cooktail + "/" + 25;
+        cocktailsText.text = PlayerData.cooktail + "/" + GameConstants.COCKTAILS_MAX_QUANTITY;
         coroutine = StartCoroutine(UpdatePresentTime());
     }
 
@@ -65,7 +65,7 @@ public class CocktailsBanner : MonoBehaviour
     void UpdateCocktailsQuantityText()
     {
         currentCocktails++;
-        cocktailsText.text = currentCocktails + "/" + 25;
+        cocktailsText.text = currentCocktails + "/" + GameConstants.COCKTAILS_MAX_QUANTITY;
     }
 
     void ResetBanner()

@@ -124,19 +124,19 @@ public class EspetosShopManager : ShopManager
             // the call that grants the item still reports it as blocked, and the next call returns
             // 0.
             case ShopItems.FishPotatoes:
-                block = PlayerData.fishPotatoesLevel == 0 ? 3 : 0;
+                block = PlayerData.fishPotatoesLevel == 0 ? GameConstants.UNLOCK_MALAGA_FISHPOTATOES : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 2 && PlayerData.fishPotatoesLevel == 0) {
                     PlayerData.fishPotatoesLevel = 1;
                 }
                 break;
             case ShopItems.FishOnions:
-                block = PlayerData.fishOnionsLevel == 0 ? 18 : 0;
+                block = PlayerData.fishOnionsLevel == 0 ? GameConstants.UNLOCK_MALAGA_FISHONIONS : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 17 && PlayerData.fishOnionsLevel == 0) {
                     PlayerData.fishOnionsLevel = 1;
                 }
                 break;
             case ShopItems.EspetosLemon:
-                block = PlayerData.espetoLemonLevel == 0 ? 8 : 0;
+                block = PlayerData.espetoLemonLevel == 0 ? GameConstants.UNLOCK_MALAGA_ESPETOSLEMON : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 7 && PlayerData.espetoLemonLevel == 0) {
                     PlayerData.espetoLemonLevel = 1;
                 }
@@ -144,25 +144,25 @@ public class EspetosShopManager : ShopManager
             // The boquerones and their fryer share the same threshold of 13 and 12, so both unlock
             // together.
             case ShopItems.Boquerones:
-                block = PlayerData.boqueronesLevel == 0 ? 13 : 0;
+                block = PlayerData.boqueronesLevel == 0 ? GameConstants.UNLOCK_MALAGA_BOQUERONES : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 12 && PlayerData.boqueronesLevel == 0) {
                     PlayerData.boqueronesLevel = 1;
                 }
                 break;
             case ShopItems.BoqueronesSalad:
-                block = PlayerData.boqueronesSaladLevel == 0 ? 23 : 0;
+                block = PlayerData.boqueronesSaladLevel == 0 ? GameConstants.UNLOCK_MALAGA_BOQUERONESALAD : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 22 && PlayerData.boqueronesSaladLevel == 0) {
                     PlayerData.boqueronesSaladLevel = 1;
                 }
                 break;
             case ShopItems.BoqueronesFryer:
-                block = PlayerData.boqueronesFryerLevel == 0 ? 13 : 0;
+                block = PlayerData.boqueronesFryerLevel == 0 ? GameConstants.UNLOCK_MALAGA_BOQUERONESFRYER : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 12 && PlayerData.boqueronesFryerLevel == 0) {
                     PlayerData.boqueronesFryerLevel = 1;
                 }
                 break;
             case ShopItems.GazpachoGarrison:
-                block = PlayerData.gazpachoGarrisonLevel == 0 ? 20 : 0;
+                block = PlayerData.gazpachoGarrisonLevel == 0 ? GameConstants.UNLOCK_MALAGA_GAZPACHOGARRISON : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 19 && PlayerData.gazpachoGarrisonLevel == 0) {
                     PlayerData.gazpachoGarrisonLevel = 1;
                 }

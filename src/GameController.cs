@@ -150,7 +150,7 @@ public class GameController : MonoBehaviour
         System.TimeSpan freezeHeartTime = (PlayerData.freezeHeartTime - System.DateTime.UtcNow);
         if (freezeHeartTime.TotalSeconds <= 0)
         {
-            if (PlayerData.GetCurrentHearts() != 5)
+            if (PlayerData.GetCurrentHearts() != GameConstants.MAXHEARTS)
             {
                 System.TimeSpan heartTime = (PlayerData.heartTime - System.DateTime.UtcNow);
 
@@ -198,7 +198,7 @@ public class GameController : MonoBehaviour
             InitLocalization();
             // A new profile gets the system language and 5 hearts and is saved at once, so the
             // next launch takes the load path.
-            PlayerData.InitPlayerData(5);
+            PlayerData.InitPlayerData(GameConstants.MAXHEARTS);
 
             SaveGame.Save("Player", new SerializablePlayerData().Serialize());
             SaveGame.Save("World", new SerializableWorldData().Serialize());
@@ -273,13 +273,13 @@ public class GameController : MonoBehaviour
 
     void HeartRecovered()
     {
-        if (PlayerData.GetCurrentHearts() < 5)
+        if (PlayerData.GetCurrentHearts() < GameConstants.MAXHEARTS)
         {
             // Index 0 is the earliest pending recovery time. Removing it keeps the list length
             // equal to the number of missing hearts.
             PlayerData.heartTimeStamps.RemoveAt(0);
             PlayerData.SetCurrentHearts(PlayerData.GetCurrentHearts() + 1);
-            if (PlayerData.GetCurrentHearts() < 5)
+            if (PlayerData.GetCurrentHearts() < GameConstants.MAXHEARTS)
                 PlayerData.heartTime = PlayerData.heartTimeStamps[0];
 
             OnHeartsUpdate();
@@ -334,7 +334,7 @@ public class GameController : MonoBehaviour
 
     internal void ResetHeart()
     {
-        PlayerData.SetCurrentHearts(5);
+        PlayerData.SetCurrentHearts(GameConstants.MAXHEARTS);
         PlayerData.heartTimeStamps.Clear();
 
         OnHeartsUpdate();
@@ -364,7 +364,7 @@ public class GameController : MonoBehaviour
         if ((PlayerData.freezeHeartTime - System.DateTime.UtcNow).TotalSeconds <= 0)
         {
             // Se le resta una vida y se guarda el tiempo de la ultima vida que se ha perdido. Este programa no asume en ningun momento el numero de vidas perdidas, si por alguna razon el jugador gasta 2 o 3 vidas en el juego, no se cometera ningun error y se le restará una vida sin importar cuantas llevaba perdidas
-            if (PlayerData.GetCurrentHearts() == 5)
+            if (PlayerData.GetCurrentHearts() == GameConstants.MAXHEARTS)
             {
                 PlayerData.heartTimeStamps.Clear();
                 PlayerData.heartTime = System.DateTime.UtcNow.AddMinutes(recoveryTime);
@@ -393,7 +393,7 @@ public class GameController : MonoBehaviour
         levelCoins = GameManager.Instance.LevelCoins;
 
         // A win gives back the heart spent at start, but leaves its timestamp in the list.
-        if (PlayerData.GetCurrentHearts() < 5)
+        if (PlayerData.GetCurrentHearts() < GameConstants.MAXHEARTS)
         {
             PlayerData.heartTime = PlayerData.heartTimeStamps[0];
             PlayerData.SetCurrentHearts(PlayerData.GetCurrentHearts() + 1);

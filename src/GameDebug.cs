@@ -121,21 +121,21 @@ public class GameDebug : MonoBehaviour
         // 15, 21, 27, 39, 66); other worlds set them all true.
         if (PlayerData.currentWorld == 0)
         {
-            PlayerData.firstTimeShop = unlockLevel >= 3;
-            PlayerData.secondTimeShop = unlockLevel >= 3;
+            PlayerData.firstTimeShop = unlockLevel >= GameConstants.UNLOCK_LEVEL_SHOP;
+            PlayerData.secondTimeShop = unlockLevel >= GameConstants.UNLOCK_LEVEL_SHOP;
             PlayerData.getStarsTutorial = unlockLevel >= 10;
-            PlayerData.noneUpgrade = unlockLevel >= 3;
+            PlayerData.noneUpgrade = unlockLevel >= GameConstants.UNLOCK_LEVEL_SHOP;
             PlayerData.finishFirstWorld = unlockLevel >= PlayerData.GetLevelsCount();
             PlayerData.showFirstLostTutorial = true;
-            PlayerData.showInstantCookTutorial = unlockLevel >= 66;
-            PlayerData.showMultiplieCoinsTutorial = unlockLevel >= 39;
-            PlayerData.showNoBurnTutorial = unlockLevel >= 21;
-            PlayerData.presentUnlock = unlockLevel >= 15;
-            PlayerData.freezeUnlock = unlockLevel >= 27;
-            PlayerData.multiplieCoinsUnlock = unlockLevel >= 39;
-            PlayerData.instacookUnlock = unlockLevel >= 66;
-            PlayerData.cocktailUnlock = unlockLevel >= 15;
-            PlayerData.noBurnUnlock = unlockLevel >= 21;
+            PlayerData.showInstantCookTutorial = unlockLevel >= GameConstants.UNLOCK_LEVEL_INSTANTCOOK;
+            PlayerData.showMultiplieCoinsTutorial = unlockLevel >= GameConstants.UNLOCK_LEVEL_MULTIPLIECOINS;
+            PlayerData.showNoBurnTutorial = unlockLevel >= GameConstants.UNLOCK_LEVEL_NOBURN;
+            PlayerData.presentUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_COCKTAILS;
+            PlayerData.freezeUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_FREEZE;
+            PlayerData.multiplieCoinsUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_MULTIPLIECOINS;
+            PlayerData.instacookUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_INSTANTCOOK;
+            PlayerData.cocktailUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_COCKTAILS;
+            PlayerData.noBurnUnlock = unlockLevel >= GameConstants.UNLOCK_LEVEL_NOBURN;
         }
         else
         {

@@ -241,18 +241,18 @@ public class GameInterfaceManager : MonoBehaviour
 
     public void LoadWorld()
     {
-        if(PlayerData.GetCurrentHearts() <= 0 && PlayerData.dailyVideoHeart < 10 && Application.internetReachability != NetworkReachability.NotReachable)
+        if(PlayerData.GetCurrentHearts() <= 0 && PlayerData.dailyVideoHeart < GameConstants.DAILY_VIDEOS_HEARTS && Application.internetReachability != NetworkReachability.NotReachable)
         { AdmobMananger.Instance.RequestRewarded(VideoRewardedType.Hearts); }
 
         // When a coins rewarded video is ready on an even completion count, a try count divisible
         // by 3 is moved off the multiple. That skips the interstitial check below for this exit.
-        if(PlayerData.gameComplete % 2 == 0 && PlayerData.dailyVideoCoins < 999999 && Application.internetReachability != NetworkReachability.NotReachable && AdmobMananger.Instance.RewardedReady(VideoRewardedType.Coins) && PlayerData.gameTrys % 3 == 0 ) { PlayerData.gameTrys--; }
+        if(PlayerData.gameComplete % GameConstants.LEVELS_BETWEEN_COINS_VIDEOS == 0 && PlayerData.dailyVideoCoins < GameConstants.DAILY_VIDEOS_COINS && Application.internetReachability != NetworkReachability.NotReachable && AdmobMananger.Instance.RewardedReady(VideoRewardedType.Coins) && PlayerData.gameTrys % GameConstants.LEVELS_BETWEEN_INTERSTICIAL_VIDEOS == 0 ) { PlayerData.gameTrys--; }
 
         // Interstitials show only after two sessions or once rateMeBlock is set, and then only on
         // every third try. LoadScene runs as the ad callback or directly.
-        if (PlayerData.firebaseSessions >= 2 || PlayerData.rateMeBlock)
+        if (PlayerData.firebaseSessions >= GameConstants.INTERSTICIAL_MININAL_SESSION || PlayerData.rateMeBlock)
         {
-            if (PlayerData.gameTrys % 3 == 0 && admobMananger.InterstitialReady() && Application.internetReachability != NetworkReachability.NotReachable)
+            if (PlayerData.gameTrys % GameConstants.LEVELS_BETWEEN_INTERSTICIAL_VIDEOS == 0 && admobMananger.InterstitialReady() && Application.internetReachability != NetworkReachability.NotReachable)
             { admobMananger.ShowInterstitialWithCallback(VideoInterstitialType.GameOver, LoadScene); }
             else { LoadScene(); }
         }

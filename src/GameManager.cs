@@ -342,7 +342,7 @@ public class GameManager : MonoBehaviour {
     void LoadVideoRewarded() {
         // A coins reward ad is requested only after every second completed game, outside event
         // levels, and only when the network is reachable.
-        if (!currentLevel.EventLevel && PlayerData.gameComplete != 0 && (PlayerData.gameComplete + 1) % 2 == 0 && PlayerData.dailyVideoCoins < 999999) {
+        if (!currentLevel.EventLevel && PlayerData.gameComplete != 0 && (PlayerData.gameComplete + 1) % GameConstants.LEVELS_BETWEEN_COINS_VIDEOS == 0 && PlayerData.dailyVideoCoins < GameConstants.DAILY_VIDEOS_COINS) {
             if (Application.internetReachability != NetworkReachability.NotReachable) {
                 AdmobMananger.Instance.RequestRewarded(VideoRewardedType.Coins);
             }
@@ -555,7 +555,7 @@ public class GameManager : MonoBehaviour {
             gameInterfaceManager.UpdateTimer((int)currentTime);
             // The restaurant is shown closing with six seconds or less left. GameFlow also stops
             // spawning once currentTime is at or below 6.
-            gameInterfaceManager.CloseRestaurant(currentTime <= 6);
+            gameInterfaceManager.CloseRestaurant(currentTime <= GameConstants.CLOSE_RESTAURANT_TIME);
 
             yield return null;
 
@@ -617,7 +617,7 @@ public class GameManager : MonoBehaviour {
                     gameInterfaceManager.CloseRestaurant(clientsCount == currentClients - 1);
                 }
 
-                if (currentLevel.Time == 0 || (currentLevel.Time != 0 && currentTime > 6)) {
+                if (currentLevel.Time == 0 || (currentLevel.Time != 0 && currentTime > GameConstants.CLOSE_RESTAURANT_TIME)) {
                     float initTime = Time.time;
                     AddNewClient(clientsCreated);
 

@@ -38,7 +38,7 @@ public class Hotdogman : MonoBehaviour
 
         // The label shows 66 while the check uses 65, so the label is one above the threshold
         // value.
-        levelText.text = 66.ToString();
+        levelText.text = GameConstants.UNLOCK_LEVEL_INSTANTCOOK.ToString();
 
         if (PlayerData.instacookUnlock)
         {
@@ -112,7 +112,7 @@ public class Hotdogman : MonoBehaviour
 
             // The flag is set before spawning, so a repeated event cannot spawn a second batch of
             // three.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameConstants.UNLOCK_POWERUP_QUANTITY; i++)
             {
                 WorldInterfaceManager.Instance.SpawnPowerUp(transform.position, RewardType.InstantCook);
             }

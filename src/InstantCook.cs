@@ -109,7 +109,7 @@ public class InstantCook : MonoBehaviour
                 popUp.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                 string text = Localization.GetString(PlayerData.gameLanguage, locationString);
                 // The [X] placeholder in the localized text is replaced with 66.
-                popUpText.text = text.Replace("[X]", 66.ToString());
+                popUpText.text = text.Replace("[X]", GameConstants.UNLOCK_LEVEL_INSTANTCOOK.ToString());
             }
             else
             {

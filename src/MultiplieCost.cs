@@ -108,7 +108,7 @@ public class MultiplieCost : MonoBehaviour
                 popUp.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                 string text = Localization.GetString(PlayerData.gameLanguage, locationString);
                 // The [X] placeholder in this popup is replaced with 39.
-                popUpText.text = text.Replace("[X]", 39.ToString());
+                popUpText.text = text.Replace("[X]", GameConstants.UNLOCK_LEVEL_MULTIPLIECOINS.ToString());
             }
             else
             {

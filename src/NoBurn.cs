@@ -106,7 +106,7 @@ public class NoBurn : MonoBehaviour
                 popUp.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                 string text = Localization.GetString(PlayerData.gameLanguage, locationString);
                 // The [X] placeholder in this popup is replaced with 21.
-                popUpText.text = text.Replace("[X]", 21.ToString());
+                popUpText.text = text.Replace("[X]", GameConstants.UNLOCK_LEVEL_NOBURN.ToString());
             }
             else
             {

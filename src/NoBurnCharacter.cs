@@ -26,7 +26,7 @@ public class NoBurnCharacter : MonoBehaviour
         audioManager = AudioManager.Instance;
 
         // The label shows 21 while the check uses 20.
-        levelText.text = 21.ToString();
+        levelText.text = GameConstants.UNLOCK_LEVEL_NOBURN.ToString();
         UpdateCharacter();
     }
 

@@ -73,7 +73,7 @@ public class NotificationController : MonoBehaviour {
     {
         // Below five hearts the last timestamp in the list is taken as the moment lives are full
         // again; the list must not be empty here.
-        if (PlayerData.GetCurrentHearts() < 5)
+        if (PlayerData.GetCurrentHearts() < GameConstants.MAXHEARTS)
             AddNotification(PlayerData.heartTimeStamps[PlayerData.heartTimeStamps.Count - 1], Localization.GetString(PlayerData.gameLanguage, "Notification_LivesCharged"));
     }
 
@@ -104,28 +104,28 @@ public class NotificationController : MonoBehaviour {
         int missStars = 0;
         if (PlayerData.GetLastWorldUnlock() == 1)
         {
-            if (PlayerData.GetStars(0) < 11 && PlayerData.GetStars(0) >= 5)
+            if (PlayerData.GetStars(0) < GameConstants.UNLOCK_BURGER_RESTAURANT && PlayerData.GetStars(0) >= 5)
             {
-                missStars = 11 - PlayerData.GetStars(0) - 1;
+                missStars = GameConstants.UNLOCK_BURGER_RESTAURANT - PlayerData.GetStars(0) - 1;
             }
-            else if (PlayerData.GetStars(0) < 32 && PlayerData.GetStars(0) >= 26)
+            else if (PlayerData.GetStars(0) < GameConstants.UNLOCK_PIZZA_RESTAURANT && PlayerData.GetStars(0) >= 26)
             {
-                missStars = 32 - PlayerData.GetStars(0) - 1;
+                missStars = GameConstants.UNLOCK_PIZZA_RESTAURANT - PlayerData.GetStars(0) - 1;
             }
-            else if (PlayerData.GetStars(0) < 71 && PlayerData.GetStars(0) >= 65)
+            else if (PlayerData.GetStars(0) < GameConstants.UNLOCK_STEAKHOUSE_RESTAURANT && PlayerData.GetStars(0) >= 65)
             {
-                missStars = 71 - PlayerData.GetStars(0) - 1;
+                missStars = GameConstants.UNLOCK_STEAKHOUSE_RESTAURANT - PlayerData.GetStars(0) - 1;
             }
         }
         else if (PlayerData.GetLastWorldUnlock() == 2)
         {
-            if (PlayerData.GetStars(1) < 41 && PlayerData.GetStars(1) >= 35)
+            if (PlayerData.GetStars(1) < GameConstants.UNLOCK_PAELLA_RESTAURANT && PlayerData.GetStars(1) >= 35)
             {
-                missStars = 41 - PlayerData.GetStars(1) - 1;
+                missStars = GameConstants.UNLOCK_PAELLA_RESTAURANT - PlayerData.GetStars(1) - 1;
             }
-            else if (PlayerData.GetStars(1) < 81 && PlayerData.GetStars(1) >= 75)
+            else if (PlayerData.GetStars(1) < GameConstants.UNLOCK_COCIDO_RESTAURANT && PlayerData.GetStars(1) >= 75)
             {
-                missStars = 81 - PlayerData.GetStars(1) - 1;
+                missStars = GameConstants.UNLOCK_COCIDO_RESTAURANT - PlayerData.GetStars(1) - 1;
             }
         }
 

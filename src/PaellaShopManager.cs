@@ -218,7 +218,7 @@ public class PaellaShopManager : ShopManager
                 // requirement. Rice reports 41 while locked but unlocks once the last unlocked
                 // level reaches 40, so the shown number is one above the threshold actually
                 // checked; every case below follows the same one-above pattern.
-                itemBlock = PlayerData.paellaRice == 0 ? 41 : 0;
+                itemBlock = PlayerData.paellaRice == 0 ? GameConstants.UNLOCK_PAELLA_RICE : 0;
                 // Unlocking rice also sets the grill to level 1, so the paella pan has no unlock
                 // case of its own and depends on this branch running first; Awake calls
                 // ItemBlock(Rice) for that reason.
@@ -232,74 +232,74 @@ public class PaellaShopManager : ShopManager
                 }
                 break;
             case ShopItems.Fideua:
-                itemBlock = PlayerData.paellaFideua == 0 ? 44 : 0;
+                itemBlock = PlayerData.paellaFideua == 0 ? GameConstants.UNLOCK_PAELLA_FIDEUA : 0;
                 // Each unlock only raises a level from 0 to 1, so calling ItemBlock repeatedly is
                 // harmless once the item is unlocked.
                 if (PlayerData.GetLastLevelUnlock() >= 43 && PlayerData.paellaFideua == 0)
                     PlayerData.paellaFideua = 1;
                 break;
             case ShopItems.PaellaChicken:
-                itemBlock = PlayerData.paellaChicken == 0 ? 41 : 0;
+                itemBlock = PlayerData.paellaChicken == 0 ? GameConstants.UNLOCK_PAELLA_CHICKEN : 0;
 
                 if (PlayerData.GetLastLevelUnlock() >= 40 && PlayerData.paellaChicken == 0)
                     PlayerData.paellaChicken = 1;
                 break;
             case ShopItems.PaellaShellfish:
-                itemBlock = PlayerData.paellaShellfish == 0 ? 65 : 0;
+                itemBlock = PlayerData.paellaShellfish == 0 ? GameConstants.UNLOCK_PAELLA_SHELLFISH : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 64 && PlayerData.paellaShellfish == 0)
                     PlayerData.paellaShellfish = 1;
                 break;
             case ShopItems.PaellaVegetables:
-                itemBlock = PlayerData.paellaVegetables == 0 ? 46 : 0;
+                itemBlock = PlayerData.paellaVegetables == 0 ? GameConstants.UNLOCK_PAELLA_VEGETABLES : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 45 && PlayerData.paellaVegetables == 0)
                     PlayerData.paellaVegetables = 1;
                 break;
             case ShopItems.PaellaRabbit:
-                itemBlock = PlayerData.paellaRabbit == 0 ? 41 : 0;
+                itemBlock = PlayerData.paellaRabbit == 0 ? GameConstants.UNLOCK_PAELLA_RABBIT : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 40 && PlayerData.paellaRabbit == 0)
                     PlayerData.paellaRabbit = 1;
                 break;
             case ShopItems.OllaValencianaPot:
                 // The olla pot and its ingredients unlock together at 41 and show 42; potatoes and
                 // carrot come later at 47 and 55.
-                itemBlock = PlayerData.ollaValencianaPot == 0 ? 42 : 0;
+                itemBlock = PlayerData.ollaValencianaPot == 0 ? GameConstants.UNLOCK_PAELLA_OLLAVALENCIANA : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 41 && PlayerData.ollaValencianaPot == 0)
                     PlayerData.ollaValencianaPot = 1;
                 break;
             case ShopItems.OllaValencianaIngredients:
-                itemBlock = PlayerData.ollaValencianaIngredientes == 0 ? 42 : 0;
+                itemBlock = PlayerData.ollaValencianaIngredientes == 0 ? GameConstants.UNLOCK_PAELLA_OLLAVALENCIANA : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 41 && PlayerData.ollaValencianaIngredientes == 0)
                     PlayerData.ollaValencianaIngredientes = 1;
                 break;
             case ShopItems.OllaValencianaPotatoes:
-                itemBlock = PlayerData.ollaValencianaPotatoes == 0 ? 48 : 0;
+                itemBlock = PlayerData.ollaValencianaPotatoes == 0 ? GameConstants.UNLOCK_PAELLA_OLLAVALENCIANA_POTATOES : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 47 && PlayerData.ollaValencianaPotatoes == 0)
                     PlayerData.ollaValencianaPotatoes = 1;
                 break;
             case ShopItems.OllaValencianaCarrot:
-                itemBlock = PlayerData.ollaValencianaCarrot == 0 ? 56 : 0;
+                itemBlock = PlayerData.ollaValencianaCarrot == 0 ? GameConstants.UNLOCK_PAELLA_OLLAVALENCIANA_CARROT : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 55 && PlayerData.ollaValencianaCarrot == 0)
                     PlayerData.ollaValencianaCarrot = 1;
                 break;
             case ShopItems.CocaDeLlanda:
                 // Coca de llanda and its furnace share the 51 threshold, so the oven station and
                 // the dish it cooks become available on the same level.
-                itemBlock = PlayerData.cocaDeLlanda == 0 ? 52 : 0;
+                itemBlock = PlayerData.cocaDeLlanda == 0 ? GameConstants.UNLOCK_PAELLA_COCADELLANDA : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 51 && PlayerData.cocaDeLlanda == 0)
                     PlayerData.cocaDeLlanda = 1;
                 break;
             case ShopItems.CocaDeLlandaFurnace:
-                itemBlock = PlayerData.cocaDeLlandaFurnace == 0 ? 52 : 0;
+                itemBlock = PlayerData.cocaDeLlandaFurnace == 0 ? GameConstants.UNLOCK_PAELLA_COCADELLANDA : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 51 && PlayerData.cocaDeLlandaFurnace == 0)
                     PlayerData.cocaDeLlandaFurnace = 1;
                 break;
             case ShopItems.PaellaDrink:
-                itemBlock = PlayerData.paellaDrink == 0 ? 41 : 0;
+                itemBlock = PlayerData.paellaDrink == 0 ? GameConstants.UNLOCK_PAELLA_DRINK : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 40 && PlayerData.paellaDrink == 0)
                     PlayerData.paellaDrink = 1;
                 break;
             case ShopItems.PaellaDrinkMachine:
-                itemBlock = PlayerData.paellaDrinkMachine == 0 ? 41 : 0;
+                itemBlock = PlayerData.paellaDrinkMachine == 0 ? GameConstants.UNLOCK_PAELLA_DRINK : 0;
                 if (PlayerData.GetLastLevelUnlock() >= 40 && PlayerData.paellaDrinkMachine == 0)
                     PlayerData.paellaDrinkMachine = 1;
                 break;

@@ -188,7 +188,7 @@ public class PancakeShopManager : ShopManager
                 // bought, or 0 once the item is owned. When the player has reached that threshold,
                 // the item is set to level 1. This is a side effect that changes saved data even
                 // though the method looks like a getter.
-                block = (PlayerData.pancakeCreamLevel == 0 ? 3 : 0);
+                block = (PlayerData.pancakeCreamLevel == 0 ? GameConstants.UNLOCK_PANCAKE_CREAM : 0);
                 // The unlock check uses a value one lower than the block value returned above (2
                 // versus 3). The item unlocks when the last unlocked level reaches that lower
                 // number.
@@ -198,14 +198,14 @@ public class PancakeShopManager : ShopManager
                 }
                 break;
             case ShopItems.PancakeBanana:
-                block = (PlayerData.pancakeBananaLevel == 0 ? 4 : 0);
+                block = (PlayerData.pancakeBananaLevel == 0 ? GameConstants.UNLOCK_PANCAKE_BANANA : 0);
                 if (PlayerData.GetLastLevelUnlock() >= 3 && PlayerData.pancakeBananaLevel == 0)
                 {
                     PlayerData.pancakeBananaLevel = 1;
                 }
                 break;
             case ShopItems.PancakeStrawberries:
-                block = (PlayerData.pancakeStrawberriesLevel == 0 ? 7 : 0);
+                block = (PlayerData.pancakeStrawberriesLevel == 0 ? GameConstants.UNLOCK_PANCAKE_STRAWBERRIES : 0);
                 if (PlayerData.GetLastLevelUnlock() >= 6 && PlayerData.pancakeStrawberriesLevel == 0)
                 {
                     PlayerData.pancakeStrawberriesLevel = 1;

@@ -706,9 +706,9 @@ public static class PlayerData
     public static void SetCurrentHearts(int hearts)
     {
         currentHearts = hearts;
-        if(currentHearts > 5)
+        if(currentHearts > GameConstants.MAXHEARTS)
         {
-            currentHearts = 5;
+            currentHearts = GameConstants.MAXHEARTS;
         }
     }
 

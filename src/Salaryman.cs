@@ -30,7 +30,7 @@ public class Salaryman : MonoBehaviour
         }
 
         // The label shows 39 while the check uses 38.
-        levelText.text = 39.ToString();
+        levelText.text = GameConstants.UNLOCK_LEVEL_MULTIPLIECOINS.ToString();
     }
 
     private void OnEnable()
@@ -70,7 +70,7 @@ public class Salaryman : MonoBehaviour
         {
             PlayerData.multiplieCoinsUnlock = true;
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameConstants.UNLOCK_POWERUP_QUANTITY; i++)
             {
                 WorldInterfaceManager.Instance.SpawnPowerUp(transform.position, RewardType.MultiplieCoins);
             }

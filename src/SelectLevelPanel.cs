@@ -181,7 +181,7 @@ public class SelectLevelPanel : Panel
                 string popUpString = Localization.GetString(PlayerData.gameLanguage, "Shop_Unlock");
                 // The number in the unlock message is fixed at 3, matching the index-2 check
                 // above.
-                popUpText.text = popUpString.Replace("[X]", 3.ToString());
+                popUpText.text = popUpString.Replace("[X]", GameConstants.UNLOCK_LEVEL_SHOP.ToString());
             }
             else
             {

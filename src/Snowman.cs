@@ -41,7 +41,7 @@ public class Snowman : MonoBehaviour
         }
 
         // The label shows 27 while the check uses 26.
-        levelText.text = 27.ToString();
+        levelText.text = GameConstants.UNLOCK_LEVEL_FREEZE.ToString();
 
         // The four objects toggle between a locked set (idle, unlock) and an unlocked set (shadow,
         // unlocked).

@@ -197,42 +197,42 @@ public class SteakhouseShopManager : ShopManager
 				// below the shown threshold, the item is set to level 1. The block value is read
 				// before that assignment, so the unlocking call still returns the threshold (84
 				// here) and only the next call returns 0.
-				block = (PlayerData.beefAsparagusLevel == 0) ? 84 : 0;
+				block = (PlayerData.beefAsparagusLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_BEEFASPARAGUS : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 83 && PlayerData.beefAsparagusLevel == 0)
 					PlayerData.beefAsparagusLevel = 1;
 
 				break;
 			case ShopItems.BeefMashedPotatoes:
-				block = (PlayerData.beefMashedPodLevel == 0) ? 81 : 0;
+				block = (PlayerData.beefMashedPodLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_BEEFAMASHEDPOTATOES : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 80 && PlayerData.beefMashedPodLevel == 0)
 					PlayerData.beefMashedPodLevel = 1;
 
 				break;
 			case ShopItems.SoupPot:
-				block = (PlayerData.soupPotLevel == 0) ? 71 : 0;
+				block = (PlayerData.soupPotLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_SOUPPOT : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 70 && PlayerData.soupPotLevel == 0)
 					PlayerData.soupPotLevel = 1;
 
 				break;
 			case ShopItems.SoupIngredients:
-				block = (PlayerData.soupIngredientsLevel == 0) ? 71 : 0;
+				block = (PlayerData.soupIngredientsLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_SOUPINGREDIENTS : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 70 && PlayerData.soupIngredientsLevel == 0)
 					PlayerData.soupIngredientsLevel = 1;
 
 				break;
 			case ShopItems.SoupGarrison:
-				block = (PlayerData.soupGarrisonLevel == 0) ? 72 : 0;
+				block = (PlayerData.soupGarrisonLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_SOUPGARRISON : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 71 && PlayerData.soupGarrisonLevel == 0)
 					PlayerData.soupGarrisonLevel = 1;
 
 				break;
 			case ShopItems.LobsterPot:
-				block = (PlayerData.lobsterPotLevel == 0) ? 85 : 0;
+				block = (PlayerData.lobsterPotLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_LOBSTERPOT : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 84 && PlayerData.lobsterPotLevel == 0)
 				{
@@ -244,28 +244,28 @@ public class SteakhouseShopManager : ShopManager
 
 				break;
 			case ShopItems.Lobster:
-				block = (PlayerData.lobsterLevel == 0) ? 85 : 0;
+				block = (PlayerData.lobsterLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_LOBSTER : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 84 && PlayerData.lobsterLevel == 0)
 					PlayerData.lobsterLevel = 1;
 
 				break;
 			case ShopItems.LobsterGarrison:
-				block = (PlayerData.lobsterGarrisonLevel == 0) ? 101 : 0;
+				block = (PlayerData.lobsterGarrisonLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_LOBSTERGARRISON : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 100 && PlayerData.lobsterGarrisonLevel == 0)
 					PlayerData.lobsterGarrisonLevel = 1;
 
 				break;
 			case ShopItems.CheesecakeFurnace:
-				block = (PlayerData.cheesecakeFurnaceLevel == 0) ? 72 : 0;
+				block = (PlayerData.cheesecakeFurnaceLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_CHEESECAKEFURNACE : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 71 && PlayerData.cheesecakeFurnaceLevel == 0)
 					PlayerData.cheesecakeFurnaceLevel = 1;
 
 				break;
 			case ShopItems.Cheesecake:
-				block = (PlayerData.cheesecakeLevel == 0) ? 72 : 0;
+				block = (PlayerData.cheesecakeLevel == 0) ? GameConstants.UNLOCK_STEAKHOUSE_CHEESECAKE : 0;
 
 				if (PlayerData.GetLastLevelUnlock() >= 71 && PlayerData.cheesecakeLevel == 0)
 					PlayerData.cheesecakeLevel = 1;

@@ -373,7 +373,7 @@ public class TutorialWorld : MonoBehaviour
             case StepType.WorldMovement_BurgerRestaurant:
                 // Only shown while the last unlocked level is below 11. The pizza and steakhouse
                 // steps use 32 and 71 the same way.
-                if(PlayerData.GetLastLevelUnblock() < 11)
+                if(PlayerData.GetLastLevelUnblock() < GameConstants.UNLOCK_BURGER_RESTAURANT)
                 {
                     WorldInterfaceManager.OnWorldMovementFinish += OnWorldMovementFinished;
                     worldInterfaceManager.MoveWorldTo(burgerRestaurant);
@@ -402,7 +402,7 @@ public class TutorialWorld : MonoBehaviour
                 break;
 
             case StepType.WorldMovement_PizzaRestaurant:
-                if (PlayerData.GetLastLevelUnblock() < 32)
+                if (PlayerData.GetLastLevelUnblock() < GameConstants.UNLOCK_PIZZA_RESTAURANT)
                 {
                     WorldInterfaceManager.OnWorldMovementFinish += OnWorldMovementFinished;
                     worldInterfaceManager.MoveWorldTo(pizzaRestaurant);
@@ -418,7 +418,7 @@ public class TutorialWorld : MonoBehaviour
                 break;
 
             case StepType.WorldMovement_SteakhouseRestaurant:
-                if (PlayerData.GetLastLevelUnblock() < 71)
+                if (PlayerData.GetLastLevelUnblock() < GameConstants.UNLOCK_STEAKHOUSE_RESTAURANT)
                 {
                     WorldInterfaceManager.OnWorldMovementFinish += OnWorldMovementFinished;
                     worldInterfaceManager.MoveWorldTo(steakhouseRestaurant);

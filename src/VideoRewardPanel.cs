@@ -120,7 +120,7 @@ public class VideoRewardPanel : Panel
                 worldInterfaceManager.SpawnRollers(Vector3.zero);
                 OnCompleteVideoReward();                
                 // After 5 roller videos in a day no further roller ad is requested.
-                if(PlayerData.dailyVideoRoller < 5)
+                if(PlayerData.dailyVideoRoller < GameConstants.DAILY_VIDEOS_ROLLERS)
                 {
                     admobMananger.RequestRewarded(VideoRewardedType.Rollers);
                 }

@@ -84,8 +84,8 @@ public class WinPanel : MonoBehaviour {
         // Init Video Reward
         coinsVideoRewardButton.SetActive (
             !currentLevel.EventLevel &&
-            PlayerData.gameComplete % 2 == 0 &&
-            PlayerData.dailyVideoCoins < 999999 &&
+            PlayerData.gameComplete % GameConstants.LEVELS_BETWEEN_COINS_VIDEOS == 0 &&
+            PlayerData.dailyVideoCoins < GameConstants.DAILY_VIDEOS_COINS &&
             Application.internetReachability != NetworkReachability.NotReachable &&
             AdmobMananger.Instance.RewardedReady (VideoRewardedType.Coins)
         );

@@ -297,7 +297,7 @@ public class WorldInterfaceManager : MonoBehaviour
         facebookButton.gameObject.SetActive(!Facebook.Unity.FB.IsLoggedIn && Application.internetReachability != NetworkReachability.NotReachable);
         // The video roller button shows while fewer than 5 roller videos were watched today and
         // the device has a connection.
-        rollerVideoRewardButton.gameObject.SetActive(PlayerData.dailyVideoRoller < 5 && Application.internetReachability != NetworkReachability.NotReachable);
+        rollerVideoRewardButton.gameObject.SetActive(PlayerData.dailyVideoRoller < GameConstants.DAILY_VIDEOS_ROLLERS && Application.internetReachability != NetworkReachability.NotReachable);
     }
 
     /// <summary>
@@ -588,7 +588,7 @@ public class WorldInterfaceManager : MonoBehaviour
 
     private void InitRateMe()
     {
-        if (PlayerData.GetLastLevelUnlock() == 6 && CanOpenPanel())
+        if (PlayerData.GetLastLevelUnlock() == GameConstants.UNLOCK_LEVEL_RATEME && CanOpenPanel())
         {
             StartCoroutine(WaitRateMePanel());
         }
@@ -978,7 +978,7 @@ public class WorldInterfaceManager : MonoBehaviour
     {
         // The button is hidden once 5 roller videos were watched today, whether the last video
         // finished or not.
-        rollerVideoRewardButton.gameObject.SetActive(PlayerData.dailyVideoRoller < 5);
+        rollerVideoRewardButton.gameObject.SetActive(PlayerData.dailyVideoRoller < GameConstants.DAILY_VIDEOS_ROLLERS);
     }
 
     private void OnNoInternet()
