@@ -87,7 +87,7 @@ public class DailyQuestElement : MonoBehaviour
             if (questComplete == true)
                 progressText.text = Localization.GetString(PlayerData.gameLanguage, "Global_Completed");
             else
-                progressText.text = dailyQuest.CurrentQuantity + "/" + dailyQuest.TotalQuantity; ;
+                progressText.text = dailyQuest.CurrentQuantity + "/" + dailyQuest.TotalQuantity;
 
             questProgression.value = questProgressionValue;
             bannerImage.material = null;

@@ -45,7 +45,7 @@ public class VideoRewardPanel : Panel
         buttonText.text = Localization.GetString(PlayerData.gameLanguage, "World_RewardVideo_WaitServer");
         buttonText.color = alphaColor;
         playImage.color = alphaColor;
-        videoRewardButton.interactable = false;;
+        videoRewardButton.interactable = false;
     }
     void EnableButton()
     {

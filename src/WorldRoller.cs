@@ -56,8 +56,8 @@ public class WorldRoller : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
         transform.localScale = Vector3.zero;
         image.color = new Color(image.color.r, image.color.g, image.color.b, 0);
 
-        // Hovering here would start a flight partway through the intro. Line 66 turns input back
-        // on.
+        // Hovering here would start a flight partway through the intro. Input comes back on
+        // once the intro loop ends.
         enable = false;
 
         while (distance > 0.1f)
