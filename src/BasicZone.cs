@@ -45,15 +45,15 @@ public class BasicZone : MonoBehaviour, IPointerDownHandler
 
     private void EnablePlate()
     {
-        int aux = 0;
-        foreach (var pill in plates)
+        int filledCount = 0;
+        foreach (var plate in plates)
         {
-            // aux limits filling to quantity. Plates that are hidden or already full are skipped,
+            // filledCount limits filling to quantity. Plates that are hidden or already full are skipped,
             // so fewer than quantity may be filled.
-            if (!pill.Enable && pill.gameObject.activeInHierarchy && aux < quantity)
+            if (!plate.Enable && plate.gameObject.activeInHierarchy && filledCount < quantity)
             {
-                pill.EnablePlate();
-                aux++;
+                plate.EnablePlate();
+                filledCount++;
             }
         }
     }

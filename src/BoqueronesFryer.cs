@@ -68,11 +68,11 @@ public class BoqueronesFryer : MonoBehaviour
         }
         else
         {
-            var _gameController = (EspetosUpgradeSO)gameController.CurrentUpgrades;
+            var upgrades = (EspetosUpgradeSO)gameController.CurrentUpgrades;
 
             //Getting Current Times
-            cookTime = _gameController.CookTimeBoquerones[PlayerData.boqueronesFryerLevel - 1];
-            overcookTime = _gameController.OvercookTimeBoquerones[PlayerData.boqueronesFryerLevel - 1];
+            cookTime = upgrades.CookTimeBoquerones[PlayerData.boqueronesFryerLevel - 1];
+            overcookTime = upgrades.OvercookTimeBoquerones[PlayerData.boqueronesFryerLevel - 1];
 
             //Unlock Plates
             for (int i = 0; i < boqueronesPlates.Length; i++)

@@ -199,11 +199,11 @@ public class BurgerGameManager : GameManager
         for (int i = 0; i < _currentLevel.InstanceClients; i++)
         {
             clientType.Add(i);
-            BurgerClient t = Instantiate(clientPrefab[i], clientHolder.HolderElements[i]) as BurgerClient;
+            BurgerClient client = Instantiate(clientPrefab[i], clientHolder.HolderElements[i]) as BurgerClient;
 
             // Every tutorial client starts from the first spawn point.
-            t.InitClient(spawnClient[0].position, i, i, false);
-            clientQueue.Add(t);
+            client.InitClient(spawnClient[0].position, i, i, false);
+            clientQueue.Add(client);
         }
     }
 

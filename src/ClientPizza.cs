@@ -65,8 +65,8 @@ public class ClientPizza : Client {
         for (var a = 0; a < currentPizzas; a++) {
             // Pizzas are drawn with replacement from the level bag, so the same recipe can appear
             // twice in one order.
-            var pizza = Random.Range(0, _gameManager.LevelPizzasBag.Count);
-            clientIngredient.Add(_gameManager.LevelPizzasBag[pizza]);
+            var pizzaIndex = Random.Range(0, _gameManager.LevelPizzasBag.Count);
+            clientIngredient.Add(_gameManager.LevelPizzasBag[pizzaIndex]);
         }
 
         // Prices are computed on the bag entries themselves, which are shared references rather
@@ -291,8 +291,8 @@ public class ClientPizza : Client {
         clientService += currentPizzas;
 
         for (var a = 0; a < currentPizzas; a++) {
-            var pizza = Random.Range(0, _gameManager.LevelPizzasBag.Count);
-            clientIngredient.Add(_gameManager.LevelPizzasBag[pizza]);
+            var pizzaIndex = Random.Range(0, _gameManager.LevelPizzasBag.Count);
+            clientIngredient.Add(_gameManager.LevelPizzasBag[pizzaIndex]);
         }
 
         foreach (var pizza in clientIngredient) pizza.CalculatePrice(menu);

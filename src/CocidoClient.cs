@@ -201,9 +201,9 @@ public class CocidoClient : Client
         // Calculate price
         CocidoMenuSO menu = (CocidoMenuSO)GameController.Instance.CurrentMenu;
         menuPrice = 0;
-        foreach (List<CocidoElements> Cocido in clientCocidos)
+        foreach (List<CocidoElements> cocido in clientCocidos)
         {
-            foreach (CocidoElements element in Cocido)
+            foreach (CocidoElements element in cocido)
             {
                 switch (element)
                 {
@@ -311,18 +311,18 @@ public class CocidoClient : Client
             switch (product.ProductType)
             {
                 case ProductType.Cocido:
-                    Cocido Cocido = (Cocido)product;
+                    Cocido cocido = (Cocido)product;
 
                     productIndex = 0;
                     foreach (var productList in clientCocidos)
                     {
                         bool correctProduct = true;
                         // Matched as a set: same count and every ordered element present.
-                        if (Cocido.ProductElements.Count == productList.Count)
+                        if (cocido.ProductElements.Count == productList.Count)
                         {
                             foreach (var productElement in productList)
                             {
-                                if (!Cocido.ProductElements.Contains(productElement))
+                                if (!cocido.ProductElements.Contains(productElement))
                                     correctProduct = false;
                             }
                             if (correctProduct)

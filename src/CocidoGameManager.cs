@@ -89,31 +89,31 @@ public class CocidoGameManager : GameManager
         // is random.
         LorribexUtils.Shuffle<List<CocidoElements>>(levelCocidoBag);
 
-        List<List<FryerElements>> listF = new List<List<FryerElements>>();
+        List<List<FryerElements>> fryerCombinations = new List<List<FryerElements>>();
 
         // Each configured fryer ingredient adds one cumulative combination. Element2 also carries
         // Element1, so a level listing both gives two combinations and 40 entries. Other values
         // add nothing.
-        foreach (var frieri in _currentLevel.FryerIngredients)
+        foreach (var fryerIngredient in _currentLevel.FryerIngredients)
         {
-            switch (frieri)
+            switch (fryerIngredient)
             {
                 case FryerElements.Element1:
-                    listF.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1 });
+                    fryerCombinations.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1 });
                     break;
 
                 case FryerElements.Element2:
-                    listF.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1, FryerElements.Element2 });
+                    fryerCombinations.Add(new List<FryerElements> { FryerElements.MainElement, FryerElements.Element1, FryerElements.Element2 });
                     break;
             }
         }
 
         // With no matching FryerIngredients the fryer bag stays empty.
-        foreach (var item2 in listF)
+        foreach (var fryerCombination in fryerCombinations)
         {
             for (int i = 0; i < 20; i++)
             {
-                levelFryerBag.Add(item2);
+                levelFryerBag.Add(fryerCombination);
             }
         }
         LorribexUtils.Shuffle<List<FryerElements>>(levelFryerBag);

@@ -28,14 +28,14 @@ public class CocidoIngredientPlate : MonoBehaviour
 
     internal void AddIngredient()
     {
-        int exit = 0;
+        int filledCount = 0;
         foreach (var item in ingredients)
         {
             // Refills only hidden slots, up to cocidoPot at a time.
-            if (!item.activeInHierarchy && exit < PlayerData.cocidoPot)
+            if (!item.activeInHierarchy && filledCount < PlayerData.cocidoPot)
             {
                 item.SetActive(true);
-                exit++;
+                filledCount++;
             }
                 
         }

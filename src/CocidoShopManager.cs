@@ -159,38 +159,37 @@ public class CocidoShopManager : ShopManager
 
     protected override int ItemTime(ShopItems shopItems, int level)
     {
-        int coins = 0;
-        // Same clamp as ItemSell. The value returned is a time from the upgrade tables, despite
-        // the variable name.
+        int time = 0;
+        // Same clamp as ItemSell. The value returned is a time from the upgrade tables.
         level = level - 1 < 0 ? 1 : level;
 
         switch (shopItems)
         {
             case ShopItems.CocidoPot:
-                coins = upgrades.CookTimeCocido[level - 1];
+                time = upgrades.CookTimeCocido[level - 1];
                 break;
 
             case ShopItems.CocidoFryer:
-                coins = upgrades.CookTimeFryer[level - 1];
+                time = upgrades.CookTimeFryer[level - 1];
                 break;
 
             case ShopItems.CocidoBread:
-                coins = upgrades.CookTimeBread[level - 1];
+                time = upgrades.CookTimeBread[level - 1];
                 break;
 
             case ShopItems.CocidoHam:
-                coins = upgrades.CookTimeHam[level - 1];
+                time = upgrades.CookTimeHam[level - 1];
                 break;
 
             case ShopItems.CocidoDrinkMachine:
-                coins = upgrades.RefillTime[level - 1];
+                time = upgrades.RefillTime[level - 1];
                 break;
 
             default:
                 break;
         }
 
-        return coins;
+        return time;
     }
 
     #region Item methods
@@ -336,60 +335,60 @@ public class CocidoShopManager : ShopManager
 
     public override int ItemLevel(ShopItems shopItems)
     {
-        int cost = 0;
+        int level = 0;
 
         #region Cocido
         switch (shopItems)
         {
             case ShopItems.CocidoPot:
-                cost = PlayerData.cocidoPot;
+                level = PlayerData.cocidoPot;
                 break;
 
             case ShopItems.CocidoPlates:
-                cost = PlayerData.cocidoPlates;
+                level = PlayerData.cocidoPlates;
                 break;
 
             case ShopItems.CocidoIngredients:
-                cost = PlayerData.cocidoIngredients;
+                level = PlayerData.cocidoIngredients;
                 break;
 
             case ShopItems.CocidoChickpeas:
-                cost = PlayerData.cocidoChickpeas;
+                level = PlayerData.cocidoChickpeas;
                 break;
 
             case ShopItems.CocidoFryer:
-                cost = PlayerData.cocidoFryer;
+                level = PlayerData.cocidoFryer;
                 break;
 
             case ShopItems.CocidoFryerPlate:
-                cost = PlayerData.cocidoFryerPlate;
+                level = PlayerData.cocidoFryerPlate;
                 break;
 
             case ShopItems.CocidoBread:
-                cost = PlayerData.cocidoBread;
+                level = PlayerData.cocidoBread;
                 break;
 
             case ShopItems.CocidoSquid:
-                cost = PlayerData.cocidoSquid;
+                level = PlayerData.cocidoSquid;
                 break;
 
             case ShopItems.CocidoAlioli:
-                cost = PlayerData.cocidoAlioli;
+                level = PlayerData.cocidoAlioli;
                 break;
 
             case ShopItems.CocidoHam:
-                cost = PlayerData.cocidoHam;
+                level = PlayerData.cocidoHam;
                 break;
 
             case ShopItems.CocidoHamPlate:
-                cost = PlayerData.cocidoHamPlate;
+                level = PlayerData.cocidoHamPlate;
                 break;
 
             case ShopItems.CocidoDrink:
-                cost = PlayerData.cocidoDrink;
+                level = PlayerData.cocidoDrink;
                 break;
             case ShopItems.CocidoDrinkMachine:
-                cost = PlayerData.cocidoDrinkMachine;
+                level = PlayerData.cocidoDrinkMachine;
                 break;
 
             default:
@@ -398,7 +397,7 @@ public class CocidoShopManager : ShopManager
 
         #endregion
 
-        return cost;
+        return level;
     }
     #endregion
 
@@ -409,7 +408,7 @@ public class CocidoShopManager : ShopManager
     /// </summary>
     public override bool UpgradeItem(ShopItems shopItems)
     {
-        bool v = false;
+        bool upgraded = false;
 
         switch (shopItems)
         {
@@ -429,7 +428,7 @@ public class CocidoShopManager : ShopManager
                     // The first argument is the same for every stew item, and the second is a
                     // per-item number from 1 to 13. The new level is sent after the increment.
                     firebaseManager.UpgradeShopItem(3, 1, PlayerData.cocidoPot, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             #endregion
@@ -444,7 +443,7 @@ public class CocidoShopManager : ShopManager
 
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 2, PlayerData.cocidoPlates, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             #endregion
@@ -460,7 +459,7 @@ public class CocidoShopManager : ShopManager
 
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 3, PlayerData.cocidoIngredients, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
 
@@ -473,7 +472,7 @@ public class CocidoShopManager : ShopManager
                     upgradePanel.gameObject.SetActive(false);
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 4, PlayerData.cocidoChickpeas, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             #endregion
@@ -489,7 +488,7 @@ public class CocidoShopManager : ShopManager
                     upgradePanel.gameObject.SetActive(false);
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 5, PlayerData.cocidoFryer, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
 
@@ -503,7 +502,7 @@ public class CocidoShopManager : ShopManager
 
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 6, PlayerData.cocidoFryerPlate, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
 
@@ -516,7 +515,7 @@ public class CocidoShopManager : ShopManager
                     upgradePanel.gameObject.SetActive(false);
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 7, PlayerData.cocidoBread, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
 
@@ -529,7 +528,7 @@ public class CocidoShopManager : ShopManager
                     upgradePanel.gameObject.SetActive(false);
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 8, PlayerData.cocidoSquid, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
 
@@ -543,7 +542,7 @@ public class CocidoShopManager : ShopManager
                     UpgradeProduct(shopItems);
 
                     firebaseManager.UpgradeShopItem(3, 9, PlayerData.cocidoAlioli, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             #endregion
@@ -559,7 +558,7 @@ public class CocidoShopManager : ShopManager
                     UpgradeProduct(shopItems);
 
                     firebaseManager.UpgradeShopItem(3, 10, PlayerData.cocidoHam, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             case ShopItems.CocidoHamPlate:
@@ -571,7 +570,7 @@ public class CocidoShopManager : ShopManager
                     upgradePanel.gameObject.SetActive(false);
                     UpgradeProduct(shopItems);
                     firebaseManager.UpgradeShopItem(3, 11, PlayerData.cocidoHamPlate, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
             #endregion
@@ -587,7 +586,7 @@ public class CocidoShopManager : ShopManager
                     UpgradeProduct(shopItems);
 
                     firebaseManager.UpgradeShopItem(3, 12, PlayerData.cocidoDrink, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
 
                 break;
@@ -601,13 +600,13 @@ public class CocidoShopManager : ShopManager
                     UpgradeProduct(shopItems);
 
                     firebaseManager.UpgradeShopItem(3, 13, PlayerData.cocidoDrinkMachine, upgradeCoins, upgradeRollers, clickRecommended);
-                    v = true;
+                    upgraded = true;
                 }
                 break;
                 #endregion
         }
 
-        return v;
+        return upgraded;
     }
 
     /// <summary>

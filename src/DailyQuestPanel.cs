@@ -62,15 +62,15 @@ public class DailyQuestPanel : Panel
     {
         System.DateTime current = System.DateTime.Now;
         System.DateTime tomorrow = current.AddDays(1).Date;
-        System.TimeSpan remindremainingTime = tomorrow - current;
+        System.TimeSpan remainingTime = tomorrow - current;
 
-        while(remindremainingTime.TotalSeconds > 0)
+        while(remainingTime.TotalSeconds > 0)
         {
-            remindremainingTime = tomorrow - System.DateTime.Now;
+            remainingTime = tomorrow - System.DateTime.Now;
 
             // TotalHours has a fraction and "00" rounds it, so it is cut to whole hours first: 5h40m
             // left shows "05".
-            string time = ((int)remindremainingTime.TotalHours).ToString("00") + "<size=18>h</size> " + remindremainingTime.Minutes.ToString("00") + "<size=18>m</size>";
+            string time = ((int)remainingTime.TotalHours).ToString("00") + "<size=18>h</size> " + remainingTime.Minutes.ToString("00") + "<size=18>m</size>";
             backText.text = Localization.GetString(PlayerData.gameLanguage, "DailyQuest_Back").Replace("[X]", time);
             yield return new WaitForSeconds(1f);
         }

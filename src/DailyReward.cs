@@ -102,22 +102,22 @@ public class DailyReward : MonoBehaviour
         }
 
         LayoutRebuilder.ForceRebuildLayoutImmediate(dayHolder);
-        var position = dailyReward.GetComponent<RectTransform>();
-        Vector2 anchor = position.anchoredPosition;
+        var markerRect = dailyReward.GetComponent<RectTransform>();
+        Vector2 anchor = markerRect.anchoredPosition;
         // Places the marker 125 units left of the current day holder, offset by its own anchor;
         // the layout is rebuilt first so holder positions are current.
         Vector2 pos = new Vector2(dailyRewardHolder[currentDay].GetComponent<RectTransform>().anchoredPosition.x - Mathf.Abs(anchor.x) - 125, anchor.y);
-        position.anchoredPosition = pos;
+        markerRect.anchoredPosition = pos;
 
         dailyRewardText.text = Localization.GetString(PlayerData.gameLanguage, "Global_Day") + " " + (currentDay + 1);
 
-        string language;
+        string eggWord;
         if(eggQuantity <= 1)
-           language = Localization.GetString(PlayerData.gameLanguage, "Global_Egg");
+           eggWord = Localization.GetString(PlayerData.gameLanguage, "Global_Egg");
         else
-            language = Localization.GetString(PlayerData.gameLanguage, "Global_Eggs");
+            eggWord = Localization.GetString(PlayerData.gameLanguage, "Global_Eggs");
 
-        eggText.text = eggQuantity + " " + language;
+        eggText.text = eggQuantity + " " + eggWord;
         dayText.text = Localization.GetString(PlayerData.gameLanguage, "Global_Day") + " " + (currentDay + 1);
         // Sprites are indexed by egg count, so every day needs 1 or more eggs.
         eggsBox.sprite = eggSprites[eggQuantity - 1];

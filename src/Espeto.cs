@@ -57,11 +57,11 @@ public class Espeto : MonoBehaviour, IPointerDownHandler
         gameController = GameController.Instance;
         audioManager = AudioManager.Instance;
 
-        var _gameController = (EspetosUpgradeSO)gameController.CurrentUpgrades;
+        var upgrades = (EspetosUpgradeSO)gameController.CurrentUpgrades;
 
         //Getting Current Times
-        cookTime = _gameController.CookTimeEspetos[PlayerData.espetoBoatLevel - 1];
-        overcookTime = _gameController.OvercookTimeEspetosBoat[PlayerData.espetoBoatLevel - 1];
+        cookTime = upgrades.CookTimeEspetos[PlayerData.espetoBoatLevel - 1];
+        overcookTime = upgrades.OvercookTimeEspetosBoat[PlayerData.espetoBoatLevel - 1];
 
         //Deactivate Powerup
         instantCook.SetActive(false);

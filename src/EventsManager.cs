@@ -63,10 +63,10 @@ public class EventsManager : MonoBehaviour
         {
             // Copies the loop counter so each listener captures its own index and not the final
             // value.
-            int test = levelButtonIndex;
+            int buttonIndex = levelButtonIndex;
             // Listeners are added every time the panel is initialised and never removed, so
             // repeated opens stack duplicate LoadEventLevel calls.
-            button.GetComponent<Button>().onClick.AddListener(() => { LoadEventLevel(test); });
+            button.GetComponent<Button>().onClick.AddListener(() => { LoadEventLevel(buttonIndex); });
             button.InitButton(levelButtonIndex);
             levelButtonIndex++;
         }
@@ -88,10 +88,10 @@ public class EventsManager : MonoBehaviour
     bool CheckEnableEvent()
     {
         DateTime eventFinishDate = new DateTime(2019, 1, 10, 23, 59, 59);
-        TimeSpan remindremainingTime = eventFinishDate - DateTime.Now;
+        TimeSpan remainingTime = eventFinishDate - DateTime.Now;
 
         // The event needs both time left and at least level 4 unlocked.
-        return remindremainingTime.TotalSeconds > 0 && PlayerData.GetLastLevelUnlock() >= 4;
+        return remainingTime.TotalSeconds > 0 && PlayerData.GetLastLevelUnlock() >= 4;
     }
 
     internal Vector2 GetLastLevelPlayed()
@@ -147,9 +147,9 @@ public class EventsManager : MonoBehaviour
     IEnumerator InitHalloweenPanel()
     {
         DateTime halloweenFinishDate = new DateTime(2018, 11, 30, 23, 59, 59);
-        TimeSpan remindremainingTime = halloweenFinishDate - DateTime.Now;
+        TimeSpan remainingTime = halloweenFinishDate - DateTime.Now;
 
-        if (remindremainingTime.TotalSeconds > 0)
+        if (remainingTime.TotalSeconds > 0)
         {
             eventIndex = 0;
             PlayerData.InitEvent(gameEvents[0].LevelsButtons.Length);
@@ -168,21 +168,21 @@ public class EventsManager : MonoBehaviour
     IEnumerator HalloweenEvent()
     {
         DateTime halloweenFinishDate = new DateTime(2018, 11, 30, 23, 59, 59);
-        TimeSpan remindremainingTime = halloweenFinishDate - DateTime.Now;
+        TimeSpan remainingTime = halloweenFinishDate - DateTime.Now;
 
-        while (remindremainingTime.TotalSeconds > 0)
+        while (remainingTime.TotalSeconds > 0)
         {
-            remindremainingTime = halloweenFinishDate - DateTime.Now;
+            remainingTime = halloweenFinishDate - DateTime.Now;
 
-            if (remindremainingTime.TotalHours > 72)
+            if (remainingTime.TotalHours > 72)
             {
                 // More than 72h left shows days and hours; for example 4d 05h.
-                gameEvents[0].eventButtonText.text = remindremainingTime.Days.ToString() + "<size=18>d</size> " + remindremainingTime.Hours.ToString("00") + "<size=18>h</size>";
+                gameEvents[0].eventButtonText.text = remainingTime.Days.ToString() + "<size=18>d</size> " + remainingTime.Hours.ToString("00") + "<size=18>h</size>";
             }
             else
             {
                 // TotalHours is fractional, and "00" rounds it, so 47.6h is shown as 48h.
-                gameEvents[0].eventButtonText.text = remindremainingTime.TotalHours.ToString("00") + "<size=18>h</size> " + remindremainingTime.Minutes.ToString("00") + "<size=18>m</size>";
+                gameEvents[0].eventButtonText.text = remainingTime.TotalHours.ToString("00") + "<size=18>h</size> " + remainingTime.Minutes.ToString("00") + "<size=18>m</size>";
             }
 
             yield return new WaitForSeconds(1);
@@ -210,22 +210,22 @@ public class EventsManager : MonoBehaviour
 
     IEnumerator ChristmasEvent()
     {
-        DateTime halloweenFinishDate = new DateTime(2019, 1, 10, 23, 59, 59); 
-        TimeSpan remindremainingTime = halloweenFinishDate - DateTime.Now;
+        DateTime christmasFinishDate = new DateTime(2019, 1, 10, 23, 59, 59); 
+        TimeSpan remainingTime = christmasFinishDate - DateTime.Now;
 
         // The loop ends when the date has passed or the unlock condition fails. The button and
         // panel are then hidden.
         while (CheckEnableEvent())
         {
-            remindremainingTime = halloweenFinishDate - DateTime.Now;
+            remainingTime = christmasFinishDate - DateTime.Now;
 
-            if (remindremainingTime.TotalHours > 72)
+            if (remainingTime.TotalHours > 72)
             {
-                gameEvents[0].eventButtonText.text = remindremainingTime.Days.ToString() + "<size=18>d</size> " + remindremainingTime.Hours.ToString("00") + "<size=18>h</size>";
+                gameEvents[0].eventButtonText.text = remainingTime.Days.ToString() + "<size=18>d</size> " + remainingTime.Hours.ToString("00") + "<size=18>h</size>";
             }
             else
             {
-                gameEvents[0].eventButtonText.text = remindremainingTime.TotalHours.ToString("00") + "<size=18>h</size> " + remindremainingTime.Minutes.ToString("00") + "<size=18>m</size>";
+                gameEvents[0].eventButtonText.text = remainingTime.TotalHours.ToString("00") + "<size=18>h</size> " + remainingTime.Minutes.ToString("00") + "<size=18>m</size>";
             }
 
             // The display is refreshed once per second, which is enough for minute precision.

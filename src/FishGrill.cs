@@ -59,11 +59,11 @@ public class FishGrill : MonoBehaviour
         audioManager = AudioManager.Instance;
         animator = GetComponent<Animator>();
 
-        var _gameController = (EspetosUpgradeSO)gameController.CurrentUpgrades;
+        var upgrades = (EspetosUpgradeSO)gameController.CurrentUpgrades;
 
         //Getting Current Times
-        cookTime = _gameController.CookTimeFishGrill[PlayerData.fishGrillLevel - 1];
-        overcookTime = _gameController.OvercookTimeFishGrill[PlayerData.fishGrillLevel - 1];
+        cookTime = upgrades.CookTimeFishGrill[PlayerData.fishGrillLevel - 1];
+        overcookTime = upgrades.OvercookTimeFishGrill[PlayerData.fishGrillLevel - 1];
 
         //Deactivate Powerup
         instantCook.SetActive(false);

@@ -19,9 +19,9 @@ public class MenuEspetos : MovementProduct
         // were served.
         if(sardineQuantity == 0)
         {
-            foreach (GameObject sardine in sardine)
+            foreach (GameObject sardineObject in sardine)
             {
-                sardine.SetActive(false);
+                sardineObject.SetActive(false);
             }
         }
 

@@ -136,16 +136,16 @@ public class PaellaGameManager : GameManager
         {
             // Potatoes and carrot may still be at level 0 when the level does not use them; their
             // menu value then stays 0 instead of indexing with -1.
-            int potatoeLevel = 0;
-            int carrotLevel = 0;
+            int potatoesPrice = 0;
+            int carrotPrice = 0;
             if (PlayerData.ollaValencianaPotatoes != 0)
             {
-                potatoeLevel = items.Potatoes[PlayerData.ollaValencianaPotatoes - 1];
+                potatoesPrice = items.Potatoes[PlayerData.ollaValencianaPotatoes - 1];
             }
 
             if (PlayerData.ollaValencianaCarrot != 0)
             {
-                carrotLevel = items.Carrot[PlayerData.ollaValencianaCarrot - 1];
+                carrotPrice = items.Carrot[PlayerData.ollaValencianaCarrot - 1];
             }
 
             // The level array is ingredients, potatoes, carrot, pot; the value array has no entry
@@ -163,8 +163,8 @@ public class PaellaGameManager : GameManager
                 new[]
                 {
                     items.Ingredients[ PlayerData.ollaValencianaIngredientes - 1],
-                    potatoeLevel,
-                    carrotLevel,
+                    potatoesPrice,
+                    carrotPrice,
                 });
         }
 

@@ -143,28 +143,28 @@ public class PaellaShopManager : ShopManager
     /// </summary>
     protected override int ItemCurrentQuantity(ShopItems shopItems, int level)
     {
-        int itemSell = 0;
+        int quantity = 0;
 
         switch (shopItems)
         {
             case ShopItems.PaellaGrill:
-                itemSell = level;
+                quantity = level;
                 break;
 
             case ShopItems.OllaValencianaPot:
-                itemSell = level;
+                quantity = level;
                 break;
 
             case ShopItems.CocaDeLlandaFurnace:
-                itemSell = level;
+                quantity = level;
                 break;
 
             case ShopItems.PaellaDrinkMachine:
-                itemSell = level;
+                quantity = level;
                 break;
         }
 
-        return itemSell;
+        return quantity;
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class PaellaShopManager : ShopManager
     /// </summary>
     protected override int ItemTime(ShopItems shopItems, int level)
     {
-        int itemSell = 0;
+        int time = 0;
 
         // Same clamp as in ItemSell: a locked station with level 0 shows its level-1 time instead
         // of reading index -1.
@@ -182,23 +182,23 @@ public class PaellaShopManager : ShopManager
         switch (shopItems)
         {
             case ShopItems.PaellaGrill:
-                itemSell = upgrades.CookTimePaella[level - 1];
+                time = upgrades.CookTimePaella[level - 1];
                 break;
 
             case ShopItems.OllaValencianaPot:
-                itemSell = upgrades.CookTimeOllaValenciana[level - 1];
+                time = upgrades.CookTimeOllaValenciana[level - 1];
                 break;
 
             case ShopItems.CocaDeLlandaFurnace:
-                itemSell = upgrades.CookTimeCocaDeLlanda[level - 1];
+                time = upgrades.CookTimeCocaDeLlanda[level - 1];
                 break;
 
             case ShopItems.PaellaDrinkMachine:
-                itemSell = upgrades.RefillTimeDrink[level - 1];
+                time = upgrades.RefillTimeDrink[level - 1];
                 break;
         }
 
-        return itemSell;
+        return time;
     }
 
 

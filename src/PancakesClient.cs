@@ -109,8 +109,8 @@ public class PancakesClient : Client
                 {
                     // The bag list is added by reference, so the same inner list can appear in
                     // several orders and in the bag.
-                    int countBag = Random.Range(0, _gameManager.LevelPancakeBag.Count);
-                    clientPancakes.Add(_gameManager.LevelPancakeBag[countBag]);
+                    int bagIndex = Random.Range(0, _gameManager.LevelPancakeBag.Count);
+                    clientPancakes.Add(_gameManager.LevelPancakeBag[bagIndex]);
                 }
 
             }

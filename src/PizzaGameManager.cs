@@ -171,13 +171,13 @@ public class PizzaGameManager : GameManager
 			// + 1 slots.
 			this.sodaHolder.HolderElements[j].gameObject.SetActive(j <= PlayerData.sodaLevel);
 		}
-		foreach (GameObject gameObject in this.pizzaPlates)
+		foreach (GameObject plate in this.pizzaPlates)
 		{
-			gameObject.SetActive(false);
+			plate.SetActive(false);
 		}
-		foreach (Transform transform in this.pizzaHolder.HolderElements)
+		foreach (Transform holderElement in this.pizzaHolder.HolderElements)
 		{
-			transform.gameObject.SetActive(false);
+			holderElement.gameObject.SetActive(false);
 		}
 		// One fewer plate than dough slots is shown. For example, a dough level of 3 shows plates
 		// 0 and 1 and holder slots 0 to 2. The pizzaPlates array needs at least maxDough - 1
@@ -195,7 +195,7 @@ public class PizzaGameManager : GameManager
 
 	private void GenerateLevelPizzas()
 	{
-		List<PizzaIngredients> list = new List<PizzaIngredients>();
+		List<PizzaIngredients> recipes = new List<PizzaIngredients>();
 		foreach (Ingredients ingredients in this._currentLevel.Ingredients)
 		{
 			PizzaIngredients pizzaIngredients = new PizzaIngredients();
@@ -240,15 +240,15 @@ public class PizzaGameManager : GameManager
 				// is skipped.
 				if (ingredients == Ingredients.Cheese && this._currentLevel.CanMargherita)
 				{
-					list.Add(pizzaIngredients);
+					recipes.Add(pizzaIngredients);
 				}
 				else if (ingredients != Ingredients.Cheese)
 				{
-					list.Add(pizzaIngredients);
+					recipes.Add(pizzaIngredients);
 				}
 			}
 		}
-		foreach (PizzaIngredients item in list)
+		foreach (PizzaIngredients item in recipes)
 		{
 			// Each allowed recipe is added 20 times before the shuffle, so every recipe is equally
 			// likely. For example, three recipes give a bag of 60 entries.
@@ -337,18 +337,18 @@ public class PizzaGameManager : GameManager
 				// Sauce wings cost the base wing price for the player's wing level plus the BBQ
 				// sauce price for the sauce level. For example, 5 + 2 gives 7, which is shown as
 				// 14 when the multiplier is on.
-				int num = this.menu.ChickenWing[PlayerData.chickenWingLevel];
+				int wingPrice = this.menu.ChickenWing[PlayerData.chickenWingLevel];
 				if (chickenWing.ChickenWingType == ChickenWingType.Sauce)
 				{
-					num += this.menu.SauceBbq[PlayerData.sauceBbqLevel];
+					wingPrice += this.menu.SauceBbq[PlayerData.sauceBbqLevel];
 				}
 				if (gameController.EnableMultiplieCost)
 				{
-					this.ShowPrice(num * 2, clientPizza);
+					this.ShowPrice(wingPrice * 2, clientPizza);
 				}
 				else
 				{
-					this.ShowPrice(num, clientPizza);
+					this.ShowPrice(wingPrice, clientPizza);
 				}
 				clientPizza.BuyProduct();
 				chickenWing.SellChickenWing(clientPizza);

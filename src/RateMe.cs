@@ -54,7 +54,7 @@ public class RateMe : MonoBehaviour
     /// <summary>
     /// World Manager
     /// </summary>
-    private WorldInterfaceManager worldManager;
+    private WorldInterfaceManager worldInterfaceManager;
 
     private void OnEnable()
     {
@@ -70,7 +70,7 @@ public class RateMe : MonoBehaviour
         if(CanOpenRateMe())
         {
             rateMePanel.SetActive(true);
-            worldManager = WorldInterfaceManager.Instance;
+            worldInterfaceManager = WorldInterfaceManager.Instance;
             step = 0;
             RateMeFlow();
             // Set when shown, so the panel appears only one time whatever the player answers.
@@ -184,8 +184,8 @@ public class RateMe : MonoBehaviour
     /// </summary>
     public void OnYesClick()
     {
-        // worldManager is set only when the panel was shown in ShowPanel.
-        worldManager.PlayClick();
+        // worldInterfaceManager is set only when the panel was shown in ShowPanel.
+        worldInterfaceManager.PlayClick();
         YesClick();
     }
 
@@ -194,7 +194,7 @@ public class RateMe : MonoBehaviour
     /// </summary>
     public void OnNoClick()
     {
-        worldManager.PlayClick();
+        worldInterfaceManager.PlayClick();
         NoClick();
     }
 }

@@ -338,7 +338,7 @@ public class SteakhouseClient : Client
     /// </summary>
     public override bool CheckProduct(Product product)
     {
-        int repetition = 0;
+        int dishIndex = 0;
 
         if (clientProducts.Contains(product.ProductType))
         {
@@ -346,7 +346,7 @@ public class SteakhouseClient : Client
             {
                 case ProductType.Beef:
                     BeefPlate beef = (BeefPlate) product;
-                    repetition = 0;
+                    dishIndex = 0;
                     
                     foreach (var elements in clientBeefs)
                     {
@@ -365,10 +365,10 @@ public class SteakhouseClient : Client
 
                             if (productCorrect)
                             {
-                                // repetition is the index of the matched dish and is also used to
+                                // dishIndex is the index of the matched dish and is also used to
                                 // pick its menu icon.
-                                StartCoroutine(AnimMenu(menuBeefs[repetition].transform));
-                                menuBeefs.RemoveAt(repetition);
+                                StartCoroutine(AnimMenu(menuBeefs[dishIndex].transform));
+                                menuBeefs.RemoveAt(dishIndex);
                                 clientProducts.Remove(product.ProductType);
                                 // List.Remove takes out the first equal reference, so a recipe
                                 // drawn twice from the bag loses only one copy.
@@ -380,12 +380,12 @@ public class SteakhouseClient : Client
                             }
                         }
 
-                        repetition++;
+                        dishIndex++;
                     }
                     break;
                 case ProductType.Soup:
                     SoupPlate soup = (SoupPlate) product;
-                    repetition = 0;
+                    dishIndex = 0;
                     
                     foreach (var elements in clientSoups)
                     {
@@ -401,8 +401,8 @@ public class SteakhouseClient : Client
 
                             if (productCorrect)
                             {
-                                StartCoroutine(AnimMenu(menuSoups[repetition].transform));
-                                menuSoups.RemoveAt(repetition);
+                                StartCoroutine(AnimMenu(menuSoups[dishIndex].transform));
+                                menuSoups.RemoveAt(dishIndex);
                                 clientProducts.Remove(product.ProductType);
                                 clientSoups.Remove(elements);
                                 clientService--;
@@ -410,12 +410,12 @@ public class SteakhouseClient : Client
                             }
                         }
 
-                        repetition++;
+                        dishIndex++;
                     }
                     break;
                 case ProductType.Lobster:
                     LobsterPlate lobster = (LobsterPlate) product;
-                    repetition = 0;
+                    dishIndex = 0;
                     
                     foreach (var elements in clientLobsters)
                     {
@@ -431,8 +431,8 @@ public class SteakhouseClient : Client
 
                             if (productCorrect)
                             {
-                                StartCoroutine(AnimMenu(menuLobsters[repetition].transform));
-                                menuLobsters.RemoveAt(repetition);
+                                StartCoroutine(AnimMenu(menuLobsters[dishIndex].transform));
+                                menuLobsters.RemoveAt(dishIndex);
                                 clientProducts.Remove(product.ProductType);
                                 clientLobsters.Remove(elements);
                                 clientService--;
@@ -440,7 +440,7 @@ public class SteakhouseClient : Client
                             }
                         }
 
-                        repetition++;
+                        dishIndex++;
                     }
                     break;
                 // Coffee and cheesecake have no ingredients, so any one of them matches and the

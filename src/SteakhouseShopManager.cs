@@ -78,11 +78,11 @@ public class SteakhouseShopManager : ShopManager
 	}
 
 	/// <summary>
-	/// Only food items have a serving amount. Machines and unlisted items give 0.
+	/// Only food items have a sell price. Machines and unlisted items give 0.
 	/// </summary>
 	protected override int ItemSell(ShopItems shopItems, int level)
 	{
-		int quantity = 0;
+		int price = 0;
 		// Any level below 1 is treated as 1, so a locked item at level 0 reads the first table
 		// entry instead of index -1.
 		level = (level - 1) < 0 ? 1 : level;
@@ -90,35 +90,35 @@ public class SteakhouseShopManager : ShopManager
 		switch (shopItems)
 		{
 			case ShopItems.BeefMeat:
-				quantity = menu.Beefs[level - 1];
+				price = menu.Beefs[level - 1];
 				break;
 			case ShopItems.BeefAsparagus:
-				quantity = menu.BeefsAsparagus[level - 1];
+				price = menu.BeefsAsparagus[level - 1];
 				break;
 			case ShopItems.BeefMashedPotatoes:
-				quantity = menu.BeefsMashedPod[level - 1];
+				price = menu.BeefsMashedPod[level - 1];
 				break;
 			case ShopItems.SoupIngredients:
-				quantity = menu.Soup[level - 1];
+				price = menu.Soup[level - 1];
 				break;
 			case ShopItems.SoupGarrison:
-				quantity = menu.SoupGarrison[level - 1];
+				price = menu.SoupGarrison[level - 1];
 				break;
 			case ShopItems.Lobster:
-				quantity = menu.Lobster[level - 1];
+				price = menu.Lobster[level - 1];
 				break;
 			case ShopItems.LobsterGarrison:
-				quantity = menu.LobsterGarrison[level - 1];
+				price = menu.LobsterGarrison[level - 1];
 				break;
 			case ShopItems.CoffeeCup:
-				quantity = menu.Coffee[level - 1];
+				price = menu.Coffee[level - 1];
 				break;
 			case ShopItems.Cheesecake:
-				quantity = menu.Cheesecakes[level - 1];
+				price = menu.Cheesecakes[level - 1];
 				break;
 		}
 
-		return quantity;
+		return price;
 	}
 
 	/// <summary>
@@ -402,7 +402,7 @@ public class SteakhouseShopManager : ShopManager
 	/// </summary>
 	public override bool UpgradeItem(ShopItems shopItems)
 	{
-		bool canUpdate = false;
+		bool upgraded = false;
 
 		switch (shopItems)
 		{
@@ -419,7 +419,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 1, PlayerData.beefMeatLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.BeefDish:
@@ -430,7 +430,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 2, PlayerData.beefDishLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.BeefGrill:
@@ -441,7 +441,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 3, PlayerData.beefGrillLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.BeefAsparagus:
@@ -452,7 +452,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 4, PlayerData.beefAsparagusLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.BeefMashedPotatoes:
@@ -463,7 +463,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 5, PlayerData.beefMashedPodLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.SoupIngredients:
@@ -474,7 +474,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 6, PlayerData.soupIngredientsLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.SoupPot:
@@ -485,7 +485,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 7,PlayerData.soupPotLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.SoupGarrison:
@@ -496,7 +496,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 8, PlayerData.soupGarrisonLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.Lobster:
@@ -507,7 +507,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 9, PlayerData.lobsterLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.LobsterPot:
@@ -519,7 +519,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 10, PlayerData.lobsterDishLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.LobsterGarrison:
@@ -530,7 +530,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 11, PlayerData.lobsterGarrisonLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.CoffeeMachine:
@@ -541,7 +541,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 12, PlayerData.coffeeMachineLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.CoffeeCup:
@@ -552,7 +552,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 13, PlayerData.coffeeCupLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.CheesecakeFurnace:
@@ -563,7 +563,7 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 14, PlayerData.cheesecakeFurnaceLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 			case ShopItems.Cheesecake:
@@ -574,14 +574,14 @@ public class SteakhouseShopManager : ShopManager
 					upgradePanel.gameObject.SetActive(false);
 					UpgradeProduct(shopItems);
 					firebaseManager.UpgradeShopItem(4, 15, PlayerData.cheesecakeLevel, upgradeCoins, upgradeRollers, clickRecommended);
-					canUpdate = true;
+					upgraded = true;
 				}
 				break;
 		}
 
 		UpdateRecommened();
 
-		return canUpdate;
+		return upgraded;
 	}
 
 	/// <summary>
