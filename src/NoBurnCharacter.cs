@@ -50,7 +50,7 @@ public class NoBurnCharacter : MonoBehaviour
         {
             PlayerData.noBurnUnlock = true;
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameConstants.UNLOCK_POWERUP_QUANTITY; i++)
             {
                 WorldInterfaceManager.Instance.SpawnPowerUp(transform.position, RewardType.NoBurn);
             }

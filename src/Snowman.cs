@@ -103,7 +103,7 @@ public class Snowman : MonoBehaviour
             shadow.gameObject.SetActive(true);
             unlocked.gameObject.SetActive(true);
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameConstants.UNLOCK_POWERUP_QUANTITY; i++)
             {
                 WorldInterfaceManager.Instance.SpawnPowerUp(transform.position, RewardType.FreezeClients);
             }
