@@ -148,34 +148,22 @@ public class TutorialWorld : MonoBehaviour
 
     public void InitFinishWorldTutorial()
     {
-        worldInterfaceManager = WorldInterfaceManager.Instance;
-        currentStep = 0;
-        tutorialStep = finishWorldTutorial;
-        InitStep();
+        InitTutorial(finishWorldTutorial);
     }
 
     public void InitUnlockBurgerRestaurant()
     {
-        worldInterfaceManager = WorldInterfaceManager.Instance;
-        currentStep = 0;
-        tutorialStep = unlockBurgerRestaurant;
-        InitStep();
+        InitTutorial(unlockBurgerRestaurant);
     }
 
     public void InitUnlockPizzaRestaurant()
     {
-        worldInterfaceManager = WorldInterfaceManager.Instance;
-        currentStep = 0;
-        tutorialStep = unlockPizzaRestaurant;
-        InitStep();
+        InitTutorial(unlockPizzaRestaurant);
     }
 
     public void InitUnlockSteakhouseRestaurant()
     {
-        worldInterfaceManager = WorldInterfaceManager.Instance;
-        currentStep = 0;
-        tutorialStep = unlockSteakHouseRestaurant;
-        InitStep();
+        InitTutorial(unlockSteakHouseRestaurant);
     }
 
     public void InitCircleAnim()
