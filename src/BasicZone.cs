@@ -48,8 +48,8 @@ public class BasicZone : MonoBehaviour, IPointerDownHandler
         int filledCount = 0;
         foreach (var plate in plates)
         {
-            // filledCount limits filling to quantity. Plates that are hidden or already full are skipped,
-            // so fewer than quantity may be filled.
+            // filledCount limits filling to quantity. Plates that are hidden or already full are
+            // skipped, so fewer than quantity may be filled.
             if (!plate.Enable && plate.gameObject.activeInHierarchy && filledCount < quantity)
             {
                 plate.EnablePlate();

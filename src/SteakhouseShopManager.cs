@@ -12,9 +12,8 @@ public class SteakhouseShopManager : ShopManager
 	protected override void Awake()
 	{
 		base.Awake();
-		// The cast is checked at runtime. If CurrentUpgrades holds a
-		// different upgrade asset, it throws InvalidCastException here. base.Awake runs first,
-		// before gameController is read.
+		// The cast is checked at runtime. If CurrentUpgrades holds a different upgrade asset, it
+		// throws InvalidCastException here. base.Awake runs first, before gameController is read.
 		this.upgrades = (SteakhouseUpgradeSO)gameController.CurrentUpgrades;
 	}
 
