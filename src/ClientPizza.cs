@@ -329,6 +329,7 @@ public class ClientPizza : Client {
         GeneratePizza();
         GenerateSoda();
         GenerateChickenWing();
+        clientService += currentPizzas + currentSodas + currentWings;
 
         iteraction++;
 

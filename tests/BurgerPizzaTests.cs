@@ -292,5 +292,9 @@ public class BurgerPizzaTests : BurgerPizzaTest
         ClientTip tip = null;
         Assert.True(Host.RunUntil(() => (tip = Host.Find<ClientTip>()) != null, 5f));
         Assert.Equal(3, Host.Get<int>(tip, "tipCoins"));
+
+        ClientPizza tutorialClient = Object.Instantiate((ClientPizza)Host.Get<Client[]>(Pizzas, "clientPrefab")[0], Host.Get<Holder>(Pizzas, "clientHolder").HolderElements[3]);
+        tutorialClient.TutorialClient(Vector3.zero, 0, 0);
+        Assert.Equal(tutorialClient.CurrentPizzas + 1, tutorialClient.ClientService);
     }
 }
